@@ -1,0 +1,46 @@
+namespace Utilities.Comparator.Equality.EqualityComparer;
+
+using System.Collections;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Compares tuples item by item with the given comparer; tuples of different length are never
+/// equal.
+/// </summary>
+public class ValueTupleEqualityComparer(IEqualityComparer underlyingComparer) : IEqualityComparer, IEqualityComparer<ITuple>
+{
+    private readonly IEqualityComparer underlyingComparer = underlyingComparer;
+
+	public bool Equals(ITuple x, ITuple y)
+	{
+		if (x.Length != y.Length)
+			return false;
+
+		for (var index = 0; index < x.Length; index++)
+        {
+			if (!underlyingComparer.Equals(x[index], y[index]))
+				return false;
+		}
+
+		return true;
+	}
+
+	public int GetHashCode(ITuple obj)
+    {
+		// The hash ignores the underlying comparer, so that comparer must never treat as equal two
+		// items whose default hashes differ.
+		return EqualsHelper.GetHashCodeTuple(obj, null);
+	}
+
+	public bool Equals(object? x, object? y)
+	{
+		// Casts without checks: a non-tuple argument throws InvalidCastException rather than
+		// returning false.
+		return Equals((ITuple)x, (ITuple)y);
+	}
+
+	public int GetHashCode(object obj)
+	{
+		return GetHashCode((ITuple)obj);
+	}
+}

@@ -1,0 +1,22 @@
+using System.Diagnostics.CodeAnalysis;
+using Ralnonor.Licensing.Utilities.Common.Ordering;
+
+namespace Ralnonor.Licensing.Utilities.Common;
+
+public static class ReflectionUtil
+{
+	/// <summary>
+	/// Searches loaded assemblies in reverse load order and returns the first match, so a
+	/// later-loaded assembly wins over an earlier one.
+	/// </summary>
+	public static Type? GetType(string name)
+	{
+		// entity with precedence must be the last loaded 
+		foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Reverse())
+		{
+			var type = assembly.GetType(name);
+			if (type != null) return type;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Ralnonor.Licensing.Utilities.Json;
+
+public interface IJsonDto<T> where T : IJsonDto<T>
+{
+    /// <summary>
+    /// Static factory that builds T from a deserializer, so callers can parse through the type
+    /// parameter.
+    /// </summary>
+    static abstract T Parse(JsonDeserializer deserializer);
+
+    JsonSerializer ToJsonSerializer();
+}

@@ -1,0 +1,49 @@
+using Domain.Json;
+using Domain.Task;
+
+namespace Domain.Dto
+{
+    public record RakeDto : IJsonDto<RakeDto>
+    {
+        public double Amount { get; init; }
+        public double? Cap { get; init; }
+
+        /// <summary>
+        /// A null task rake maps to a null DTO, so callers can pass an absent rake straight
+        /// through.
+        /// </summary>
+        public static RakeDto? ToDto(Rake? decoded) => decoded == null ? null : new RakeDto()
+        {
+            Amount = decoded.Amount,
+            Cap = decoded.Cap,
+        };
+
+        public static Rake? FromDto(RakeDto? encoded) => encoded == null ? null : new Rake()
+        {
+            Amount = encoded.Amount,
+            Cap = encoded.Cap,
+        };
+
+        public static RakeDto Parse(JsonDeserializer deserializer)
+            => deserializer.Parse(p => new RakeDto()
+            {
+                Amount = p.GetNumber<double>(nameof(Amount)),
+                Cap = p.GetNumberNullable<double>(nameof(Cap)),
+            });
+
+        public JsonSerializer ToJsonSerializer()
+        {
+            var sb = new JsonSerializer();
+            sb = sb.Add(Amount, nameof(Amount));
+            sb = sb.Add(Cap, nameof(Cap));
+            return sb;
+        }
+
+        /// <summary>
+        /// Empty when no positive amount is set or the cap is missing or not positive; a 5% rake
+        /// with no cap counts as empty.
+        /// </summary>
+        public bool IsEmpty => Amount <= 0 || Cap is null or <= 0;
+
+    }
+}

@@ -1,0 +1,60 @@
+using Domain.Json;
+using System.Diagnostics;
+
+namespace Domain.InternalApi.User
+{
+
+  /** <summary>
+    Usuario del garrito  
+    </summary> */
+  public record GarritoUser: IJsonDto<GarritoUser>
+  {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly int idUser;
+    public int IdUser { get => idUser; init => idUser = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly string email;
+    public string Email { get => email; init => email = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly string username;
+    public string Username { get => username; init => username = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly string externalId;
+    public string ExternalId { get => externalId; init => externalId = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly bool isActive;
+    public bool IsActive { get => isActive; init => isActive = value; }
+
+    /// <summary>
+    /// IdUser must be a JSON number that fits in int. Email, Username and ExternalId are read as
+    /// strings with no format check.
+    /// </summary>
+    public static GarritoUser Parse(JsonDeserializer deserializer)
+    {
+      return deserializer.Parse((p) => new GarritoUser
+      {
+        IdUser = p.GetNumber<int>("IdUser"),
+        Email = p.GetString("Email"),
+        Username = p.GetString("Username"),
+        ExternalId = p.GetString("ExternalId"),
+        IsActive = p.GetBool("IsActive"),
+      });
+    }
+
+    /// <summary>
+    /// Key names and order mirror Parse, so output can be read back into an equal GarritoUser.
+    /// </summary>
+    public JsonSerializer ToJsonSerializer()
+    {
+      var b = new JsonSerializer();
+      b = b.Add(IdUser, "IdUser");
+      b = b.Add(Email, "Email");
+      b = b.Add(Username, "Username");
+      b = b.Add(ExternalId, "ExternalId");
+      b = b.Add(IsActive, "IsActive");
+      return b;
+    }
+
+  }
+
+}

@@ -1,0 +1,57 @@
+using System.Collections.Concurrent;
+using System.Collections.Immutable;
+using Utilities;
+using Utilities.Async;
+using Utilities.Client;
+using Utilities.Cpp;
+using Utilities.DotNet;
+using Utilities.Configuration;
+using Utilities.Extensions2;
+using Utilities.Json;
+using Utilities.Logging;
+using Utilities.Serialization;
+using Utilities.Statistics;
+using Domain.Json;
+using System.Net.Sockets;
+using System.Security.AccessControl;
+using System.Security.Authentication;
+using System.Security.Claims;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Principal;
+
+namespace Domain.InternalApi.User
+{
+    #region Enums
+    /// <summary>
+    /// Licence level; each member maps to a text code in Licenses below.
+    /// </summary>
+    public enum LicenseType
+    {
+        Demo,
+        Basic,
+        Pro,
+        Nitro,
+        Service
+    }
+
+    public static class LicenseTypeExtentions
+    {
+        /// <summary>
+        /// Pairs every member with its text code; add an entry here whenever a member is added.
+        /// </summary>
+        public static readonly Utilities.Common.EnumMeta<LicenseType> Licenses = new(
+            (LicenseType.Demo, "Demo"),
+            (LicenseType.Basic, "Basic"),
+            (LicenseType.Pro, "Pro"),
+            (LicenseType.Nitro, "Nitro"),
+            (LicenseType.Service, "Service")
+        );
+
+        /// <summary>
+        /// Returns the text code from Licenses, not the numeric value of the member.
+        /// </summary>
+        public static string Code(this LicenseType licenseType) => Licenses.Code(licenseType);
+    }
+    #endregion
+}

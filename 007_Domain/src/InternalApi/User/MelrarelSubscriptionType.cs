@@ -1,0 +1,56 @@
+using System.Collections.Concurrent;
+using System.Collections.Immutable;
+using Utilities;
+using Utilities.Async;
+using Utilities.Client;
+using Utilities.Cpp;
+using Utilities.DotNet;
+using Utilities.Configuration;
+using Utilities.Extensions2;
+using Utilities.Json;
+using Utilities.Logging;
+using Utilities.Serialization;
+using Utilities.Statistics;
+using Domain.Json;
+using System.Net.Sockets;
+using System.Security.AccessControl;
+using System.Security.Authentication;
+using System.Security.Claims;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Principal;
+
+namespace Domain.InternalApi.User
+{
+    #region Enums
+    /// <summary>
+    /// Subscription level; each member maps to a text code in MelrarelSubscriptions below.
+    /// </summary>
+    public enum MelrarelSubscriptionType
+    {
+        None,
+        Basic,
+        Pro,
+        Nitro
+    }
+
+    public static class MelrarelSubscriptionTypeExtentions
+    {
+        /// <summary>
+        /// Pairs every member with its text code; a new enum member needs an entry here or Code has
+        /// nothing to return for it.
+        /// </summary>
+        public static readonly Utilities.Common.EnumMeta<MelrarelSubscriptionType> MelrarelSubscriptions = new(
+            (MelrarelSubscriptionType.None, "None"),
+            (MelrarelSubscriptionType.Basic, "Basic"),
+            (MelrarelSubscriptionType.Pro, "Pro"),
+            (MelrarelSubscriptionType.Nitro, "Nitro")
+        );
+
+        /// <summary>
+        /// Looks the code up in MelrarelSubscriptions rather than using the enum's numeric value.
+        /// </summary>
+        public static string Code(this MelrarelSubscriptionType melrarelSubscriptionType) => MelrarelSubscriptions.Code(melrarelSubscriptionType);
+    }
+    #endregion
+}

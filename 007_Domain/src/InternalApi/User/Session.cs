@@ -1,0 +1,92 @@
+using Domain.Json;
+using System;
+using System.Diagnostics;
+using System.Text.Json.Serialization;
+using Utilities.Collection;
+
+namespace Domain.InternalApi.User
+{
+
+  /** <summary>
+    Usuario logeado en la plataforma
+    </summary> */
+  public record Session: IJsonDto<Session>
+  {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly Guid id;
+    public Guid Id { get => id; init => id = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly GarritoUser user;
+    public GarritoUser User { get => user; init => user = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly DateTime activityDate;
+    public DateTime ActivityDate { get => activityDate; init => activityDate = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly LicenseType licenseType;
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public LicenseType LicenseType { get => licenseType; init => licenseType = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly MelrarelSubscriptionType melrarelSubscriptionType;
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public MelrarelSubscriptionType MelrarelSubscriptionType { get => melrarelSubscriptionType; init => melrarelSubscriptionType = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly ImmutableArrayKey<string> melrarelAddons;
+    public ImmutableArrayKey<string> MelrarelAddons { get => melrarelAddons; init => melrarelAddons = value; }
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly bool? isIcmAllowed;
+    public bool? IsIcmAllowed { get => isIcmAllowed; init => isIcmAllowed = value; }
+    /// <summary>
+    /// Starts at 1 and has no init accessor, so parsing never sets it; every instance reports 1
+    /// whatever JSON it came from.
+    /// </summary>
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly int counter = 1;
+    public int Counter { get => counter; }
+
+    /** <summary>
+      Genera un código representativo para la sesión del usuario
+      </summary> */
+    public string Code() => Id.ToString().Substring(0, 8) + "[" + User?.Email + "]";
+
+    /// <summary>
+    /// Enum fields are read as strings and mapped through the extension tables, so the JSON text
+    /// must match codes those tables know.
+    /// </summary>
+    public static Session Parse(JsonDeserializer deserializer)
+    {
+      return deserializer.Parse((p) => new Session()
+      {
+        Id = p.GetGuid("Id"),
+        User = p.GetDto<GarritoUser>("User"),
+        ActivityDate = p.GetDateTime("ActivityDate"),
+        LicenseType = LicenseTypeExtentions.Licenses.Parse(p.GetString("LicenseType")),
+        MelrarelSubscriptionType = MelrarelSubscriptionTypeExtentions.MelrarelSubscriptions.Parse(p.GetString("MelrarelSubscriptionType")),
+        MelrarelAddons = p.GetStringArray("MelrarelAddons"),
+        IsIcmAllowed = p.GetBoolNullable("IsIcmAllowed"),
+      });
+    }
+
+    /// <summary>
+    /// Writes the same keys Parse reads, plus "Counter", which Parse ignores, so a round trip does
+    /// not carry Counter.
+    /// </summary>
+    public JsonSerializer ToJsonSerializer()
+    {
+      var b = new JsonSerializer();
+      b = b.Add(Id, "Id");
+      b = b.Add(User, "User");
+      b = b.Add(ActivityDate, "ActivityDate");
+      // Enums go out through Code() so the text matches what Parse accepts on the way back.
+      b = b.Add(LicenseTypeExtentions.Code(LicenseType), "LicenseType");
+      b = b.Add(MelrarelSubscriptionTypeExtentions.Code(MelrarelSubscriptionType), "MelrarelSubscriptionType");
+      // ToArray on a default (uninitialised) ImmutableArrayKey may fail, so MelrarelAddons needs a
+      // value before serialising.
+      b = b.Add(MelrarelAddons.ToArray(), "MelrarelAddons");
+      b = b.Add(IsIcmAllowed, "IsIcmAllowed");
+      b = b.Add(Counter, "Counter");
+      return b;
+    }
+
+  }
+
+}
