@@ -104,7 +104,7 @@ public static class HistoryStatusExtentions
     /// Returns null both for no task and for a task that ran to completion, so null means the task
     /// gives no status to apply.
     /// </summary>
-    public static HistoryStatus? TaskToStatus(Task? task, HistoryStatus runningStatus)
+    public static HistoryStatus? TaskToStatus(System.Threading.Tasks.Task? task, HistoryStatus runningStatus)
     {
         if (task is null)
             return null;

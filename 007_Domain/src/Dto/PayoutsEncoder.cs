@@ -1,6 +1,5 @@
 using System.Globalization;
 using Utilities.Collection;
-using Utilities.Math;
 using Utilities.Strings;
 
 namespace Domain.Dto;

@@ -2,8 +2,6 @@ using Domain.Json;
 using Utilities.Precondition;
 using Utilities.Collection;
 using Utilities.Strings;
-using Domain.Solvers;
-using Domain.Solvers.Filters;
 
 namespace Domain.Dto;
 

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Domain.Collection;
 using Microsoft.Extensions.Configuration;
 using Utilities;
 using Utilities.Collection;
@@ -21,7 +20,7 @@ namespace Domain.Settings;
 
 public record RalnonorSettings
 {
-	const string Prefix = nameof(Ralnonor);
+	const string Ralnonor = "Ralnonor", Prefix = nameof(Ralnonor);
 
 	public required Duration TrainLimit { get; init; }
 	public required string? StoragePath { get; init; }

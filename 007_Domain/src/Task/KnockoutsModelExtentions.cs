@@ -1,4 +1,4 @@
-using PokerDomain;
+using static Domain.Task.PokerDomain;
 using Utilities.Common;
 
 namespace Domain.Task;

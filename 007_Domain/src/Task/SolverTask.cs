@@ -2,7 +2,7 @@ using System.Collections.Immutable;
 using Domain.Dto;
 using Domain.Json;
 using Domain.Settings;
-using PokerDomain;
+using static Domain.Task.PokerDomain;
 using Utilities.Collection;
 using Utilities.Comparator.Equality;
 using Utilities.Common;

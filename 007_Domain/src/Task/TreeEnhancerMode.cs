@@ -2,6 +2,9 @@ using Utilities.Common;
 
 namespace Domain.Task;
 
+/// <summary>
+/// Tree enhancer setting; Off is the zero default, so unset values disable it.
+/// </summary>
 public enum TreeEnhancerMode
 {
 	Off,

@@ -80,7 +80,6 @@ namespace Domain.InternalApi.Impl {
       return new StructureNodeDto(this);
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int IndexFieldNumber = 1;
@@ -95,7 +94,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int ChildrenFieldNumber = 2;
@@ -113,7 +111,6 @@ namespace Domain.InternalApi.Impl {
       get { return children_; }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int PhaseFieldNumber = 3;
@@ -128,7 +125,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int OwnerFieldNumber = 4;
@@ -167,7 +163,6 @@ namespace Domain.InternalApi.Impl {
       _hasBits0 &= ~1;
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int TypeFieldNumber = 5;
@@ -182,7 +177,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int ParentTypeFieldNumber = 6;
@@ -197,7 +191,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int CodeFieldNumber = 7;
@@ -216,7 +209,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int ActionCodeFieldNumber = 8;
@@ -231,7 +223,6 @@ namespace Domain.InternalApi.Impl {
       }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int BetsFieldNumber = 9;
@@ -249,7 +240,6 @@ namespace Domain.InternalApi.Impl {
       get { return bets_; }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int CreatedWithFieldNumber = 10;
@@ -602,7 +592,6 @@ namespace Domain.InternalApi.Impl {
       return new StructureTreeDto(this);
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int NodesFieldNumber = 1;
@@ -620,7 +609,6 @@ namespace Domain.InternalApi.Impl {
       get { return nodes_; }
     }
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public const int RangeTriesFieldNumber = 2;

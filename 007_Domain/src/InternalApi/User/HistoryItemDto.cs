@@ -2,16 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using Utilities;
-using Utilities.Async;
-using Utilities.Client;
-using Utilities.Cpp;
-using Utilities.DotNet;
-using Utilities.Configuration;
-using Utilities.Extensions2;
-using Utilities.Json;
-using Utilities.Logging;
-using Utilities.Serialization;
-using Utilities.Statistics;
 using Domain.Json;
 using System.Net.Sockets;
 using System.Security.AccessControl;
@@ -27,7 +17,6 @@ using System.Transactions;
 using System.Data;
 using Google.Protobuf.WellKnownTypes;
 using Caller = System.Runtime.CompilerServices.CallerArgumentExpressionAttribute;
-using Utilities.ErrorHandling;
 
 namespace Domain.InternalApi.User
 {

@@ -1,16 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using Utilities;
-using Utilities.Async;
-using Utilities.Client;
-using Utilities.Cpp;
-using Utilities.DotNet;
-using Utilities.Configuration;
-using Utilities.Extensions2;
-using Utilities.Json;
-using Utilities.Logging;
-using Utilities.Serialization;
-using Utilities.Statistics;
 using Domain.Json;
 using System.Net.Sockets;
 using System.Security.AccessControl;
@@ -24,7 +14,7 @@ namespace Domain.InternalApi.User
 {
     #region Enums
     /// <summary>
-    /// Licence level; each member maps to a text code in Licenses below.
+    /// Licence level, Demo being the default zero value; each member maps to a text code in Licenses below.
     /// </summary>
     public enum LicenseType
     {

@@ -1,16 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using Utilities;
-using Utilities.Async;
-using Utilities.Client;
-using Utilities.Cpp;
-using Utilities.DotNet;
-using Utilities.Configuration;
-using Utilities.Extensions2;
-using Utilities.Json;
-using Utilities.Logging;
-using Utilities.Serialization;
-using Utilities.Statistics;
 using Domain.Json;
 using System.Net.Sockets;
 using System.Security.AccessControl;
@@ -24,7 +14,8 @@ namespace Domain.InternalApi.User
 {
     #region Enums
     /// <summary>
-    /// Subscription level; each member maps to a text code in MelrarelSubscriptions below.
+    /// Subscription level; the order fixes the integer values, with None as default; each member maps
+    /// to a text code in MelrarelSubscriptions below.
     /// </summary>
     public enum MelrarelSubscriptionType
     {

@@ -1,16 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using Utilities;
-using Utilities.Async;
-using Utilities.Client;
-using Utilities.Cpp;
-using Utilities.DotNet;
-using Utilities.Configuration;
-using Utilities.Extensions2;
-using Utilities.Json;
-using Utilities.Logging;
-using Utilities.Serialization;
-using Utilities.Statistics;
 using Domain.Json;
 using System.Net.Sockets;
 using System.Security.AccessControl;
