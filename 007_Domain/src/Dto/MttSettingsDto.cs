@@ -75,5 +75,5 @@ public record MttSettingsDto
     /// ToString gives compact JSON; use ToStringMultiline for readable output.
     /// </summary>
     public override string ToString()
-        => this.ToJson(withFormatting: false);
+        => this.ToJson(multilined: false);
 }

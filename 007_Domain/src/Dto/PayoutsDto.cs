@@ -110,6 +110,8 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 
 	public bool WithPlaces() => this.Places != null;
 
+	public bool IsKo() => this.Knockout != null;
+
 	public bool IsPko() => this.ProgressiveKnockouts != null;
 
 	public static PayoutsDto ToDto(Payouts decoded)
@@ -131,8 +133,8 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 			KnockoutsPlacesFrom = decoded.KnockoutsPlacesRange?.Item1,
 			KnockoutsPlacesTo = decoded.KnockoutsPlacesRange?.Item2,
 
-			KnockoutsModel = decoded.KnockoutsModel == Domain.Task.KnockoutsModel.Unknown ? null : decoded.KnockoutsModel.Code(),
-			ProgressiveKnockoutsModel = decoded.ProgressiveKnockoutsModel == Domain.Task.ProgressiveKnockoutsModel.Unknown ? null : decoded.ProgressiveKnockoutsModel.Code()
+			KnockoutsModel = decoded.KnockoutsModel == Domain.Task.KnockoutsModel.Auto ? null : decoded.KnockoutsModel.Code(),
+			ProgressiveKnockoutsModel = decoded.ProgressiveKnockoutsModel == Domain.Task.ProgressiveKnockoutsModel.Auto ? null : decoded.ProgressiveKnockoutsModel.Code()
 		};
 
 		return cs;
@@ -143,22 +145,23 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 	{
 		if (encoded == null) return null;
 
-		var cs = new Payouts();
+		var cs = new Payouts
+		{
+			Positions = encoded.Positions?.FromDto(),
+			StacksOnTheTable = encoded.StacksOnTheTable.ToImmutableArraySafe(),
+			BetsOnTheTable = encoded.BetsOnTheTable.ToImmutableArraySafe(),
+			StacksOnOtherTables = encoded.StacksOnOtherTables.ToImmutableArraySafe(),
 
-		cs.Positions = encoded.Positions?.FromDto();
-		cs.StacksOnTheTable = encoded.StacksOnTheTable.ToImmutableArraySafe();
-		cs.BetsOnTheTable = encoded.BetsOnTheTable.ToImmutableArraySafe();
-		cs.StacksOnOtherTables = encoded.StacksOnOtherTables.ToImmutableArraySafe();
-
-		cs.Places = PayoutsEncoder.Decode(encoded.Places);
+			Places = PayoutsEncoder.Decode(encoded.Places),
 		
-		cs.Knockout = encoded.Knockout;
+			Knockout = encoded.Knockout,
 
-		cs.ProgressiveKnockouts = encoded.ProgressiveKnockouts.ToImmutableArraySafe();
-		cs.KnockoutsPlacesRange = encoded.KnockoutsPlacesFrom == null || encoded.KnockoutsPlacesTo == null ? null : (encoded.KnockoutsPlacesFrom.Value, encoded.KnockoutsPlacesTo.Value);
+			ProgressiveKnockouts = encoded.ProgressiveKnockouts.ToImmutableArraySafe(),
+			KnockoutsPlacesRange = encoded.KnockoutsPlacesFrom == null || encoded.KnockoutsPlacesTo == null ? null : (encoded.KnockoutsPlacesFrom.Value, encoded.KnockoutsPlacesTo.Value),
 
-		cs.KnockoutsModel = KnockoutsModelExtentions.KnockoutsModelMeta.TryParse(encoded.KnockoutsModel).GetValueOrDefault();
-		cs.ProgressiveKnockoutsModel = KnockoutsModelExtentions.ProgressiveKnockoutsModelMeta.TryParse(encoded.ProgressiveKnockoutsModel).GetValueOrDefault();
+			KnockoutsModel = KnockoutsModelExtentions.KnockoutsModelMeta.TryParse(encoded.KnockoutsModel).GetValueOrDefault(),
+			ProgressiveKnockoutsModel = KnockoutsModelExtentions.ProgressiveKnockoutsModelMeta.TryParse(encoded.ProgressiveKnockoutsModel).GetValueOrDefault(),
+		};
 
 		return cs;
 	}

@@ -68,6 +68,8 @@ public readonly struct JsonDeserializer
                     return x.ToDictionary(kv=> kv.Key, kv => valueFunc(new JsonDeserializer(kv.Value)));
                 });
         }
+
+        public Dictionary<string, T>? GetDtoDictionary<T>(string name) where T : IJsonDto<T> => this.GetDictionary(name, d => T.Parse(d));
         
         public Guid[]? GetGuidArray(string name)
         {
@@ -97,7 +99,7 @@ public readonly struct JsonDeserializer
         /// <summary>
         /// Null elements stay default, which for reference DTOs is null.
         /// </summary>
-        public T[]? GetDtoArray<T>(string name) where T : IJsonDto<T> => this.GetArray(name,v => v == null ? default : T.FromJsonDeserializer(new JsonDeserializer(v)));
+        public T[]? GetDtoArray<T>(string name) where T : IJsonDto<T> => this.GetArray(name,v => v == null ? default : T.Parse(new JsonDeserializer(v)));
         
         public T[]? GetDtoArray<T>(string name,Func<JsonDeserializer, T> mapping) => this.GetArray(name,v => mapping(new JsonDeserializer(v)));
 
@@ -109,7 +111,7 @@ public readonly struct JsonDeserializer
         }
 
         public T? GetDto<T>(string name) where T : IJsonDto<T> =>
-            this.GetByNode(name, n => T.FromJsonDeserializer(new JsonDeserializer(n)));
+            this.GetByNode(name, n => T.Parse(new JsonDeserializer(n)));
 
         public DateTime GetDateTime(string name) => this.GetPrimitive<DateTime>(name);
         public DateTime? GetDateTimeNullable(string name) => this.GetPrimitiveNullable<DateTime>(name);

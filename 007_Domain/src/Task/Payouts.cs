@@ -129,6 +129,8 @@ public partial record Payouts : IMultilined
 
     public bool WithPlaces() => !Places.IsDefaultOrEmpty;
 
+    public bool IsKnockout() => Knockout.HasValue;
+
     public bool IsProgressiveKnockouts() => !ProgressiveKnockouts.IsDefaultOrEmpty;
 
     public bool IsMtt() => !StacksOnOtherTables.IsDefaultOrEmpty;

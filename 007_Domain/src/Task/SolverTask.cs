@@ -78,7 +78,7 @@ public partial record SolverTask
         public SolverTask Build() =>
             new
             (
-                stacks: Pair.Create(Preconditions.NotNull(Stacks, nameof(Stacks))),
+                stacks: Pair.Create<double>(Preconditions.NotNull(Stacks, nameof(Stacks))),
                 flop: Flop,
                 rules: Rules.ToImmutableArraySafe(),
                 extraAllinPotForBetThreshold: ExtraAllinPotForBetThreshold,
@@ -116,7 +116,7 @@ public partial record SolverTask
 
             return new
             (
-                stacks: Pair.Create(Stacks ?? new[] { 1000.0, 1000 }),
+                stacks: Pair.Create<double>(Stacks ?? new[] { 1000.0, 1000 }),
                 flop: Flop ?? "AcKs9d",
                 rules: rules.ToImmutableArray(),
                 extraAllinPotForBetThreshold: ExtraAllinPotForBetThreshold,
@@ -251,7 +251,7 @@ public partial record SolverTask
             // with a null owner its player filter is null.
             if (!updated)
             {
-                var newRule = new RaiseRule(
+                var newRule = RaiseRule.Create(
                     player: owner switch
                     {
                         Owner.IP => RaiseRule.PlayerFilter.IP,

@@ -119,7 +119,7 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
         Version = Version
     };
     
-    public static SolverTask Parse(string encoded) => SolverTaskDto.Parse(encoded).FromDto(isEncoded: true);
+    public static SolverTask Parse(string encoded) => SolverTaskDto.Parse(encoded).FromDto(strict: true);
     
     /// <summary>
     /// Checks ranges and cross-field rules. Build and SmartBuild do not call it, so callers must.
