@@ -1,6 +1,5 @@
 using System.Numerics;
 using JetBrains.Annotations;
-using Utilities.Collection.Index;
 using Utilities.Common;
 
 namespace Utilities.Collection;

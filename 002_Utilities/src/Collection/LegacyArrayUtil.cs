@@ -4,7 +4,6 @@ using Utilities.Common;
 using Utilities.Strings;
 using Utilities.Precondition;
 using System.Runtime.CompilerServices;
-using Utilities.Collection.Index;
 namespace Utilities.Collection;
 
 #pragma warning disable S101 // Types should be named in PascalCase
@@ -90,7 +89,7 @@ public static class LegacyArrayUtil
     {
         if (source is null) return "null";
 
-        var nl = Environment.NewLine;
+        var nl = System.Environment.NewLine;
         return $"new {typeof(T).Name}[][] {nl}" +
                $"{{" +
                $"{source.Select(i => i.ToStringCode()).ToStringJoin(", " + nl)}" +
@@ -101,7 +100,7 @@ public static class LegacyArrayUtil
     {
         if (source is null) return "null";
 
-        var nl = Environment.NewLine;
+        var nl = System.Environment.NewLine;
         return $"new {typeof(T).Name}[][] {nl}" +
                $"{{" +
                $"{source.Select(i => i.ToStringCode()).ToStringJoin(", " + nl)}" +

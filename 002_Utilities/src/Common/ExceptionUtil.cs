@@ -145,7 +145,7 @@ public static class ExceptionUtil
 		if (exception == null)
 			return null;
 
-		return Environment.NewLine + exception.ToStringDetailed(prefix);
+		return System.Environment.NewLine + exception.ToStringDetailed(prefix);
 	}
 
 	public static string ToStringDetailed(this Exception exception, string prefix = "")

@@ -44,4 +44,16 @@ public static class NumberUtil
 
 		return true;
 	}
+
+	/// <summary>
+	/// Strict comparison: a difference exactly equal to epsilon counts as not close.
+	/// </summary>
+	public static bool CloseTo<T>(this T d1, T d2, T epsilon) where T : IFloatingPointIeee754<T>
+		=> T.Abs(d1 - d2) < epsilon;
+
+	/// <summary>
+	/// Like CloseTo, but equal infinities and two NaNs also count as close.
+	/// </summary>
+	public static bool CloseToSafe<T>(this T d1, T d2, T epsilon) where T : IFloatingPointIeee754<T>
+		=> d1 == d2 || (T.IsNaN(d1) && T.IsNaN(d2)) || d1.CloseTo(d2, epsilon);
 }

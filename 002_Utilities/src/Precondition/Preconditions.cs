@@ -18,7 +18,7 @@ public static partial class Preconditions
     /// caller's argument expression text.
     /// </summary>
     [StackTraceHidden]
-    public static T NotNull<T>(T value,
+    public static T NotNull<T>(this T value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = default!)
         where T : class
     {
@@ -30,7 +30,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static T? NotNull<T>(T? value,
+    public static T? NotNull<T>(this T? value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = default!)
         where T : struct
     {
@@ -41,7 +41,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static T Null<T>(T value,
+    public static T Null<T>(this T value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null)
         where T : class
     {
@@ -52,7 +52,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static T? Null<T>(T? value,
+    public static T? Null<T>(this T? value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null)
         where T : struct
     {
@@ -83,7 +83,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static T Equal<T>(T value, T match,
+    public static T Equal<T>(this T value, T match,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null)
     {
         bool equal = EqualsHelper.Equal(value, match);
@@ -105,7 +105,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static T EqualFast<T>(T value, T match,
+    public static T EqualFast<T>(this T value, T match,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IEquatable<T>
     {
         // A null value counts as equal only when match is null too, and Equals is not boxed
@@ -291,7 +291,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static bool True(bool value,
+    public static bool True(this bool value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null)
     {
         // An empty message makes DoFail show only the caller's expression text, such as "count >
@@ -303,7 +303,7 @@ public static partial class Preconditions
     }
 
     [StackTraceHidden]
-    public static bool False(bool value,
+    public static bool False(this bool value,
         [CallerArgumentExpression(nameof(value))] object? errorMessage = null)
     {
         if (value)

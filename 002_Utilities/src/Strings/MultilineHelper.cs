@@ -20,7 +20,7 @@ public sealed class MultilineHelper
     
     public static MultilineHelper Create(object self, string prefix) => Create(self.GetType(), prefix);
     public static MultilineHelper Create(Type type, string prefix) => Create(type.NameShort(), prefix);
-    public static MultilineHelper Create(string className, string prefix) => new(prefix + className + Environment.NewLine, prefix);
+    public static MultilineHelper Create(string className, string prefix) => new(prefix + className + System.Environment.NewLine, prefix);
     
     /// <summary>
     /// When dynamic code is unsupported, the given className is used instead of the runtime type

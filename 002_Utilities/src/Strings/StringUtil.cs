@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using Utilities.Collection;
-using ToStringHelper = Utilities.Collection.ToStringHelper;
+
 
 namespace Utilities.Strings;
 
@@ -30,7 +30,7 @@ public static class StringUtil
         };
     }
 
-    public static string ToStringMultilined<T>(this IEnumerable<T> obj) => obj.ToStringJoin(Environment.NewLine);
+    public static string ToStringMultilined<T>(this IEnumerable<T> obj) => obj.ToStringJoin(System.Environment.NewLine);
 
     public static string ToStringJoin<T>(this IEnumerable<T> obj, string separator = "") => ToStringHelper.ToStringEnumerableCompact(obj, separator);
     
@@ -61,8 +61,8 @@ public static class StringUtil
     public static IMultilined ToMultilined(this object obj, Func<string, StringBuilder> toStringMultilined) => ToStringable.Create(obj, prefix => toStringMultilined(prefix).ToString());
     public static IMultilined ToMultilined(this object obj) => ToStringable.Create(obj.ToStringPretty, obj.ToStringMultilinePretty);
 
-    public static string ToStringMultilineBreak(this object? obj, string prefix = "") => TryToStringMultilinePretty(obj, out var multilinePretty, prefix) ? Environment.NewLine + multilinePretty : obj.ToStringPretty() ?? "";
-    public static string ToStringMultilineSimple(this object? obj, string prefix = "") => prefix + obj.ToStringPretty() + Environment.NewLine;
+    public static string ToStringMultilineBreak(this object? obj, string prefix = "") => TryToStringMultilinePretty(obj, out var multilinePretty, prefix) ? System.Environment.NewLine + multilinePretty : obj.ToStringPretty() ?? "";
+    public static string ToStringMultilineSimple(this object? obj, string prefix = "") => prefix + obj.ToStringPretty() + System.Environment.NewLine;
     public static string ToStringMultilinePretty(this object? obj, string prefix = "") => TryToStringMultilinePretty(obj, out var multilinePretty, prefix) ? multilinePretty : obj.ToStringMultilineSimple(prefix);
     public static string ToStringMultilineAnnotated(this IMultilined multilined, object? annotation, string prefix = "")
     {
@@ -143,7 +143,7 @@ public static class StringUtil
         return result.ToString();
     }
 
-    public static StringBuilder ToBuilderMultilined(this object obj, string prefix) => new(prefix + obj.GetType().NameShort() + Environment.NewLine);
+    public static StringBuilder ToBuilderMultilined(this object obj, string prefix) => new(prefix + obj.GetType().NameShort() + System.Environment.NewLine);
     
     public static string ToStringWeighted(this object? obj, double weight)
     {

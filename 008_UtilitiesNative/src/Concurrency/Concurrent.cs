@@ -286,7 +286,7 @@ public static class Concurrent
         // Splits the range into about three chunks per worker so fast workers pick up more work.
         // Example: 100 items, 4 workers on an 8-core machine: partsPerWorker 12, partSize 9,
         // partCount 12, and the last chunk is 99..100.
-        int partsPerWorker = 3 * Math.Min(Environment.ProcessorCount, maxDegreeOfParallelism);
+        int partsPerWorker = 3 * Math.Min(System.Environment.ProcessorCount, maxDegreeOfParallelism);
         int partSize = (count + partsPerWorker - 1) / partsPerWorker;
         // Recomputed from partSize because rounding up can leave fewer chunks than partsPerWorker.
         // Example: 10 items with 12 parts gives partSize 1 and 10 chunks.

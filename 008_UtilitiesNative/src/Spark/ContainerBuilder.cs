@@ -60,7 +60,7 @@ public class ContainerBuilder
                             .Select(d => d.Type)
                             .Except(entities.Keys)
                             .ToStringPretty();
-                        return $"{Environment.NewLine}{e.Key}: {missingDependency}";
+                        return $"{System.Environment.NewLine}{e.Key}: {missingDependency}";
                     }
                 )
                 .ToStringPretty();

@@ -1,0 +1,65 @@
+using System.Diagnostics;
+using System.Numerics;
+using System.Runtime.CompilerServices;
+
+namespace Utilities.Precondition;
+
+/// <summary>
+/// The numeric checks of Preconditions; each returns the value or fails through DoFail.
+/// </summary>
+public static partial class Preconditions
+{
+    [StackTraceHidden]
+    public static T Positive<T>(this T value, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : INumber<T>
+    {
+        // NaN is not positive.
+        if (!(value > T.Zero)) DoFail($"{value} <= 0", errorMessage);
+        return value;
+    }
+    [StackTraceHidden]
+    public static T NotNegative<T>(T value, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : INumber<T>
+    {
+        if (!(value >= T.Zero)) DoFail($"{value} < 0", errorMessage);
+        return value;
+    }
+    [StackTraceHidden]
+    public static T NotHigher<T>(T value, T match, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IComparable<T>
+    {
+        if (value.CompareTo(match) > 0) DoFail($"{value} > {match}", errorMessage);
+        return value;
+    }
+    [StackTraceHidden]
+    public static T NotLower<T>(T value, T match, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IComparable<T>
+    {
+        if (value.CompareTo(match) < 0) DoFail($"{value} < {match}", errorMessage);
+        return value;
+    }
+    [StackTraceHidden]
+    public static T Lower<T>(T value, T match, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IComparable<T>
+    {
+        if (value.CompareTo(match) >= 0) DoFail($"{value} >= {match}", errorMessage);
+        return value;
+    }
+    /// <summary>
+    /// Both bounds are inclusive.
+    /// </summary>
+    [StackTraceHidden]
+    public static T Bounds<T>(T value, T lower, T upper, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IComparable<T>
+    {
+        if (value.CompareTo(lower) < 0) DoFail($"{value} < {lower}", errorMessage);
+        if (value.CompareTo(upper) > 0) DoFail($"{value} > {upper}", errorMessage);
+        return value;
+    }
+    [StackTraceHidden]
+    public static T IsFinite<T>(T value, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : INumberBase<T>
+    {
+        if (!T.IsFinite(value)) DoFail($"{value} is not finite", errorMessage);
+        return value;
+    }
+
+    /// <summary>
+    /// Close when the difference is at most epsilon; NaN is close to nothing.
+    /// </summary>
+    private static bool IsCloseTo<T>(T value, T match, T epsilon) where T : IBinaryFloatingPointIeee754<T>
+        => T.Abs(value - match) <= epsilon;
+}
