@@ -6,7 +6,6 @@ using Ralnonor.Licensing.PublicAPI.Definition;
 using Ralnonor.Licensing.PublicAPI.Definition.Api;
 using Ralnonor.Licensing.PublicAPI.Definition.Api.Dto;
 using Ralnonor.PublicAPI.Local.Service.NativeInterop;
-using ExceptionStatus = Ralnonor.Licensing.PublicAPI.Definition.Api.Dto.ExceptionStatus;
 
 namespace Ralnonor.PublicAPI.Local.Service.Api;
 

@@ -68,7 +68,7 @@ namespace Ralnonor.Licensing.Utilities.Collection
             // computation. Different cached hashes rule out equality early.
             if (hashCode.IsValueCreated && other.hashCode.IsValueCreated &&
                 hashCode.Value != other.hashCode.Value) return false;
-            return Content.EqualCollection(other.Content);
+            return EqualsHelper.EqualCollection<T>(Content, other.Content);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
     Encoded = encoded;
     // The hash is computed once on first use, since the encoded content never changes after
     // construction.
-    hashCode = new Lazy<int> (() => Encoded.GetHashCodeEnumerable ());
+    hashCode = new Lazy<int> (() => EqualsHelper.GetHashCodeEnumerable (Encoded));
   }
   
   /// <summary>
@@ -83,7 +83,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
   /// Within equal values the higher count sorts first because counts are negated.
   /// </summary>
   public int CompareTo (ReadOnlyCountingList <T>? other) 
-    =>  Encoded.OrderEnumerable (other!.Encoded, new Ordering <(T value, int count)>((x, y) 
+    =>  OrderingHelper.OrderEnumerable (Encoded, other!.Encoded, new Ordering <(T value, int count)>((x, y) 
                     => (x.value, -x.count).CompareTo ((y.value, -y.count))));
 
   protected bool Equals (ReadOnlyCountingList <T> other)
@@ -92,7 +92,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
     // here.
     if (hashCode.IsValueCreated && other.hashCode.IsValueCreated && hashCode.Value != other.hashCode.Value)
       return false;
-    return Encoded.EqualCollection (other.Encoded);
+    return EqualsHelper.EqualCollection (Encoded, other.Encoded);
   }
   
   public int CompareTo (object? obj) => CompareTo ((ReadOnlyCountingList<T>) obj!);

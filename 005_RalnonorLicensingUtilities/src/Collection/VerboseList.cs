@@ -17,7 +17,7 @@ public class VerboseList<T> : IReadOnlyCollection <T>
   
   public VerboseList (params T [] content) { this.content = content; }
 
-  protected bool Equals (VerboseList <T> other) => content.EqualCollection (other.content);
+  protected bool Equals (VerboseList <T> other) => EqualsHelper.EqualCollection (content, other.content);
 
   IEnumerator IEnumerable.GetEnumerator () => GetEnumerator ();
   

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using Ralnonor.Licensing.Utilities.Common.EqualityComparer;
 using Ralnonor.Licensing.Utilities.Common.Ordering;
-using Ralnonor.Licensing.Utilities.Serialization.Tricks;
 using Ralnonor.Licensing.Utilities.Strings;
 using Pair = Ralnonor.Licensing.Utilities.Common.Pair;
 

@@ -1,3 +1,5 @@
+using System.Text.Json.Nodes;
+
 namespace Ralnonor.Licensing.Utilities.Json;
 
 public interface IJsonDto<T> where T : IJsonDto<T>
@@ -7,6 +9,11 @@ public interface IJsonDto<T> where T : IJsonDto<T>
     /// parameter.
     /// </summary>
     static abstract T Parse(JsonDeserializer deserializer);
+
+    /// <summary>
+    /// Parses a JSON node as T through Parse.
+    /// </summary>
+    static virtual T FromJson(JsonNode node) => T.Parse(new JsonDeserializer(node));
 
     JsonSerializer ToJsonSerializer();
 }

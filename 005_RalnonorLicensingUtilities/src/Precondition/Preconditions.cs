@@ -52,7 +52,7 @@ public static partial class Preconditions
         return value!;
     }
     [StackTraceHidden]
-    public static T EqualFast<T>(T value, T match, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IEquatable<T>
+    public static T EqualFast<T>(this T value, T match, [CallerArgumentExpression(nameof(value))] object? errorMessage = null) where T : IEquatable<T>
     {
         // A null value passes only when match is also null; avoids boxing through IEquatable.
         if (!(value?.Equals(match) ?? match is null)) DoFail($"{value.ToStringPretty()} <> {match.ToStringPretty()}", errorMessage);

@@ -23,20 +23,20 @@ public class EnumerableEqualityComparer : IEqualityComparer, IEqualityComparer<I
         // Lists are tried first so that indexed comparison is used when both sides support it.
         if (x is IList xList && y is IList yList)
         {
-            return xList.EqualList(yList, underlyingComparer);
+            return EqualsHelper.EqualList(xList, yList, underlyingComparer);
         }
         
         if (x is ICollection xCollection && y is ICollection yCollection)
         {
-            return xCollection.EqualCollection(yCollection, underlyingComparer);
+            return EqualsHelper.EqualCollection(xCollection, yCollection, underlyingComparer);
         }
 
-        return x.EqualEnumerable(y, underlyingComparer);
+        return EqualsHelper.EqualEnumerable(x, y, underlyingComparer);
     }
         
     public int GetHashCode(IEnumerable enumerable)
     {
-        return enumerable.GetHashCodeEnumerable(underlyingComparer);
+        return EqualsHelper.GetHashCodeEnumerable(enumerable, underlyingComparer);
     }
 
     /// <summary>
@@ -79,11 +79,11 @@ public class EnumerableEqualityComparer<T, TEnumerable> : IEqualityComparer<TEnu
             }
         }
             
-        return x.EqualEnumerable(y, underlyingComparer);
+        return EqualsHelper.EqualEnumerable(x, y, underlyingComparer);
     }
         
     public int GetHashCode(TEnumerable enumerable)
     {
-        return enumerable.GetHashCodeEnumerable(underlyingComparer);
+        return EqualsHelper.GetHashCodeEnumerable(enumerable, underlyingComparer);
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Numerics;
 using Ralnonor.Licensing.Utilities.Common.Ordering;
-using Ralnonor.Licensing.Utilities.Datatypes;
-using Ralnonor.Licensing.Utilities.Decimals;
 using Ralnonor.Licensing.Utilities.Strings;
 
 namespace Ralnonor.Licensing.Utilities.Common.Weight;
