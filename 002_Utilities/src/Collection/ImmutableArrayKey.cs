@@ -99,7 +99,7 @@ public readonly struct ImmutableArrayKey<T> : IReadOnlyList<T>, IComparable<Immu
             if (hashCode.Value != other.hashCode.Value) return false;
         }
 
-        return EqualsHelper.EqualCollection(Content, other.Content);
+        return EqualsHelper.EqualCollection<T>(Content, other.Content);
     }
 
     public int CompareTo(object? other) => CompareTo((ImmutableArrayKey<T>)other!);

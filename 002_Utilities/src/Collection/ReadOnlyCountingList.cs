@@ -23,7 +23,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList<T> , IComparable<ReadOnlyC
     private ReadOnlyCountingList(IReadOnlyList<(T,int)> encoded){
         Encoded = encoded;
         // The hash is computed once on first use and reused by Equals.
-        hashCode = new(() => Encoded.GetHashCodeEnumerable());
+        hashCode = new(() => EqualsHelper.GetHashCodeEnumerable(Encoded));
     }
     
 
@@ -79,7 +79,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList<T> , IComparable<ReadOnlyC
     public int Count => Encoded.Count;
     public int ItemCount => Encoded.Select(e=>e.Item2).Sum();
     public int CompareTo(ReadOnlyCountingList <T> other){
-        var c = Encoded.OrderEnumerable(other.Encoded, new Ordering<(T i, int count)>(
+        var c = OrderingHelper.OrderEnumerable(Encoded, other.Encoded, new Ordering<(T i, int count)>(
                 (x,y)=>(x.i,-x.count).CompareTo((y.i,-y.count))
 
             ));
@@ -92,7 +92,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList<T> , IComparable<ReadOnlyC
         // Hashes are compared only when both are already computed, so this check never forces that
         // work.
         if (hashCode.IsValueCreated && other.hashCode.IsValueCreated && hashCode.Value != other.hashCode.Value) return false;
-        return Encoded.EqualCollection(other.Encoded);
+        return EqualsHelper.EqualCollection(Encoded, other.Encoded);
     }
     public int CompareTo(object? obj){
         return CompareTo((ReadOnlyCountingList <T>) obj!);
