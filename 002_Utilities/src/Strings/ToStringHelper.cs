@@ -107,6 +107,13 @@ public sealed class ToStringHelper
         => new ToStringHelper(className);
 
     /// <summary>
+    /// Returns a new <see cref="ToStringHelper"/> named className, or by the short name of self's
+    /// class when className is null.
+    /// </summary>
+    public static ToStringHelper Create(object self, string className)
+        => new ToStringHelper(className ?? self.GetType().NameShort());
+
+    /// <summary>
     /// Returns an unnamed ToStringHelper.
     /// </summary>
     public static ToStringHelper Create()
