@@ -93,6 +93,14 @@ public static class ExceptionUtil
     }
 
     /// <summary>
+    /// Throws SwitchExpressionException for the unmatched value; typed to sit in a switch arm.
+    /// </summary>
+    public static TResult ThrowSwitchExpressionException<TResult>(this object? value)
+    {
+        throw new System.Runtime.CompilerServices.SwitchExpressionException(value);
+    }
+
+    /// <summary>
     /// Uses the empty-string key, so adding a second message to the same exception makes Data.Add
     /// throw on the duplicate key.
     /// </summary>
