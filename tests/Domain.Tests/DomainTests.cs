@@ -3,6 +3,7 @@ using Domain.InternalApi.Impl;
 using Domain.InternalApi.User;
 using Domain.Json;
 using Domain.Task;
+using Google.Protobuf;
 using Utilities.Common;
 using Xunit;
 
@@ -43,7 +44,7 @@ public class DomainTests
         var cache = new AccessorCacheDto { TaskJson = "{}", WithSymmetry = true, SuitMapper = 7 };
         cache.Weights.Add(new AccessorCacheEntryDto { NodeIndex = 4, Owner = OwnerDto.Oop, Content = { 0.25f, 0.75f } });
 
-        var back = AccessorCacheDto.Parser.ParseFrom(Google.Protobuf.MessageExtensions.ToByteArray(cache));
+        var back = AccessorCacheDto.Parser.ParseFrom(cache.ToByteArray());
 
         Assert.Equal(cache, back);
         Assert.Equal(OwnerDto.Oop, back.Weights[0].Owner);
