@@ -14,6 +14,12 @@ public static class NumberUtil
     }
 
     /// <summary>
+    /// A difference up to and including epsilon counts as equal.
+    /// </summary>
+    public static bool AlmostEqual<T>(this T value, T other, T epsilon) where T : System.Numerics.IFloatingPointIeee754<T>
+        => T.Abs(value - other) <= epsilon;
+
+    /// <summary>
     /// Clamps d into [min, max]. The precondition rejects min greater than max; NaN fails both
     /// tests and is returned unchanged.
     /// </summary>

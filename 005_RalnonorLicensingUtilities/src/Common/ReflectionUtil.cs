@@ -19,4 +19,10 @@ public static class ReflectionUtil
 		}
 		return null;
 	}
+
+	/// <summary>
+	/// Casts through dynamic, so the conversion (numeric ones included) is chosen from the run-time
+	/// type and an unsupported one throws only then.
+	/// </summary>
+	public static T RuntimeCast<T>(this object? value) => (T)(dynamic?)value;
 }
