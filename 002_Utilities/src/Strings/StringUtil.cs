@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Utilities.Collection;
 
-
 namespace Utilities.Strings;
 
 public static class StringUtil
