@@ -1,0 +1,8 @@
+namespace ControllerApi.ControllerApi;
+
+/// <summary>
+/// Marks the solver API controller; nothing calls through it.
+/// </summary>
+public interface IRalnonorApiController
+{
+}
