@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Numerics;
 using System.Runtime.CompilerServices;
+using Ralnonor.Licensing.Utilities.Common;
 
 namespace Ralnonor.Licensing.Utilities.Precondition;
 
@@ -33,5 +34,5 @@ public static partial class Preconditions
     /// Close when the difference is at most epsilon; NaN is close to nothing.
     /// </summary>
     private static bool IsCloseTo<T>(T value, T match, T epsilon) where T : IBinaryFloatingPointIeee754<T>
-        => T.Abs(value - match) <= epsilon;
+        => value.AlmostEqual(match, epsilon);
 }

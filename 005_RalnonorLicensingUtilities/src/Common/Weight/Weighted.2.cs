@@ -39,19 +39,11 @@ public readonly partial struct WeightedProtected<T>
 
 public static partial class WeightedFExtentions
 {
-	public static float[] ToFloatArray(this ReadOnlySpan<Weighted<double>> span)
+	public static float[] ToFloatArray<T>(this ReadOnlySpan<Weighted<T>> span) where T : IBinaryFloatingPointIeee754<T>
 	{
 		var array = new float[span.Length];
 		for (var i = 0; i < span.Length; i++)
-			array[i] = (float)span[i].Avg;
-		return array;
-	}
-
-	public static float[] ToFloatArray(this ReadOnlySpan<Weighted<float>> span)
-	{
-		var array = new float[span.Length];
-		for (var i = 0; i < span.Length; i++)
-			array[i] = span[i].Avg;
+			array[i] = float.CreateTruncating(span[i].Avg);
 		return array;
 	}
 }
