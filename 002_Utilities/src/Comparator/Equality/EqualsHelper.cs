@@ -175,15 +175,22 @@ public abstract class EqualsHelper
         // Counts occurrences so duplicates must match in number: [a, a, b] against [a, b, b]
         // fails.
         Dictionary<object, Container<int>> counters = new Dictionary<object, Container<int>>(dictionaryEqualityComparer!);
+        int nulls = 0;
         foreach (var value in obj1)
         {
-            // Null elements are used as dictionary keys, so a null element makes Dictionary throw.
-            Container<int>.GetOrAdd(counters, value!).Item++;
+            // Null elements are counted apart, since a dictionary takes no null key.
+            if (value is null) nulls++;
+            else Container<int>.GetOrAdd(counters, value).Item++;
         }
 
         foreach (var value in obj2)
         {
-            if (!counters.TryGetValue(value!, out var counter)) return false;
+            if (value is null)
+            {
+                nulls--;
+                continue;
+            }
+            if (!counters.TryGetValue(value, out var counter)) return false;
             counter.Item--;
             // A negative count means obj2 holds more copies of a value than obj1.
             if (counter.Item < 0) return false;
@@ -195,7 +202,7 @@ public abstract class EqualsHelper
             if (counter.Item != 0) return false;
         }
 
-        return true;
+        return nulls == 0;
     }
 
     /// <summary>
@@ -211,13 +218,20 @@ public abstract class EqualsHelper
         if (equalityComparer is null) return EqualUnordered(obj1, obj2, backupComparer);
         // Same counting scheme as the untyped overload, but with a typed key comparer.
         Dictionary<T, Container<int>> counters = new Dictionary<T, Container<int>>(equalityComparer);
+        int nulls = 0;
         foreach (var value in obj1)
         {
-            Container<int>.GetOrAdd(counters, value).Item++;
+            if (value is null) nulls++;
+            else Container<int>.GetOrAdd(counters, value).Item++;
         }
 
         foreach (var value in obj2)
         {
+            if (value is null)
+            {
+                nulls--;
+                continue;
+            }
             if (!counters.TryGetValue(value, out var counter)) return false;
             counter.Item--;
             if (counter.Item < 0) return false;
@@ -228,7 +242,7 @@ public abstract class EqualsHelper
             if (counter.Item != 0) return false;
         }
 
-        return true;
+        return nulls == 0;
     }
 
     #endregion

@@ -1,0 +1,23 @@
+using System.Collections;
+using System.Runtime.CompilerServices;
+using Utilities.Collection;
+using Utilities.Common;
+using Utilities.Comparator.Equality;
+using Utilities.Comparator.Equality.EqualityComparer;
+using Utilities.Comparator.Ordering;
+using Utilities.Strings;
+using UtilitiesNative.Concurrency;
+using Xunit;
+
+namespace Utilities.Tests;
+
+public class ComparatorTests
+{
+    [Fact]
+    public void UnorderedEqualityCountsNullElements()
+    {
+        Assert.True(EqualsHelper.EqualUnordered(new object?[] { null, 1 }, new object?[] { 1, null }));
+        Assert.False(EqualsHelper.EqualUnordered(new object?[] { null, null, 1 }, new object?[] { null, 1, 1 }));
+        Assert.True(EqualsHelper.EqualUnordered(new[] { null, "a" }, new[] { "a", null }));
+    }
+}
