@@ -20,4 +20,12 @@ public class ComparatorTests
         Assert.False(EqualsHelper.EqualUnordered(new object?[] { null, null, 1 }, new object?[] { null, 1, 1 }));
         Assert.True(EqualsHelper.EqualUnordered(new[] { null, "a" }, new[] { "a", null }));
     }
+
+    [Fact]
+    public void DynamicComparersTreatTuplesByElement()
+    {
+        Assert.Equal(-1, DynamicOrdering.Default.Compare((new[] { 1, 2 }, 0), (new[] { 1, 3 }, 0)));
+        Assert.True(DynamicEqualityComparer.Default.Equals((new[] { 1 }, 2), (new[] { 1 }, 2)));
+        Assert.Equal(DynamicEqualityComparer.Default.GetHashCode((new[] { 1 }, 2)), DynamicEqualityComparer.Default.GetHashCode((new[] { 1 }, 2)));
+    }
 }

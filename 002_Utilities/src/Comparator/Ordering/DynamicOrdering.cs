@@ -79,6 +79,11 @@ public class DynamicOrdering : IComparer
         if (x is Array)
             return custom[typeof(Array)].Compare(x, y);
 
+        // Tuples are an interface, not a generic definition, so they are looked up under the
+        // ITuple key explicitly.
+        if (x is ITuple)
+            return custom[typeof(ITuple)].Compare(x, y);
+
         if (type.IsGenericType)
         {
             var genericTypeDefinition = type.GetGenericTypeDefinition();
@@ -89,8 +94,6 @@ public class DynamicOrdering : IComparer
         }
         else
         {
-            // The ITuple entry is only reached here for a type that is exactly ITuple, which a
-            // runtime type never is, so tuples normally fall through to DoCompare.
             if (custom.TryGetValue(type, out var comparer))
                 return comparer.Compare(x, y);
         }

@@ -82,6 +82,11 @@ public class DynamicEqualityComparer : IEqualityComparer
         if (x is Array)
             return custom[typeof(Array)].Equals(x, y);
 
+        // Tuples are an interface, not a generic definition, so they are looked up under the
+        // ITuple key explicitly.
+        if (x is ITuple)
+            return custom[typeof(ITuple)].Equals(x, y);
+
         var type = x.GetType();
         if (type.IsGenericType)
         {
@@ -95,8 +100,6 @@ public class DynamicEqualityComparer : IEqualityComparer
         }
         else
         {
-            // The ITuple entry is never matched for a concrete runtime type, so tuples reach
-            // Object.Equals.
             if (custom.TryGetValue(type, out var comparer))
                 return comparer.Equals(x, y);
         }
@@ -115,6 +118,9 @@ public class DynamicEqualityComparer : IEqualityComparer
         // code.
         if (obj is Array)
             return custom[typeof(Array)].GetHashCode(obj);
+
+        if (obj is ITuple)
+            return custom[typeof(ITuple)].GetHashCode(obj);
 
         var type = obj.GetType();
         if (type.IsGenericType)
