@@ -14,6 +14,19 @@ namespace Utilities.Tests;
 public class ComparatorTests
 {
     [Fact]
+    public void TupleAndPairComparersHashAsTheyCompare()
+    {
+        var pairs = new KeyValuePairEqualityComparer(StringComparer.OrdinalIgnoreCase);
+        Assert.True(pairs.Equals(KeyValuePair.Create("a", "b"), KeyValuePair.Create("A", "B")));
+        Assert.Equal(pairs.GetHashCode(KeyValuePair.Create("a", "b")), pairs.GetHashCode(KeyValuePair.Create("A", "B")));
+
+        var tuples = new ValueTupleEqualityComparer(StringComparer.OrdinalIgnoreCase);
+        Assert.Single(new HashSet<ITuple>(tuples) { ("a", "b"), ("A", "B") });
+        Assert.True(((IEqualityComparer)tuples).Equals(null, null));
+        Assert.False(((IEqualityComparer)tuples).Equals(("a", "b"), null));
+    }
+
+    [Fact]
     public void UnorderedEqualityCountsNullElements()
     {
         Assert.True(EqualsHelper.EqualUnordered(new object?[] { null, 1 }, new object?[] { 1, null }));

@@ -31,8 +31,8 @@ public class KeyValuePairEqualityComparer : IEqualityComparer
     public int GetHashCode(object? obj)
     {
         var (key, value) = Deconstruct(obj);
-        // The key and value are boxed into a ValueTuple and hashed by the underlying comparer.
-        return underlyingComparer.GetHashCode((key, value)!);
+        // The key and value are each hashed by the underlying comparer, as Equals compares them.
+        return EqualsHelper.GetHashCodeTuple((key, value), underlyingComparer);
     }
 
     private static (object? Key, object? Value) Deconstruct(object? pair)

@@ -13,6 +13,8 @@ public class ValueTupleEqualityComparer(IEqualityComparer underlyingComparer) : 
 
 	public bool Equals(ITuple x, ITuple y)
 	{
+		if (x is null || y is null)
+			return x == y;
 		if (x.Length != y.Length)
 			return false;
 
@@ -27,9 +29,8 @@ public class ValueTupleEqualityComparer(IEqualityComparer underlyingComparer) : 
 
 	public int GetHashCode(ITuple obj)
     {
-		// The hash ignores the underlying comparer, so that comparer must never treat as equal two
-		// items whose default hashes differ.
-		return EqualsHelper.GetHashCodeTuple(obj, null);
+		// Items are hashed by the underlying comparer, as Equals compares them.
+		return EqualsHelper.GetHashCodeTuple(obj, underlyingComparer);
 	}
 
 	public bool Equals(object? x, object? y)
