@@ -14,6 +14,14 @@ namespace Utilities.Tests;
 public class ComparatorTests
 {
     [Fact]
+    public void EmptyOptionalsSortAsEqual()
+    {
+        var list = new List<Optional<string>> { Optional<string>.Of("b"), Optional<string>.Empty, Optional<string>.Empty, Optional<string>.Of("a") };
+        list.Sort();
+        Assert.Equal(new[] { "<<empty>>", "<<empty>>", "a", "b" }, list.Select(o => o.ToString()));
+    }
+
+    [Fact]
     public void TupleAndPairComparersHashAsTheyCompare()
     {
         var pairs = new KeyValuePairEqualityComparer(StringComparer.OrdinalIgnoreCase);

@@ -114,7 +114,7 @@ public readonly struct Optional<T> : IEnumerable<T> , IComparable<Optional<T>>, 
     public int CompareTo(Optional<T> other)
     {
         int result = HasValue.CompareTo(other.HasValue);
-        if (result != 0) return result;
+        if (result != 0 || !HasValue) return result;
 
         // Prefers the typed comparison, then the non-generic one, and throws if the value has
         // neither.
