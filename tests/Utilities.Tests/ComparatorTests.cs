@@ -22,6 +22,15 @@ public class ComparatorTests
     }
 
     [Fact]
+    public void SingleLocalWithoutLambdaUsesParameterlessConstructor()
+    {
+        var local = new SingleLocal<List<int>>();
+        Assert.Empty(local.Value);
+        local.Clear();
+        Assert.Empty(local.Value);
+    }
+
+    [Fact]
     public void TupleAndPairComparersHashAsTheyCompare()
     {
         var pairs = new KeyValuePairEqualityComparer(StringComparer.OrdinalIgnoreCase);

@@ -17,9 +17,9 @@ public class SingleLocal<T>
     /// <summary>
     /// A null lambda makes Lazy use T's parameterless constructor.
     /// </summary>
-    public SingleLocal(Func<T>? lambda = null) => lazy = new Lazy<T>(this.lambda = lambda);
+    public SingleLocal(Func<T>? lambda = null) => lazy = (this.lambda = lambda) == null ? new Lazy<T>() : new Lazy<T>(lambda);
 
-    public void Clear() => lazy = new Lazy<T>(lambda);
+    public void Clear() => lazy = lambda == null ? new Lazy<T>() : new Lazy<T>(lambda);
 
     public override string ToString() => ToStringHelper.Create(this).ToString();
 }
