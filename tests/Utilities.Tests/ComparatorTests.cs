@@ -58,4 +58,11 @@ public class ComparatorTests
         Assert.True(DynamicEqualityComparer.Default.Equals((new[] { 1 }, 2), (new[] { 1 }, 2)));
         Assert.Equal(DynamicEqualityComparer.Default.GetHashCode((new[] { 1 }, 2)), DynamicEqualityComparer.Default.GetHashCode((new[] { 1 }, 2)));
     }
+
+    [Fact]
+    public void LogGraphScalesFromSmallestPositivePoint()
+    {
+        var rows = PseudoGraph.Draw(new[] { 0.0, 10, 100 }, height: 4, logMode: true).Split(System.Environment.NewLine);
+        Assert.Equal("  *", rows[0][..3]);
+    }
 }

@@ -14,7 +14,8 @@ public class PseudoGraph
         var preparedValues = points.Select(p => logMode ? (p <= 0 ? -1000 : Math.Log10(p)) : p).ToArray();
 
         max ??= preparedValues.Max();
-        min ??= preparedValues.Min();
+        // The -1000 stand-ins are left out of the minimum, so they do not flatten the real points.
+        min ??= preparedValues.Where(p => !logMode || p > -1000).DefaultIfEmpty(-1000).Min();
 
         var span = max.Value - min.Value;
         // A tiny span keeps a flat series from dividing by zero.
