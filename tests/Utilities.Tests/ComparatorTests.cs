@@ -65,4 +65,12 @@ public class ComparatorTests
         var rows = PseudoGraph.Draw(new[] { 0.0, 10, 100 }, height: 4, logMode: true).Split(System.Environment.NewLine);
         Assert.Equal("  *", rows[0][..3]);
     }
+
+    [Fact]
+    public async Task ParallelResultsRethrowWorkerFailure()
+    {
+        var results = new[] { 1, 2, 3 }.ForEachParallelAsync(i => i == 2 ? throw new InvalidOperationException("item 2") : Task.FromResult(i));
+        var e = await Assert.ThrowsAsync<InvalidOperationException>(() => Concurrent.ToArrayAsync(results));
+        Assert.Equal("item 2", e.Message);
+    }
 }

@@ -239,7 +239,7 @@ public static class Concurrent
             // Every result is written into channelOut before anything is yielded. The channel is
             // bounded to list.Count, so workers never block on a full channel. The caller sees no
             // results until all actions have finished.
-            await Task.WhenAll(tasks).ContinueWith(_ => channelOut.Writer.Complete(), cancellationToken);
+            await Task.WhenAll(tasks).ContinueWith(t => { channelOut.Writer.Complete(); return t; }, cancellationToken).Unwrap();
         }
         catch (AggregateException e)
         {
