@@ -88,9 +88,9 @@ public static class Concurrent
         }
         catch (Exception e)
         {
-            // The IsUncatchable result is ignored here, so every exception ends in a default
-            // return.
-            e.IsUncatchable();
+            // Exceptions that IsUncatchable flags are rethrown; all others end in a default return.
+            if (e.IsUncatchable())
+                throw;
         }
 
         // Reached only when the task failed. For value types, default cannot be told apart from a
