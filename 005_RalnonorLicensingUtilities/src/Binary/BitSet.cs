@@ -154,7 +154,7 @@ public class BitSet : IEnumerable<int>
 
         var from = Locate(indexFrom);
         // The exclusive end is located too, so an end exactly at a word boundary points one word
-        // past the last touched word, and that word must exist in Content.
+        // past the last touched word, which may lie past the end of Content.
         var to = Locate(indexToExc);
 
         if (from.arrayIndex == to.arrayIndex)
@@ -169,8 +169,9 @@ public class BitSet : IEnumerable<int>
             // bit and every higher bit in the first word.
             Content[from.arrayIndex] |= ulong.MaxValue - from.bitMask + 1;
             // End mask minus one sets every bit below the exclusive end in the last word; it is 0
-            // when the end falls on a word boundary.
-            Content[to.arrayIndex] |= to.bitMask - 1;
+            // when the end falls on a word boundary, so that word is not touched.
+            if (to.bitMask != 1)
+                Content[to.arrayIndex] |= to.bitMask - 1;
 
             for (var i = from.arrayIndex + 1; i < to.arrayIndex; i++)
                 Content[i] = ulong.MaxValue;
@@ -202,7 +203,8 @@ public class BitSet : IEnumerable<int>
         else
         {
             Content[from.arrayIndex] &= ~(ulong.MaxValue - from.bitMask + 1);
-            Content[to.arrayIndex] &= ~(to.bitMask - 1);
+            if (to.bitMask != 1)
+                Content[to.arrayIndex] &= ~(to.bitMask - 1);
 
             for (var i = from.arrayIndex + 1; i < to.arrayIndex; i++)
                 Content[i] = 0;
@@ -664,7 +666,8 @@ public class BitSet : IEnumerable<int>
             else
             {
                 Content[from.arrayIndex] |= ulong.MaxValue - from.bitMask + 1;
-                Content[to.arrayIndex] |= to.bitMask - 1;
+                if (to.bitMask != 1)
+                    Content[to.arrayIndex] |= to.bitMask - 1;
 
                 for (var i = from.arrayIndex + 1; i < to.arrayIndex; i++)
                     Content[i] = ulong.MaxValue;
@@ -691,7 +694,8 @@ public class BitSet : IEnumerable<int>
             else
             {
                 Content[from.arrayIndex] &= ~(ulong.MaxValue - from.bitMask + 1);
-                Content[to.arrayIndex] &= ~(to.bitMask - 1);
+                if (to.bitMask != 1)
+                    Content[to.arrayIndex] &= ~(to.bitMask - 1);
 
                 for (var i = from.arrayIndex + 1; i < to.arrayIndex; i++)
                     Content[i] = 0;
