@@ -65,7 +65,7 @@ namespace Ralnonor.Licensing.Utilities.Collection
             return Equals((CountingSet<T>)obj);
         }
 
-        public override int GetHashCode() => ((content != null ? content.GetHashCode() : 0) * 397) ^ (keys != null ? keys.GetHashCode() : 0);
+        public override int GetHashCode() => EqualsHelper.GetHashCodeSingle(content);
 
         /// <summary>
         /// Enumeration follows the dictionary rather than keys, so its order is not guaranteed to
