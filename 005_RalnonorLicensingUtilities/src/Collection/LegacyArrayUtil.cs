@@ -77,7 +77,7 @@ namespace Ralnonor.Licensing.Utilities.Collection
 
         public static string ToStringCode<T>(this T[][][] source) => source == null
             ? "null"
-            : $@"new {typeof(T).Name}[][] {Environment.NewLine}{{{source.Select(i => i.ToStringCode()).ToStringJoin(", " + Environment.NewLine)}{Environment.NewLine}}}";
+            : $@"new {typeof(T).Name}[][][] {Environment.NewLine}{{{source.Select(i => i.ToStringCode()).ToStringJoin(", " + Environment.NewLine)}{Environment.NewLine}}}";
 
         public static string ToStringCode<T>(this T[][] source) => source == null
             ? "null"
