@@ -1,4 +1,4 @@
-using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 
 namespace Ralnonor.Licensing.Utilities.Collection;
 
@@ -11,9 +11,9 @@ public static class MultidimensionalArrayUtil
   public static T[] ToArray<T> (this T[,] array)
   {
     T[] result = new T[array.Length];
-    // BlockCopy counts bytes and accepts only primitive element types; Marshal.SizeOf gives the
-    // byte width, e.g. 6 ints copy 24 bytes.
-    Buffer.BlockCopy (array, 0, result, 0, array.Length * Marshal.SizeOf <T> ());
+    // BlockCopy counts bytes and accepts only primitive element types; Unsafe.SizeOf gives the
+    // managed byte width, e.g. 6 ints copy 24 bytes.
+    Buffer.BlockCopy (array, 0, result, 0, array.Length * Unsafe.SizeOf <T> ());
     return result;
   }
 
@@ -32,7 +32,7 @@ public static class MultidimensionalArrayUtil
   /// </summary>
   public static T[] Row<T> (this T[,] array, int index)
   {
-    int sizeOfT = Marshal.SizeOf <T> ();
+    int sizeOfT = Unsafe.SizeOf <T> ();
     int length = array.GetLength (1);
     T[] result = new T[length];
     Buffer.BlockCopy (array, index * length * sizeOfT, result, 0, length * sizeOfT);
