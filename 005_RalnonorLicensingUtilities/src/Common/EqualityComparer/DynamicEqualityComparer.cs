@@ -26,8 +26,8 @@ public class DynamicEqualityComparer : IEqualityComparer
         KeyValuePairEqualityComparer = new KeyValuePairEqualityComparer(underlyingComparer);
         ValueTupleEqualityComparer = new ValueTupleEqualityComparer(underlyingComparer);
         
-        // Keys are generic type definitions (or Array) because lookup uses
-        // GetGenericTypeDefinition; closed generic types never match directly.
+        // Keys are generic type definitions (or Array and ITuple, matched by their own branches)
+        // because lookup uses GetGenericTypeDefinition; closed generic types never match directly.
         custom = new Dictionary<Type, IEqualityComparer>
         {
             [typeof(Array)] = EnumerableEqualityComparer,
@@ -60,6 +60,12 @@ public class DynamicEqualityComparer : IEqualityComparer
         {
             return custom[typeof(Array)].Equals(x, y);
         }
+
+        // Tuples are matched by interface, since no tuple's generic definition is ITuple itself.
+        if (x is ITuple)
+        {
+            return custom[typeof(ITuple)].Equals(x, y);
+        }
         
         Type type = x.GetType();
         if (type.IsGenericType)
@@ -89,6 +95,11 @@ public class DynamicEqualityComparer : IEqualityComparer
         if (obj is Array)
         {
             return custom[typeof(Array)].GetHashCode(obj);
+        }
+
+        if (obj is ITuple)
+        {
+            return custom[typeof(ITuple)].GetHashCode(obj);
         }
         
         Type type = obj.GetType();

@@ -42,6 +42,8 @@ public class DynamicOrdering : IComparer
 		// Arrays are checked first because Array types are not generic and do not match their own
 		// type key.
 		if (x is Array) return custom[typeof(Array)].Compare(x, y);
+		// Tuples likewise, since no tuple's generic definition is the ITuple key.
+		if (x is ITuple) return custom[typeof(ITuple)].Compare(x, y);
 
 		var typeX = x.GetType();
 		if (typeX.IsGenericType)
