@@ -35,8 +35,8 @@ public class ValueTupleEqualityComparer : IEqualityComparer, IEqualityComparer<I
         
     public int GetHashCode(ITuple obj)
     {
-        // The hash does not use the underlying comparer, while Equals does.
-        return EqualsHelper.GetHashCodeTuple(obj);
+        // The hash uses the underlying comparer, as Equals does.
+        return EqualsHelper.GetHashCodeTuple(obj, underlyingComparer);
     }
 
     public new bool Equals(object x, object y)
