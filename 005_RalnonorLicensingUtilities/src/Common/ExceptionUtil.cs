@@ -101,14 +101,13 @@ public static class ExceptionUtil
     }
 
     /// <summary>
-    /// Uses the empty-string key, so adding a second message to the same exception makes Data.Add
-    /// throw on the duplicate key.
+    /// Uses the empty-string key, so a second message to the same exception replaces the first.
     /// </summary>
     private static void DoAddMessage(Exception exception, string message)
     {
         if (!string.IsNullOrEmpty(message))
         {
-            exception.Data.Add("", message);
+            exception.Data[""] = message;
         }
     }
 
@@ -120,7 +119,7 @@ public static class ExceptionUtil
         }
         if (!string.IsNullOrEmpty(message))
         {
-            exception.Data.Add("", message);
+            exception.Data[""] = message;
         }
         return ExceptionDispatchInfo.Capture(exception);
     }
