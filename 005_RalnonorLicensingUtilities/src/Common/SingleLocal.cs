@@ -10,7 +10,7 @@ public class SingleLocal<T>(Func<T?>? lambda = null)
 {
 	private readonly Func<T?>? lambda = lambda;
 
-	private Lazy<T?> lazy = new(lambda);
+	private Lazy<T?> lazy = lambda == null ? new() : new(lambda);
 
 	public T? Value => lazy.Value;
 
@@ -19,6 +19,6 @@ public class SingleLocal<T>(Func<T?>? lambda = null)
 	/// <summary>
 	/// Swaps in a new Lazy, so a read already under way keeps the old instance.
 	/// </summary>
-	public void Clear() => lazy = new(lambda);
+	public void Clear() => lazy = lambda == null ? new() : new(lambda);
 	public override string ToString() => ToStringHelper.Create(this).ToString();
 }
