@@ -51,7 +51,7 @@ public readonly partial struct Weighted<T>
 	}
 
 	/// O(Increase Weight)
-	public Weighted<T> Increase(T value) => new(Sum * value, Weight + value);
+	public Weighted<T> Increase(T value) => new(Sum + Avg * value, Weight + value);
 	#endregion
 
 	#region comparison logics
