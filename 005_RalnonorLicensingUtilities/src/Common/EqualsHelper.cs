@@ -72,6 +72,7 @@ public abstract class EqualsHelper
 		}
 		IEnumerator enumerator = obj1.GetEnumerator();
 		IEnumerator enumerator2 = obj2.GetEnumerator();
+		using IDisposable disposable = enumerator as IDisposable, disposable2 = enumerator2 as IDisposable;
 		bool hasFirst;
 		bool hasSecond;
 		do
@@ -162,6 +163,10 @@ public abstract class EqualsHelper
 
 	public static bool EqualEnumerable<T>(IEnumerable<T>? obj1, IEnumerable<T>? obj2, IEqualityComparer<T>? equalityComparer = null)
 	{
+		if (obj1 == null || obj2 == null)
+		{
+			return obj1 == null && obj2 == null;
+		}
 		if (equalityComparer == null)
 		{
 			equalityComparer = SmartComparers<T>.EqualityComparer;
@@ -180,13 +185,16 @@ public abstract class EqualsHelper
 	{
 		// Keys are compared with the chosen comparer, so items it treats as equal share one count.
 		Dictionary<object, Container<int>> dictionary = new Dictionary<object, Container<int>>(new EqualityComparerWrapper<object>(equalityComparer ?? dynamicComparer));
+		// A dictionary takes no null key, so null items are counted in a box of their own.
+		Container<int> nullCount = new Container<int>();
 		foreach (object item in obj1)
 		{
-			Container<int>.GetOrAdd(dictionary, item).Item++;
+			(item == null ? nullCount : Container<int>.GetOrAdd(dictionary, item)).Item++;
 		}
 		foreach (object item2 in obj2)
 		{
-			if (!dictionary.TryGetValue(item2, out var value))
+			Container<int> value = nullCount;
+			if (item2 != null && !dictionary.TryGetValue(item2, out value))
 			{
 				return false;
 			}
@@ -198,7 +206,7 @@ public abstract class EqualsHelper
 			}
 		}
 		// A leftover positive count means obj1 had items that obj2 never matched.
-		foreach (Container<int> value2 in dictionary.Values)
+		foreach (Container<int> value2 in dictionary.Values.Append(nullCount))
 		{
 			if (value2.Item != 0)
 			{
@@ -219,13 +227,15 @@ public abstract class EqualsHelper
 			return EqualUnordered((IEnumerable)obj1, (IEnumerable)obj2, null);
 		}
 		Dictionary<T, Container<int>> dictionary = new Dictionary<T, Container<int>>(equalityComparer);
+		Container<int> nullCount = new Container<int>();
 		foreach (T item in obj1)
 		{
-			Container<int>.GetOrAdd(dictionary, item).Item++;
+			(item == null ? nullCount : Container<int>.GetOrAdd(dictionary, item)).Item++;
 		}
 		foreach (T item2 in obj2)
 		{
-			if (!dictionary.TryGetValue(item2, out var value))
+			Container<int> value = nullCount;
+			if (item2 != null && !dictionary.TryGetValue(item2, out value))
 			{
 				return false;
 			}
@@ -235,7 +245,7 @@ public abstract class EqualsHelper
 				return false;
 			}
 		}
-		foreach (Container<int> value2 in dictionary.Values)
+		foreach (Container<int> value2 in dictionary.Values.Append(nullCount))
 		{
 			if (value2.Item != 0)
 			{
