@@ -29,7 +29,7 @@ public readonly struct JsonDeserializer {
 	}
 
 	public JsonDeserializer GetChild(string name) {
-		return GetByValue<JsonDeserializer>(name, v => new JsonDeserializer(v));
+		return GetByNode<JsonDeserializer>(name, v => new JsonDeserializer(v));
 	}
 
 	public Dictionary<string, T> GetDictionary<T>(string name, Func<JsonDeserializer, T> valueFunc) {
