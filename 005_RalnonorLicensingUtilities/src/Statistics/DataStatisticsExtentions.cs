@@ -37,11 +37,11 @@ public static class DataStatisticsExtentions
                 foreach (var pair in array)
                 {
                     var newSum = sum + pair.count;
-                    // The pair that crosses the upper bound contributes only the units below it,
-                    // and everything after is dropped.
+                    // The pair that crosses the upper bound contributes only the units below it
+                    // (and above the lower bound), and everything after is dropped.
                     if (newSum > before)
                     {
-                        list.Add((pair.value, before - sum));
+                        list.Add((pair.value, before - Math.Max(sum, after)));
                         break;
                     }
 
