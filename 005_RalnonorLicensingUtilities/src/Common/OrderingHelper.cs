@@ -58,6 +58,7 @@ public abstract class OrderingHelper
         }
         IEnumerator enumerator = obj1!.GetEnumerator();
         IEnumerator enumerator2 = obj2!.GetEnumerator();
+        using IDisposable disposable = enumerator as IDisposable, disposable2 = enumerator2 as IDisposable;
         int num;
         do
         {
