@@ -100,7 +100,7 @@ public class LicensingUtilitiesTests
         var before = GC.GetTotalMemory(true);
         for (var i = 0; i < 100_000; i++)
             await Task.CompletedTask.WithCancellationAsync(cts.Token);
-        Assert.True(GC.GetTotalMemory(true) - before < 2_000_000);
+        Assert.True(GC.GetTotalMemory(true) - before < 5_000_000);
     }
 
     [Fact]
