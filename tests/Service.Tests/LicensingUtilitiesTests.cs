@@ -6,6 +6,7 @@ using Ralnonor.Licensing.Utilities.Common.Ordering;
 using Ralnonor.Licensing.Utilities.Common.Weight;
 using Ralnonor.Licensing.Utilities.Concurrency;
 using Ralnonor.Licensing.Utilities.Json;
+using Ralnonor.Licensing.Utilities.Strings;
 
 namespace Service.Tests;
 
@@ -43,6 +44,10 @@ public class LicensingUtilitiesTests
         var ignoreCase = new ValueTupleEqualityComparer(StringComparer.OrdinalIgnoreCase);
         Assert.True(ignoreCase.Equals(("A", "b"), ("a", "B")));
         Assert.Equal(ignoreCase.GetHashCode(("A", "b")), ignoreCase.GetHashCode(("a", "B")));
+        Assert.True(ignoreCase.Equals((object)null!, null!));
+        Assert.False(ignoreCase.Equals(("a", "b"), (object)null!));
+        var pairs = new KeyValuePairEqualityComparer(StringComparer.OrdinalIgnoreCase);
+        Assert.Equal(pairs.GetHashCode(KeyValuePair.Create("A", "b")), pairs.GetHashCode(KeyValuePair.Create("a", "B")));
 
         Assert.True(DynamicOrdering.Default.Compare((new List<int> { 1, 2 }, 5), (new List<int> { 1, 3 }, 0)) < 0);
     }
@@ -101,6 +106,13 @@ public class LicensingUtilitiesTests
         for (var i = 0; i < 100_000; i++)
             await Task.CompletedTask.WithCancellationAsync(cts.Token);
         Assert.True(GC.GetTotalMemory(true) - before < 5_000_000);
+    }
+
+    [Fact]
+    public void LogGraphScalesFromSmallestPositivePoint()
+    {
+        var rows = PseudoGraph.Draw([0.0, 10, 100], height: 4, logMode: true).Split(Environment.NewLine);
+        Assert.Equal("  *", rows[0][..3]);
     }
 
     [Fact]

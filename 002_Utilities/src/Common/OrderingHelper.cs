@@ -91,6 +91,7 @@ public abstract class OrderingHelper
 
         IEnumerator enumerator1 = obj1.GetEnumerator();
         IEnumerator enumerator2 = obj2.GetEnumerator();
+        using IDisposable? disposable1 = enumerator1 as IDisposable, disposable2 = enumerator2 as IDisposable;
 
         while (true)
         {

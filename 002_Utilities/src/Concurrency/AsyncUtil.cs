@@ -36,7 +36,7 @@ public static class AsyncUtil {
 		await task;
 	}
 
-	public static async Task WithTimeoutAsync<T>(this Func<CancellationToken, Task<T>> taskLambda, int durationMs) {
+	public static async Task<T> WithTimeoutAsync<T>(this Func<CancellationToken, Task<T>> taskLambda, int durationMs) {
 		var cts = new CancellationTokenSource();
 		var task = taskLambda(cts.Token);
 		// Here the delay shares the token, so a lambda that cancels the source itself also ends
@@ -46,7 +46,7 @@ public static class AsyncUtil {
 			throw new TimeoutException($"Task did not complete for {durationMs} ms");
 		}
 
-		await task;
+		return await task;
 	}
 
 	public static async Task WithTimeoutAsync(this Task task, int durationMs, Action? onCancel = null) {
@@ -79,8 +79,10 @@ public static class AsyncUtil {
 
 	public static async Task WithCancellationAsync(this Task task, CancellationToken cancellationToken) {
 		// Throws OperationCanceledException if the token wins. The underlying task is left
-		// running.
-		if (task != await Task.WhenAny(task, cancellationToken.WhenCancelledAsync())) {
+		// running. The wait registers on a linked source, whose disposal unregisters it from the
+		// caller's token.
+		using var linked = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+		if (task != await Task.WhenAny(task, linked.Token.WhenCancelledAsync())) {
 			cancellationToken.ThrowIfCancellationRequested();
 		}
 
@@ -88,7 +90,8 @@ public static class AsyncUtil {
 	}
 
 	public static async Task<T> WithCancellationAsync<T>(this Task<T> task, CancellationToken cancellationToken) {
-		if (task != await Task.WhenAny(task, cancellationToken.WhenCancelledAsync())) {
+		using var linked = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+		if (task != await Task.WhenAny(task, linked.Token.WhenCancelledAsync())) {
 			cancellationToken.ThrowIfCancellationRequested();
 		}
 

@@ -18,8 +18,8 @@ public class PseudoGraph
         Func<double, string> toString = null
     )
     {
-        // In log mode, non-positive points map to -1000 instead of failing in Log10, so a single
-        // one pulls the minimum far down.
+        // In log mode, non-positive points map to -1000 instead of failing in Log10; they are
+        // left out of the minimum, so they do not flatten the real points.
         double GetY(double p) => logMode ? p <= 0 ? -1000 : Math.Log10(p) : p;
 
         if (points.IsNullOrEmpty())
@@ -28,7 +28,7 @@ public class PseudoGraph
         var items = points.Select(GetY).ToArray();
 
         var maxVal = max ?? items.Max();
-        var minVal = min ?? items.Min();
+        var minVal = min ?? items.Where(p => !logMode || p > -1000).DefaultIfEmpty(-1000).Min();
         var dist = maxVal - minVal;
 
         // A flat series would divide by zero below. A tiny span keeps every bar at zero height

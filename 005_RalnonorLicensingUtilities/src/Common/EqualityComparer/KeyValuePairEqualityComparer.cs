@@ -27,9 +27,8 @@ public class KeyValuePairEqualityComparer : IEqualityComparer
     {
         (object objKey, object objValue) = Deconstruct(obj);
 
-        // Hashes the pair as a value tuple, so the underlying comparer must handle ITuple for the
-        // hash to follow content.
-        return underlyingComparer.GetHashCode((objKey, objValue));
+        // The key and value are each hashed by the underlying comparer, as Equals compares them.
+        return EqualsHelper.GetHashCodeTuple((objKey, objValue), underlyingComparer);
     }
 
     private static (object key, object value) Deconstruct(object pair)

@@ -17,6 +17,10 @@ public class ValueTupleEqualityComparer : IEqualityComparer, IEqualityComparer<I
     /// </summary>
     public bool Equals(ITuple x, ITuple y)
     {
+        if (x == null || y == null)
+        {
+            return x == y;
+        }
         if (x.Length != y.Length)
         {
             return false;
