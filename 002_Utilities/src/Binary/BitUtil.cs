@@ -275,8 +275,8 @@ namespace Utilities.Binary
             if (iFrom == iTo)
             {
                 // Within one word, bitTo - bitFrom sets exactly bits from..to-1. If indexToExc
-                // lands on the next word's bit 0, iTo differs, and the else branch then ORs in
-                // bitTo - 1 = 0 there.
+                // lands on the next word's bit 0, iTo differs, and the else branch leaves that
+                // word untouched.
                 Content[iFrom] |= bitTo - bitFrom;
             }
             else
@@ -284,10 +284,9 @@ namespace Utilities.Binary
                 // ulong.MaxValue - bitFrom + 1 equals -bitFrom, which sets bitFrom and every
                 // higher bit in the first word.
                 Content[iFrom] |= ulong.MaxValue - bitFrom + 1;
-                // Sets the bits below the exclusive end in the last word. Locate(indexToExc) must
-                // still address a word inside Content, so indexToExc at the very end of the array
-                // throws even though nothing would be set there.
-                Content[iTo] |= bitTo - 1;
+                // Sets the bits below the exclusive end in the last word. When indexToExc is bit 0
+                // of a word there is nothing to set, and that word may lie past the end of Content.
+                if (bitTo > 1) Content[iTo] |= bitTo - 1;
                 for (var i = iFrom + 1; i < iTo; i++)
                 {
                     Content[i] = ulong.MaxValue;
@@ -313,7 +312,7 @@ namespace Utilities.Binary
             else
             {
                 Content[iFrom] &= ~(ulong.MaxValue - bitFrom + 1);
-                Content[iTo] &= ~(bitTo - 1);
+                if (bitTo > 1) Content[iTo] &= ~(bitTo - 1);
                 for (var i = iFrom + 1; i < iTo; i++)
                 {
                     Content[i] = 0;
@@ -800,7 +799,7 @@ namespace Utilities.Binary
                 else
                 {
                     Content[iFrom] |= ulong.MaxValue - bitFrom + 1;
-                    Content[iTo] |= bitTo - 1;
+                    if (bitTo > 1) Content[iTo] |= bitTo - 1;
                     for (var i = iFrom + 1; i < iTo; i++)
                     {
                         Content[i] = ulong.MaxValue;
@@ -826,7 +825,7 @@ namespace Utilities.Binary
                 else
                 {
                     Content[iFrom] &= ~(ulong.MaxValue - bitFrom + 1);
-                    Content[iTo] &= ~(bitTo - 1);
+                    if (bitTo > 1) Content[iTo] &= ~(bitTo - 1);
                     for (var i = iFrom + 1; i < iTo; i++)
                     {
                         Content[i] = 0;
@@ -1130,10 +1129,10 @@ namespace Utilities.Binary
             public void Add(int index) => content |= 1UL << index;
             /// <summary>
             /// Mask of bits [indexFrom, indexToExc). For example, 2..5 gives 32 - 4 = 28, which is
-            /// bits 2, 3 and 4. Shift counts are taken mod 64, so indexToExc of 64 gives 1 and the
-            /// range does not reach bit 63.
+            /// bits 2, 3 and 4. Shift counts are taken mod 64, so indexToExc of 64 uses 0 (2^64
+            /// wrapped) rather than the shift, and the range reaches bit 63.
             /// </summary>
-            public void Add(int indexFrom, int indexToExc) => content |= (1UL << indexToExc) - (1UL << indexFrom);
+            public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < 64 ? 1UL << indexToExc : 0) - (1UL << indexFrom);
 
             public void AddAll(in BitSet.Struct set) => Or(set);
             public void AddAll(IEnumerable<int> values)
