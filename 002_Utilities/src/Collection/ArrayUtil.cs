@@ -255,11 +255,11 @@ public static class ArrayUtil
         => immutableArray.IsDefault || immutableArray.IsEmpty ? null : immutableArray.ToArray();
     public static T[]? ToArrayOrNull<T>(this IEnumerable<T>? enumerable)
     {
-        var array = enumerable.ToArray();
+        var array = enumerable?.ToArray();
         return array.IsNullOrEmpty() ? null : array;
     }
-    public static T? ToSingleOrDefault<T>(this IEnumerable<T>? enumerable, Func<T, bool>? filter = null) => filter != null ? enumerable.Single(filter.Invoke) : enumerable.Single();
-    public static T? ToFirstOrDefault<T>(this IEnumerable<T>? enumerable, Func<T, bool>? filter = null) => filter != null ? enumerable.First(filter.Invoke) : enumerable.First();
+    public static T? ToSingleOrDefault<T>(this IEnumerable<T>? enumerable, Func<T, bool>? filter = null) => filter != null ? enumerable.SingleOrDefault(filter.Invoke) : enumerable.SingleOrDefault();
+    public static T? ToFirstOrDefault<T>(this IEnumerable<T>? enumerable, Func<T, bool>? filter = null) => filter != null ? enumerable.FirstOrDefault(filter.Invoke) : enumerable.FirstOrDefault();
     /// <summary>
     /// With no predicate this returns 0 for any non-empty sequence; -1 means no match.
     /// </summary>
