@@ -72,7 +72,7 @@ public class CountingSet<T> : IReadOnlyList<(T Item, int Count)>
     protected bool Equals(CountingSet<T> other)
     {
         // Equality looks only at the item-to-count mapping, not at insertion order.
-        return EqualsHelper.Create().Compare(content, other.content).Result;
+        return content.Count == other.content.Count && content.All(pair => other.content.TryGetValue(pair.Key, out var count) && count == pair.Value);
     }
 
     public override bool Equals(object? obj)
@@ -85,7 +85,7 @@ public class CountingSet<T> : IReadOnlyList<(T Item, int Count)>
 
     public override int GetHashCode()
     {
-        return (content != null ? content.GetHashCode() : 0) * 397 ^ (keys != null ? keys.GetHashCode() : 0);
+        return content.Aggregate(0, (hash, pair) => hash ^ HashCode.Combine(pair.Key, pair.Value));
     }
 
     /// <summary>
