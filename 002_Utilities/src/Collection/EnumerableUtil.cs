@@ -18,7 +18,7 @@ public static class EnumerableUtil
             Precondition.Preconditions.True(delta.Add(item), "delta.Add(item)");
         }
 
-        foreach (var item in second)
+        foreach (var item in second.Distinct())
         {
             // An item already present from first is dropped, since it is in both.
             if (!delta.Add(item))
