@@ -90,7 +90,7 @@ public static class LegacyArrayUtil
         if (source is null) return "null";
 
         var nl = System.Environment.NewLine;
-        return $"new {typeof(T).Name}[][] {nl}" +
+        return $"new {typeof(T).Name}[][][] {nl}" +
                $"{{" +
                $"{source.Select(i => i.ToStringCode()).ToStringJoin(", " + nl)}" +
                $"{nl}}}";
@@ -169,7 +169,7 @@ public static class LegacyArrayUtil
             // Grow by doubling until the index fits, e.g. length 16 and index 40 gives 64.
             if (index >= array.Length)
             {
-                var size = array.Length;
+                var size = Math.Max(array.Length, 1);
                 while (index >= size) size *= 2;
 
                 var array2 = new TElement[size];
@@ -309,7 +309,7 @@ public static class LegacyArrayUtil
     {
         // Rotates left by count, e.g. count 1 on [a, b, c] gives [b, c, a]; an empty list makes
         // the modulo divide by zero.
-        var normalized = count % list.Count;
+        var normalized = (count % list.Count + list.Count) % list.Count;
         if (normalized == 0) return list;
 
         return list.Skip(normalized).Concat(list.Take(normalized));
