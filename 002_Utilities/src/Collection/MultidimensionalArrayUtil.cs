@@ -1,4 +1,4 @@
-using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 
 namespace Utilities.Collection;
 
@@ -9,7 +9,7 @@ public static class MultidimensionalArrayUtil
         var ret = new T[array.Length];
         // Copies the whole array as raw bytes in row-major order; Buffer.BlockCopy accepts only
         // arrays of primitive types.
-        Buffer.BlockCopy(array, 0, ret, 0, array.Length * Marshal.SizeOf<T>());
+        Buffer.BlockCopy(array, 0, ret, 0, array.Length * Unsafe.SizeOf<T>());
         return ret;
     }
 
@@ -31,7 +31,7 @@ public static class MultidimensionalArrayUtil
     /// </summary>
     public static T[] Row<T>(this T[,] array, int index)
     {
-        var size = Marshal.SizeOf<T>();
+        var size = Unsafe.SizeOf<T>();
 
         var width = array.GetLength(1);
 
