@@ -54,14 +54,16 @@ public static class MemoryMetricsService
     public static MemoryMetrics GetWindowsMetricsNative()
     {
         GCMemoryInfo memoryInfo = GC.GetGCMemoryInfo();
-        float committedBytes = new PerformanceCounter("Memory", "Committed Bytes").NextValue();
+        using var committedCounter = new PerformanceCounter("Memory", "Committed Bytes");
+        using var availableCounter = new PerformanceCounter("Memory", "Available Bytes");
+        float committedBytes = committedCounter.NextValue();
         long currentProcessUsed = System.Environment.WorkingSet;
         return new()
         {
             Total = Convert(memoryInfo.TotalAvailableMemoryBytes),
             CurrentProcessUsed = Convert(currentProcessUsed),
             OtherUsed = Convert(committedBytes - currentProcessUsed),
-            Free = Convert(new PerformanceCounter("Memory", "Available Bytes").NextValue()),
+            Free = Convert(availableCounter.NextValue()),
             Reserve = Convert(GetReserveSize(memoryInfo)),
         };
     }
