@@ -20,6 +20,10 @@ public class LicensingUtilitiesTests
         Assert.Equal(64, bitSet.Count);
         bitSet.Remove(1, 64);
         Assert.Equal([0], bitSet);
+
+        var small = new BitSet.Struct();
+        small.Add(2, 64);
+        Assert.Equal(Enumerable.Range(2, 62), small);
     }
 
     [Fact]
@@ -29,6 +33,7 @@ public class LicensingUtilitiesTests
         Assert.Contains(CountingSet<string>.Create(["a", "b", "a"]), counts);
 
         Assert.StartsWith("new Int32[][][] ", new[] { new[] { new[] { 1 } } }.ToStringCode());
+        Assert.Equal(["x"], new[] { "x" }.ToArray(_ => 0, s => s, 0));
 
         Assert.Equal(['a', 'b', 'c', 'd'], new[,] { { 'a', 'b' }, { 'c', 'd' } }.ToArray());
         Assert.Equal([false, true], new[,] { { true, false }, { false, true } }.Row(1));

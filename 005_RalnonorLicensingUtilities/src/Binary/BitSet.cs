@@ -1007,10 +1007,10 @@ public class BitSet : IEnumerable<int>
         public void Add(int index) => content |= (ulong) 1 << index;
 
         /// <summary>
-        /// Sets the bits in the half-open range [indexFrom, indexToExc). indexToExc = 64 wraps the
-        /// shift to 1 &lt;&lt; 0, so a range reaching bit 63 is not produced.
+        /// Sets the bits in the half-open range [indexFrom, indexToExc). indexToExc = 64 uses 0 (2^64
+        /// wrapped) rather than the shift, which would wrap to 1 &lt;&lt; 0, so the range reaches bit 63.
         /// </summary>
-        public void Add(int indexFrom, int indexToExc) => content |= ((ulong) 1 << indexToExc) - ((ulong) 1 << indexFrom);
+        public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < 64 ? (ulong) 1 << indexToExc : 0) - ((ulong) 1 << indexFrom);
 
         public void AddAll(in BitSet.Struct set) => Or(set);
 

@@ -136,9 +136,9 @@ namespace Ralnonor.Licensing.Utilities.Collection
                 if (index >= array.Length)
                 {
                     //倍のサイズにしないと正しく取れないことがある
-                    var size = array.Length;
-                    // The size is doubled until the index fits, which needs a positive starting
-                    // length. For example, length 16 and index 40 grow the size to 32 and then 64.
+                    var size = Math.Max(array.Length, 1);
+                    // The size is doubled until the index fits, starting from at least 1. For
+                    // example, length 16 and index 40 grow the size to 32 and then 64.
                     while (index >= size)
                         size *= 2;
 
@@ -272,9 +272,8 @@ namespace Ralnonor.Licensing.Utilities.Collection
         public static IEnumerable<T> Rotate<T>(this IList<T> list, int count)
         {
             // This rotates left by count modulo Count. For example, 5 items with count 7 start at
-            // index 2. An empty list divides by zero, and a negative count leaves the order
-            // unchanged.
-            var mod = count % list.Count;
+            // index 2. An empty list divides by zero, and a negative count rotates right.
+            var mod = (count % list.Count + list.Count) % list.Count;
             return mod == 0 ? list : list.Skip(mod).Concat(list.Take(mod));
         }
         #endregion
