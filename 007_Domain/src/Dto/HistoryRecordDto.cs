@@ -75,7 +75,7 @@ public record HistoryRecordDto : IJsonDto<HistoryRecordDto>, IMultilined
         FileSize = p.GetNumberNullable<long>("FileSize"),
         Name = p.GetString("Name"),
         IsFolder = p.GetBoolNullable("IsFolder"),
-        EffectivePrizePool = p.GetNumber<double>("EffectivePrizePool"),
+        EffectivePrizePool = p.GetNumberNullable<double>("EffectivePrizePool"),
         AutoBuilderProgress = p.GetDto<AutoBuilderProgressDto>("AutoBuilderProgress"),
     });
 
