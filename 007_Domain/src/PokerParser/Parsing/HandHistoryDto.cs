@@ -29,14 +29,14 @@ public record HandHistoryDto : IJsonDto< HandHistoryDto >, IMultilined
         // so each key here must match the Add calls in ToJsonSerializer.
         return deserializer.Parse( p => new HandHistoryDto { Tourney = p.GetDto< TourneyInfoDto >( nameof ( Tourney ) ),
             HandID = p.GetString( nameof ( HandID ) ),
-            When = p.GetDateTime( nameof ( When ) ),
+            When = p.GetDateTimeNullable( nameof ( When ) ),
             TableName = p.GetString( nameof ( TableName ) ),
             Blinds = p.GetDto< BlindStructureDto >( nameof ( Blinds ) ),
-            HasSmallBlind = p.GetBool( nameof ( HasSmallBlind ) ),
+            HasSmallBlind = p.GetBoolNullable( nameof ( HasSmallBlind ) ),
             Players = p.GetDtoArray< PlayerOnHandDto >( nameof ( Players ) ),
             HandStates = p.GetDtoArray< HandStateDto >( nameof ( HandStates ) ),
             Cards = p.GetString( nameof ( Cards ) ),
-            IsPartialHistory = p.GetBool( nameof ( IsPartialHistory ) ),
+            IsPartialHistory = p.GetBoolNullable( nameof ( IsPartialHistory ) ),
             HarringtonsM = p.GetNumberNullable< double >( nameof ( HarringtonsM ) ),
             BigBlinds = p.GetNumberNullable< double >( nameof ( BigBlinds ) ),
             IsCashHistory = p.GetBoolNullable( nameof ( IsCashHistory ) ) } );
