@@ -56,11 +56,11 @@ public record MttSettingsDto
                     .Result);
 
     /// <summary>
-    /// The hash uses the array reference, so equal settings built from separate Distribution arrays
-    /// can hash differently.
+    /// The hash uses the Distribution content, so equal settings built from separate arrays hash
+    /// alike.
     /// </summary>
     public override int GetHashCode()
-        => HashCode.Combine(Mode, Distribution, Chips, Players, Bounties);
+        => HashCode.Combine(Mode, EqualsHelper.GetHashCodeEnumerable(Distribution), Chips, Players, Bounties);
 
     public string ToStringMultiline(string prefix = "")
         => MultilineHelper.Create(nameof(MttSettingsDto), prefix)
