@@ -55,14 +55,13 @@ namespace Domain.Dto
         }
 
         /// <summary>
-        /// Combining the array references means two equal instances with separate arrays can hash
-        /// differently; code keying dictionaries on this type must keep that in mind.
+        /// Combines the array contents, so two equal instances with separate arrays hash alike.
         /// </summary>
         public override int GetHashCode() => HashCode.Combine(
             IpPosition,
             OopPosition,
-            Stacks,
-            Bets
+            EqualsHelper.GetHashCodeEnumerable(Stacks),
+            EqualsHelper.GetHashCodeEnumerable(Bets)
             );
 
         /// <summary>
