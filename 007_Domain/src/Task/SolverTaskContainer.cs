@@ -41,6 +41,21 @@ public partial record SolverTaskContainer : IMultilined
 		json = new(() => ToJson());
 	}
 	/// <summary>
+	/// A with-expression copy gets its own JSON cache, built from its own fields.
+	/// </summary>
+	protected SolverTaskContainer(SolverTaskContainer original)
+	{
+		json = new(() => ToJson());
+		Meta = original.Meta;
+		GameHistory = original.GameHistory;
+		Tournament = original.Tournament;
+		BlindStructure = original.BlindStructure;
+		MttSettings = original.MttSettings;
+		BatchMeta = original.BatchMeta;
+		HasSmallBlind = original.HasSmallBlind;
+		Sizing = original.Sizing;
+	}
+	/// <summary>
 	/// Returns null when every field is null, otherwise returns this same instance.
 	/// </summary>
 	public SolverTaskContainer ToNullIfDefault()
