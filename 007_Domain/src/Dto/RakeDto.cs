@@ -40,10 +40,10 @@ namespace Domain.Dto
         }
 
         /// <summary>
-        /// Empty when no positive amount is set or the cap is missing or not positive; a 5% rake
-        /// with no cap counts as empty.
+        /// Empty when no positive amount is set or the cap is set but not positive; a 5% rake
+        /// with no cap is not empty.
         /// </summary>
-        public bool IsEmpty => Amount <= 0 || Cap is null or <= 0;
+        public bool IsEmpty => Amount <= 0 || Cap is <= 0;
 
     }
 }
