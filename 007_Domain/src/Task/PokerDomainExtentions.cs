@@ -24,6 +24,7 @@ public static class PokerDomainExtentions
         CountingTag.Reraise => Tag.Raise,
         CountingTag.Active => Tag.Active,
         CountingTag.Allin => Tag.Allin,
+        CountingTag.Fold => Tag.Fold,
         CountingTag.Index => Tag.Any,
         CountingTag.PhaseIndex => Tag.Any,
         _ => throw new ArgumentOutOfRangeException(nameof(countingTag), countingTag, null),
