@@ -2,6 +2,7 @@ using Domain.Dto;
 using Domain.InternalApi.Impl;
 using Domain.InternalApi.User;
 using Domain.Json;
+using Domain.PokerParser.Parsing;
 using Domain.Task;
 using Google.Protobuf;
 using Utilities.Common;
@@ -56,6 +57,42 @@ public class DomainTests
         AssertMatches(TreeEnhancerModeExtentions.TreeEnhancerModeMeta);
         AssertMatches(LicenseTypeExtentions.Licenses);
         AssertMatches(MelrarelSubscriptionTypeExtentions.MelrarelSubscriptions);
+    }
+
+    [Fact]
+    public void OptionalFieldsStayNullThroughJson()
+    {
+        var record = HistoryRecordDto.Parse(new HistoryRecordDto { Id = Guid.NewGuid() }.ToJson());
+        var hand = HandHistoryDto.Parse(new HandHistoryDto { HandID = "7" }.ToJson());
+
+        Assert.Null(record.EffectivePrizePool);
+        Assert.Null(hand.When);
+        Assert.Null(hand.HasSmallBlind);
+        Assert.Null(hand.IsPartialHistory);
+    }
+
+    [Fact]
+    public void EqualDtosHashAlikeAndCopiesCompareByContent()
+    {
+        var settings = new MttSettingsDto { Distribution = [50, 30, 20] };
+        var meta = new SolverMetaDto { IpPosition = 1, OopPosition = 2, Stacks = [900, 800], Bets = [10, 20] };
+        var container = new SolverTaskContainer
+        {
+            Meta = null, GameHistory = null, Tournament = null, BlindStructure = null,
+            MttSettings = null, BatchMeta = null, HasSmallBlind = null, Sizing = 2,
+        };
+
+        Assert.Contains(settings with { Distribution = [50, 30, 20] }, new HashSet<MttSettingsDto> { settings });
+        Assert.Contains(meta with { Stacks = [900, 800], Bets = [10, 20] }, new HashSet<SolverMetaDto> { meta });
+        Assert.NotEqual(container, container with { Sizing = 3 });
+    }
+
+    [Fact]
+    public void UncappedRakeAndFoldCountingTagAreKept()
+    {
+        Assert.False(new RakeDto { Amount = 0.05 }.IsEmpty);
+        Assert.True(new RakeDto { Amount = 0.05, Cap = 0 }.IsEmpty);
+        Assert.Equal(PokerDomain.Tag.Fold, PokerDomain.CountingTag.Fold.ToTag());
     }
 
     private static void AssertMatches<T>(EnumMeta<T> meta) where T : struct, Enum
