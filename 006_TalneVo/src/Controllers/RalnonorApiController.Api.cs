@@ -403,7 +403,7 @@ namespace TalneVo.Controllers
         }
 
         [HttpPost]
-        public async Task ApplyFolderSettingsAsync(Guid folderId, [FromBody] CompoundTaskKeyDto taskKey, Guid sessionId)
+        public async Task<ActionResult> ApplyFolderSettingsAsync(Guid folderId, [FromBody] CompoundTaskKeyDto taskKey, Guid sessionId)
         {
             var folderIdPtr = Marshal.StringToHGlobalUni(folderId.ToString())!;
             // Both buffers are allocated before the try block. If the second allocation throws,
@@ -412,9 +412,9 @@ namespace TalneVo.Controllers
 
             try
             {
-                // The native result still goes through ExecuteNative, so the returned buffer is
-                // freed, but the status and content are not returned to the caller.
-                ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ApplyFolderSettings(folderIdPtr, taskKeyPtr, sessionIdPtr), sessionId);
+                // The native result goes through ExecuteNative, so the returned buffer is freed
+                // and the status and content are returned to the caller.
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ApplyFolderSettings(folderIdPtr, taskKeyPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -443,7 +443,7 @@ namespace TalneVo.Controllers
         }
 
         [HttpPost]
-        public async Task DeleteUserContentAsync(string name, string contentType, [FromQuery] Guid sessionId)
+        public async Task<ActionResult> DeleteUserContentAsync(string name, string contentType, [FromQuery] Guid sessionId)
         {
             // name and contentType are bound from the query string, and the engine receives them
             // as separate UTF-16 buffers.
@@ -452,7 +452,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteUserContent(namePtr, contentTypePtr, sessionIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteUserContent(namePtr, contentTypePtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -462,7 +462,7 @@ namespace TalneVo.Controllers
         }
 
         [HttpPost]
-        public async Task UpsertUserContentAsync(string name, string contentType, [FromBody] string content, [FromQuery] Guid sessionId)
+        public async Task<ActionResult> UpsertUserContentAsync(string name, string contentType, [FromBody] string content, [FromQuery] Guid sessionId)
         {
             var namePtr = Marshal.StringToHGlobalUni(name);
             var contentTypePtr = Marshal.StringToHGlobalUni(contentType);
@@ -471,7 +471,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.UpsertUserContent(namePtr, contentTypePtr, contentPtr, sessionIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.UpsertUserContent(namePtr, contentTypePtr, contentPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -511,13 +511,13 @@ namespace TalneVo.Controllers
         }
 
         [HttpPost]
-        public async Task DeleteTournamentAsync(Guid id, Guid sessionId)
+        public async Task<ActionResult> DeleteTournamentAsync(Guid id, Guid sessionId)
         {
             var idPtr = Marshal.StringToHGlobalUni(id.ToString());
 
             try
             {
-                ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteTournament(idPtr, sessionIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteTournament(idPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -564,10 +564,10 @@ namespace TalneVo.Controllers
         }
 
         [HttpPost]
-        public async Task DeleteBlindAsync(int id, Guid sessionId)
+        public async Task<ActionResult> DeleteBlindAsync(int id, Guid sessionId)
         {
             // id is an int passed by value, so only the session pointer needs unmanaged memory.
-            ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteBlind(id, sessionIdPtr), sessionId);
+            return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.DeleteBlind(id, sessionIdPtr), sessionId);
         }
         
         [HttpGet]
