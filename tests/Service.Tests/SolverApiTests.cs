@@ -8,7 +8,7 @@ namespace Service.Tests;
 
 /// <summary>
 /// The solver API through the running program: the engine stand-in serves no session (403 PF04 for
-/// a session id, PF03 without one); the actions that return a bare Task answer 200 with no body.
+/// a session id, PF03 without one), and every action passes the engine's answer on.
 /// </summary>
 [Collection(nameof(ServiceCollection))]
 public class SolverApiTests(ServiceFixture fixture) : IClassFixture<ServiceFixture>
@@ -90,23 +90,23 @@ public class SolverApiTests(ServiceFixture fixture) : IClassFixture<ServiceFixtu
     [Theory]
     [InlineData("GET GetHistory?" + S, null, "PF04")]
     [InlineData("POST LoadFolder?folderId" + Id + "&" + S, null, "PF04")]
-    [InlineData("POST ApplyFolderSettings?folderId" + Id + "&" + S, "{\"pure\":true}", null)]
+    [InlineData("POST ApplyFolderSettings?folderId" + Id + "&" + S, "{\"pure\":true}", "PF04")]
     [InlineData("GET Poll?timestamp=2024-01-02T03:04:05&" + S, null, "PF04")]
     public Task History(string request, string body, string errorCode) => AssertAnswer(request, body, errorCode);
 
     [Theory]
-    [InlineData("POST DeleteUserContent?name=mine&contentType=range&" + S, null, null)]
-    [InlineData("POST UpsertUserContent?name=mine&contentType=range&" + S, "\"AA,KK\"", null)]
+    [InlineData("POST DeleteUserContent?name=mine&contentType=range&" + S, null, "PF04")]
+    [InlineData("POST UpsertUserContent?name=mine&contentType=range&" + S, "\"AA,KK\"", "PF04")]
     [InlineData("GET GetAllUserContents?" + S, null, "PF04")]
     public Task UserContent(string request, string body, string errorCode) => AssertAnswer(request, body, errorCode);
 
     [Theory]
     [InlineData("GET GetAllTournaments?" + S, null, "PF04")]
     [InlineData("POST UpsertTournament?" + S, "{\"name\":\"Sunday\",\"sngPlayerCount\":6}", "PF04")]
-    [InlineData("POST DeleteTournament?id" + Id + "&" + S, null, null)]
+    [InlineData("POST DeleteTournament?id" + Id + "&" + S, null, "PF04")]
     [InlineData("GET GetBlinds?tournamentId" + Id, null, "PF03")]
     [InlineData("POST UpsertBlind?" + S, "{\"id\":1,\"bigBlind\":100,\"smallBlind\":50}", "PF04")]
-    [InlineData("POST DeleteBlind?id=3&" + S, null, null)]
+    [InlineData("POST DeleteBlind?id=3&" + S, null, "PF04")]
     public Task TournamentsAndBlinds(string request, string body, string errorCode) => AssertAnswer(request, body, errorCode);
 
     [Theory]
