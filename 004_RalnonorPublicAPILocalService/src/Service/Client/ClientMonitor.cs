@@ -41,11 +41,11 @@ public class ClientMonitor
 
     private static bool IsClientProcessFound(bool firstCheck)
     {
-        Process[] processesRALNONOR = Process.GetProcessesByName("OBTEREL");
+        Process[] processesOBTEREL = Process.GetProcessesByName("OBTEREL");
 
         Process[] processesMELRAREL = Process.GetProcessesByName("MELRAREL");
 
-        return processesRALNONOR.Length != 0 || processesMELRAREL.Length != 0;
+        return processesOBTEREL.Length != 0 || processesMELRAREL.Length != 0;
     }
 
     private static void PrintProcesses(Process[] processes, string name)
