@@ -37,14 +37,14 @@ public class InitializationLocal : Licensing.PublicAPI.Service.Service.Initializ
     {
         CoHostingProvider calculatorCoHostingProvider = new();
 
-        CoHostingInfo o = new()
+        CoHostingInfo coHostingInfo = new()
         {
             InitializationMethod = (serviceCollection, mvcBuilder) => calculatorCoHostingProvider.AddToHostWebApplication(serviceCollection, mvcBuilder),
         };
 
         return new CoHostingInfo[]
                {
-                   o,
+                   coHostingInfo,
                };
     }
 
