@@ -1,4 +1,4 @@
-namespace ControllerApi.ControllerApi;
+namespace TalneVo.ControllerApi;
 
 /// <summary>
 /// Marks the solver API controller; nothing calls through it.

@@ -4,7 +4,7 @@ using Domain.InternalApi.User;
 using Domain.Json;
 using Domain.Native;
 using TalneVo.Native;
-using ControllerApi.ControllerApi;
+using TalneVo.ControllerApi;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using System.Globalization;
