@@ -434,7 +434,7 @@ namespace TalneVo.Controllers
             try
             {
                 // The lambda parameter is the session id pointer created by ExecuteNative.
-                return ExecuteNative(session => Native.RalnonorApiControllerWrapper.Poll(session, timestampPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.Poll(sessionIdPtr, timestampPtr), sessionId);
             }
             finally
             {
@@ -643,9 +643,8 @@ namespace TalneVo.Controllers
             
             try
             {
-                // The lambda parameter here is the session id pointer from ExecuteNative, under a
-                // different name.
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.ParseHistory(inputPtr, sopIdPtr), sessionId);
+                // The lambda parameter here is the session id pointer from ExecuteNative.
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ParseHistory(inputPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -660,7 +659,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.ChooseRanges(inputPtr, sopIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ChooseRanges(inputPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -675,7 +674,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.EvaluateOutcome(inputPtr, sopIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.EvaluateOutcome(inputPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -691,7 +690,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.ParseTournament(inputPtr, sopIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ParseTournament(inputPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -709,7 +708,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.PasteHands(namePtr, historiesPtr, sopIdPtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.PasteHands(namePtr, historiesPtr, sessionIdPtr), sessionId);
             }
             finally
             {
@@ -729,7 +728,7 @@ namespace TalneVo.Controllers
 
             try
             {
-                return ExecuteNative(sopIdPtr => Native.RalnonorApiControllerWrapper.ReportIssue(sopIdPtr, guidPtr, fingerprintPtr, messagePtr), sessionId);
+                return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ReportIssue(sessionIdPtr, guidPtr, fingerprintPtr, messagePtr), sessionId);
             }
             finally
             {
