@@ -119,7 +119,7 @@ namespace TalneVo.Controllers
         {
             // The Guid uses its default "D" text form, 36 characters with hyphens. Every id in
             // this file reaches the engine in that form.
-            var historyIdPtr = Marshal.StringToHGlobalUni(historyId.ToString())!;
+            var historyIdPtr = Marshal.StringToHGlobalUni(historyId.ToString());
 
             try
             {
@@ -135,7 +135,7 @@ namespace TalneVo.Controllers
         [HttpPost]
         public async Task<ActionResult<SolverStaticDto>> QueueHistoryAsync(Guid historyId, Guid sessionId, int counter)
         {
-            var historyIdPtr = Marshal.StringToHGlobalUni(historyId.ToString())!;
+            var historyIdPtr = Marshal.StringToHGlobalUni(historyId.ToString());
 
             try
             {
@@ -390,7 +390,7 @@ namespace TalneVo.Controllers
         [HttpPost]
         public async Task<ActionResult<GetHistoryApi.Result>> LoadFolderAsync(Guid folderId, Guid sessionId)
         {
-            var folderIdPtr = Marshal.StringToHGlobalUni(folderId.ToString())!;
+            var folderIdPtr = Marshal.StringToHGlobalUni(folderId.ToString());
 
             try
             {
@@ -405,10 +405,10 @@ namespace TalneVo.Controllers
         [HttpPost]
         public async Task<ActionResult> ApplyFolderSettingsAsync(Guid folderId, [FromBody] CompoundTaskKeyDto taskKey, Guid sessionId)
         {
-            var folderIdPtr = Marshal.StringToHGlobalUni(folderId.ToString())!;
+            var folderIdPtr = Marshal.StringToHGlobalUni(folderId.ToString());
             // Both buffers are allocated before the try block. If the second allocation throws,
             // the first is not freed.
-            var taskKeyPtr = Marshal.StringToHGlobalUni(taskKey.ToJson())!;
+            var taskKeyPtr = Marshal.StringToHGlobalUni(taskKey.ToJson());
 
             try
             {
