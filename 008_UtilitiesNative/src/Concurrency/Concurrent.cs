@@ -444,17 +444,17 @@ public static class Concurrent
     public static int UpdateAtomic(ref int value, Func<int, int> lambda)
     {
         int initial = value;
-        int location1;
+        int comparand;
         int computed;
         do
         {
-            location1 = initial;
-            computed = lambda(location1);
-            // Returns what was actually in memory. If that differs from location1, another thread
+            comparand = initial;
+            computed = lambda(comparand);
+            // Returns what was actually in memory. If that differs from comparand, another thread
             // won the race and the loop retries with the fresh value.
-            initial = Interlocked.CompareExchange(ref value, computed, location1);
+            initial = Interlocked.CompareExchange(ref value, computed, comparand);
         }
-        while (location1 != initial);
+        while (comparand != initial);
 
         return computed;
     }
@@ -462,27 +462,27 @@ public static class Concurrent
     public static void UpdateAtomic(ref long value, Func<long, long> lambda)
     {
         long initial = value;
-        long location1;
+        long comparand;
         do
         {
-            location1 = initial;
-            long computed = lambda(location1);
-            initial = Interlocked.CompareExchange(ref value, computed, location1);
+            comparand = initial;
+            long computed = lambda(comparand);
+            initial = Interlocked.CompareExchange(ref value, computed, comparand);
         }
-        while (location1 != initial);
+        while (comparand != initial);
     }
 
     public static void UpdateAtomic(ref double value, Func<double, double> lambda)
     {
         double initial = value;
-        double location1;
+        double comparand;
         do
         {
-            location1 = initial;
-            double computed = lambda(location1);
-            initial = Interlocked.CompareExchange(ref value, computed, location1);
+            comparand = initial;
+            double computed = lambda(comparand);
+            initial = Interlocked.CompareExchange(ref value, computed, comparand);
         }
-        while (!location1.Equals(initial));
+        while (!comparand.Equals(initial));
     }
 
         
@@ -490,15 +490,15 @@ public static class Concurrent
     public static void UpdateAtomic<T>(ref T? value, Func<T, T> lambda) where T : class
     {
         T? initial = value;
-        T? location1;
+        T? comparand;
         do
         {
-            location1 = initial;
+            comparand = initial;
             // The lambda receives null when the field is null.
-            T computed = lambda(location1)!;
-            initial = Interlocked.CompareExchange(ref value, computed, location1);
+            T computed = lambda(comparand)!;
+            initial = Interlocked.CompareExchange(ref value, computed, comparand);
         }
-        while (!ReferenceEquals(location1, initial));
+        while (!ReferenceEquals(comparand, initial));
     }
 
     public static double AddAtomic(ref double location1, double value)
@@ -564,9 +564,9 @@ public static class Concurrent
         // it. It is never ended with EndThreadAffinity here.
         Thread.BeginThreadAffinity();
         int osThreadId = AppDomain.GetCurrentThreadId();
-        var currentThreadPtr = Process.GetCurrentProcess().Threads.Cast<ProcessThread>().Single(t => t.Id == osThreadId);
+        var currentThread = Process.GetCurrentProcess().Threads.Cast<ProcessThread>().Single(t => t.Id == osThreadId);
         // A mask with just the bit for core set. Core 3 gives 0b1000, and core must be below 64.
-        currentThreadPtr.ProcessorAffinity = new IntPtr((long)1 << core);
+        currentThread.ProcessorAffinity = new IntPtr((long)1 << core);
     }
         
     [Pure]
