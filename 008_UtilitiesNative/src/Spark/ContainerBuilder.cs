@@ -24,13 +24,13 @@ public class ContainerBuilder
             {
                 dependenciesOnIteration.Clear();
 
-                foreach (var (dependency, descriptions) in descriptors)
+                foreach (var (dependency, descriptor) in descriptors)
                 {
-                    if (descriptions.Dependencies.All(
+                    if (descriptor.Dependencies.All(
                         d => entities.ContainsKey(d.Type) || (d.IsOptional & allowOptional)
                     ))
                     {
-                        entities[dependency.Type] = descriptions.GetValue(entities);
+                        entities[dependency.Type] = descriptor.GetValue(entities);
                         dependenciesOnIteration.Add(dependency);
                     }
                 }
