@@ -144,13 +144,13 @@ namespace UtilitiesNative.Common
 				{
 					// A string is not an Array, so it stays a single value and is not split into
 					// characters.
-					if (!(t.value is Array et))
+					if (!(t.value is Array array))
 						return new[] {t};
-					return et.Cast<object>().Select(i =>
+					return array.Cast<object>().Select(element =>
 					{
-						var ct = t;
-						ct.value = i;
-						return ct;
+						var pair = t;
+						pair.value = element;
+						return pair;
 					});
 				})
 				.Where(t => t.value != null)
