@@ -22,9 +22,7 @@ public class RetriesHelper
         {
             try
             {
-                var result = await asyncFuncToExecute();
-
-                return result;
+                return await asyncFuncToExecute();
             }
             catch (Exception ex) when (ex.IsCatchable())
             {
