@@ -69,18 +69,18 @@ namespace Utilities.Binary
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static ulong RightmostIndexMask(this ulong value)
         {
-            var unchecked_value = unchecked((long)value);
+            var signedValue = unchecked((long)value);
             // In two's complement, x & -x keeps only the lowest set bit. For example, 12 (0b1100)
             // gives 4. An input of 0 gives 0.
-            var result = unchecked_value & -unchecked_value;
+            var result = signedValue & -signedValue;
             return unchecked((ulong)result);
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static uint RightmostIndexMask(this uint value)
         {
-            var unchecked_value = unchecked((int)value);
-            var result = unchecked_value & -unchecked_value;
+            var signedValue = unchecked((int)value);
+            var result = signedValue & -signedValue;
             return unchecked((uint)result);
         }
 
@@ -663,9 +663,9 @@ namespace Utilities.Binary
                     if (index == bitSet.Length) return false;
                     content = bitSet[index++];
                 }
-                var set = BitUtil.RightmostIndexMask(content);
-                content &= ~set;
-                this.Current = set.Log2() + ItemSize * (index - 1);
+                var mask = BitUtil.RightmostIndexMask(content);
+                content &= ~mask;
+                this.Current = mask.Log2() + ItemSize * (index - 1);
                 return true;
             }
 
@@ -1064,9 +1064,9 @@ namespace Utilities.Binary
                         if (index == bitSet.Length) return false;
                         content = bitSet[index++];
                     }
-                    var set = BitUtil.RightmostIndexMask(content);
-                    content &= ~set;
-                    this.Current = set.Log2() + ItemSize * (index - 1);
+                    var mask = BitUtil.RightmostIndexMask(content);
+                    content &= ~mask;
+                    this.Current = mask.Log2() + ItemSize * (index - 1);
                     return true;
                 }
 
@@ -1157,7 +1157,7 @@ namespace Utilities.Binary
             }
 
 
-            public void And(in BitSet.Struct set2) => content &= set2.content;
+            public void And(in BitSet.Struct set) => content &= set.content;
             public void Or(in BitSet.Struct set) => content |= set.content;
             public void Xor(in BitSet.Struct set) => content ^= set.content;
             public void Flip() => content = ~content;

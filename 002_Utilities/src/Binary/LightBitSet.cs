@@ -203,10 +203,10 @@ public readonly ref struct LightBitSet
     {
         get
         {
-            int length = 0;
+            int count = 0;
             foreach (var item in Content)
-                length += item.BitsCount();
-            return length;
+                count += item.BitsCount();
+            return count;
         }
     }
 

@@ -204,12 +204,12 @@ public static class ArrayUtil
     /// </summary>
     public static ImmutableArray<T>.Builder CreateBuilder<T>(int size)
     {
-        var array = ImmutableArray.CreateBuilder<T>(size);
+        var builder = ImmutableArray.CreateBuilder<T>(size);
         for (var i = 0; i < size; i++)
         {
-            array.Add(default!);
+            builder.Add(default!);
         }
-        return array;
+        return builder;
     }
 
     /// <summary>
@@ -235,7 +235,7 @@ public static class ArrayUtil
     /// <summary>
     /// Never forces the lazy value; returns default until something else has created it.
     /// </summary>
-    public static T? ResultOrDefault<T>(this Lazy<T> task) => !task.IsValueCreated ? default : task.Value;
+    public static T? ResultOrDefault<T>(this Lazy<T> lazy) => !lazy.IsValueCreated ? default : lazy.Value;
 
     /// <summary>
     /// True for null and for a boxed ImmutableArray whose IsDefault is true, checked by reflection

@@ -16,8 +16,8 @@ public readonly struct ImmutableArrayKey<T> : IReadOnlyList<T>, IComparable<Immu
     where T : IComparable
 {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private readonly ImmutableArray<T> es;
-    public ImmutableArray<T> Content => es;
+    private readonly ImmutableArray<T> content;
+    public ImmutableArray<T> Content => content;
 
     /// <summary>
     /// The hash is computed once on first use and then reused.
@@ -28,7 +28,7 @@ public readonly struct ImmutableArrayKey<T> : IReadOnlyList<T>, IComparable<Immu
     public ImmutableArrayKey(ImmutableArray<T> content)
 #pragma warning restore 8618
     {
-        es = content;
+        this.content = content;
         // A default array hashes like an empty one, so the lambda never enumerates a default
         // array.
         hashCode = new Lazy<int>(() =>

@@ -172,10 +172,10 @@ public static class LegacyArrayUtil
                 var size = Math.Max(array.Length, 1);
                 while (index >= size) size *= 2;
 
-                var array2 = new TElement[size];
+                var grown = new TElement[size];
 
-                Array.Copy(array, 0, array2, 0, array.Length);
-                array = array2;
+                Array.Copy(array, 0, grown, 0, array.Length);
+                array = grown;
             }
 
             array[index] = elementSelector(item);

@@ -31,14 +31,14 @@ public static class MultidimensionalArrayUtil
     /// </summary>
     public static T[] Row<T>(this T[,] array, int index)
     {
-        var size = Unsafe.SizeOf<T>();
+        var sizeOfT = Unsafe.SizeOf<T>();
 
         var width = array.GetLength(1);
 
         var ret = new T[width];
 
         // Offsets are in bytes, so element counts are scaled by the element size.
-        Buffer.BlockCopy(array, index * width * size, ret, 0, width * size);
+        Buffer.BlockCopy(array, index * width * sizeOfT, ret, 0, width * sizeOfT);
 
         return ret;
     }

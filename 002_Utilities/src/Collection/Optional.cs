@@ -118,13 +118,13 @@ public readonly struct Optional<T> : IEnumerable<T> , IComparable<Optional<T>>, 
 
         // Prefers the typed comparison, then the non-generic one, and throws if the value has
         // neither.
-        if (value is IComparable<T> comparable)
+        if (value is IComparable<T> comparableT)
         {
-            return comparable.CompareTo(other.value!);   
+            return comparableT.CompareTo(other.value!);   
         }
-        if (value is IComparable comparable2)
+        if (value is IComparable comparable)
         {
-            return comparable2.CompareTo(other.value);
+            return comparable.CompareTo(other.value);
         }
         throw new ArgumentException($"Argument must implement IComparable"); 
 

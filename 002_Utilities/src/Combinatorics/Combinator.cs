@@ -49,11 +49,11 @@ public static class Combinator
         var prevIndex = 0;
         while (mask != 0)
         {
-            var index = mask.RightmostIndexMask();
-            mask &= ~index;
+            var lowestBit = mask.RightmostIndexMask();
+            mask &= ~lowestBit;
             // Gap between this bit and the one just after the previous bit; each gap skips a block
             // of subsets counted by Indices.
-            var ci = index.Log2() - prevIndex;
+            var ci = lowestBit.Log2() - prevIndex;
             var localIndices = Indices(n, combinationSize);
             result += localIndices[ci];
             n -= ci + 1;
