@@ -25,10 +25,10 @@ public static class DistanceUtil
 			return 1;
 		var delta = 0.0;
 		var denominator = 0.0;
-		foreach (var (distance, m) in estimation(item1.Value, item2.Value))
+		foreach (var (distance, weight) in estimation(item1.Value, item2.Value))
 		{
-			delta += distance * m;
-			denominator += m;
+			delta += distance * weight;
+			denominator += weight;
 		}
 		if (denominator == 0.0)
 			return 0;

@@ -47,15 +47,15 @@ public class EnumMeta<T> where T : struct, Enum
 	/// </summary>
 	private static void Validate((T, string)[] values)
 	{
-		var v = Enum.GetValues<T>();
-		Preconditions.EqualFast(values.Length, v.Length, "values.Length");
+		var declaredValues = Enum.GetValues<T>();
+		Preconditions.EqualFast(values.Length, declaredValues.Length, "values.Length");
 		for (var index = 0; index < values.Length; index++)
 		{
 			var (value, name) = values[index];
 
 			Preconditions.Equal(value.ToString(), name, "value.ToString()");
 
-			Preconditions.Equal(value, v[index], nameof(value));
+			Preconditions.Equal(value, declaredValues[index], nameof(value));
 		}
 	}
 }

@@ -244,13 +244,13 @@ public static class ExceptionUtil
 			{
 				yield return ex;
 			}
-			else if (value is System.Collections.IEnumerable eee)
+			else if (value is System.Collections.IEnumerable enumerable)
 			{
-				foreach (var x in eee)
+				foreach (var item in enumerable)
 				{
-					if (x is Exception exe)
+					if (item is Exception itemException)
 					{
-						yield return exe;
+						yield return itemException;
 					}
 				}
 			}

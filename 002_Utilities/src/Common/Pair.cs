@@ -67,16 +67,16 @@ public class Pair<T> : IEnumerable<T>, IComparable<Pair<T>>, IComparable, IMulti
     /// </summary>
     public int CompareTo(Pair<T> other)
     {
-        int comparer = ((IComparable) IP!).CompareTo(other.IP);
-        if (comparer != 0)
+        int comparison = ((IComparable) IP!).CompareTo(other.IP);
+        if (comparison != 0)
         {
-            return comparer;
+            return comparison;
         }
 
-        comparer = ((IComparable) OOP!).CompareTo(other.OOP);
-        if (comparer != 0)
+        comparison = ((IComparable) OOP!).CompareTo(other.OOP);
+        if (comparison != 0)
         {
-            return comparer;
+            return comparison;
         }
 
         return 0;

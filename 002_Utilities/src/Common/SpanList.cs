@@ -42,9 +42,9 @@ public readonly ref struct SpanList<TItem, TContent, TContentList, TType>
         {
             if (typeof(TType) == typeof(TypeManaged))
             {
-                var array = Managed[index];
+                var provider = Managed[index];
                 // A null provider yields an empty span instead of throwing.
-                return array == null ? default : array.Span;
+                return provider == null ? default : provider.Span;
             }
             if (typeof(TType) == typeof(TypeSpan))
             {

@@ -70,14 +70,14 @@ public static class MemoryMetricsService
 
     public static MemoryMetrics GetWindowsMetrics()
     {
-        var memoryInfo = new ProcessStartInfo
+        var startInfo = new ProcessStartInfo
         {
             FileName = "wmic",
             Arguments = "OS get FreePhysicalMemory,TotalVisibleMemorySize /Value",
             RedirectStandardOutput = true,
         };
         string output;
-        using (Process? process = Process.Start(memoryInfo))
+        using (Process? process = Process.Start(startInfo))
             output = process!.StandardOutput.ReadToEnd();
 
         // wmic with /Value writes one "Name=value" pair per line in alphabetical order, so
@@ -128,10 +128,10 @@ public static class MemoryMetricsService
     private static double GetReserveSize(GCMemoryInfo? memoryInfo = null)
     {
         long committed = (memoryInfo ?? GC.GetGCMemoryInfo()).TotalCommittedBytes;
-        long totalAvailable = GC.GetTotalMemory(forceFullCollection: false);
+        long allocated = GC.GetTotalMemory(forceFullCollection: false);
         // Committed GC memory minus the bytes held by live objects; collection is not forced, so
         // the value may include garbage.
-        return committed - totalAvailable;
+        return committed - allocated;
     }
 
     /// <summary>

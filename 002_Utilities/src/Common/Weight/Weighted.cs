@@ -75,15 +75,15 @@ where T : IBinaryFloatingPointIeee754<T>
 /// </summary>
 public static class WeightedProtectedExtentions
 {
-    public static T[] ToArray<T>(this IList<WeightedProtected<T>> span) where T : IBinaryFloatingPointIeee754<T>
+    public static T[] ToArray<T>(this IList<WeightedProtected<T>> list) where T : IBinaryFloatingPointIeee754<T>
     {
-        T[] ts = new T[span.Count];
-        for (int i = 0; i < ts.Length; i++)
+        T[] result = new T[list.Count];
+        for (int i = 0; i < result.Length; i++)
         {
-            ts[i] = span[i];
+            result[i] = list[i];
         }
 
-        return ts;
+        return result;
     }
 }
 
