@@ -45,34 +45,34 @@ public sealed class MultilineHelper
     private MultilineHelper AddBaseImpl<T>(T value, string? name, Func<T, object?>? mapper, string? prefix)
     {
         mapper??= t => t;
-        var n = name.IsNullOrEmpty() ? null : name + ": ";
-        var p = this.prefix + prefix;
-        var v = value == null ? null : mapper(value).ToStringPretty();
+        var label = name.IsNullOrEmpty() ? null : name + ": ";
+        var fullPrefix = this.prefix + prefix;
+        var valueText = value == null ? null : mapper(value).ToStringPretty();
 
-        builder.AppendLine($"{p}  {n}{v}");
+        builder.AppendLine($"{fullPrefix}  {label}{valueText}");
         return this;
     }
 
     private MultilineHelper AddEnumerableImpl(IEnumerable? enumerable, string? name, string? prefix)
     {
-        var n = name.IsNullOrEmpty() ? null : name + ": ";
-        var p = this.prefix + prefix;
+        var label = name.IsNullOrEmpty() ? null : name + ": ";
+        var fullPrefix = this.prefix + prefix;
 
         bool empty = true;
 
-        var np = prefix.NextPrefix();
+        var nextPrefix = prefix.NextPrefix();
         
         // The header line is written only when the first item arrives, so an empty sequence gets
         // only the "<<empty>>" line.
         foreach (var item in enumerable)
         {
-            if (empty && n != null) builder.AppendLine($"{p}  {n}");
-            AddImpl(item, "", np);
+            if (empty && label != null) builder.AppendLine($"{fullPrefix}  {label}");
+            AddImpl(item, "", nextPrefix);
             empty = false;
         }
 
         // This line uses the raw name, so an unnamed empty sequence prints ": <<empty>>".
-        if (empty) builder.AppendLine($"{p}  {name}: <<empty>>");
+        if (empty) builder.AppendLine($"{fullPrefix}  {name}: <<empty>>");
 
         return this;
     }
@@ -85,19 +85,19 @@ public sealed class MultilineHelper
 
     private void AddImpl(object? value, string? name, string? prefix)
     {
-        var n = name.IsNullOrEmpty() ? null : name + ": ";
-        var p = this.prefix + prefix;
+        var label = name.IsNullOrEmpty() ? null : name + ": ";
+        var fullPrefix = this.prefix + prefix;
         switch (value)
         {
             case null:
                 return;
             case IMultilined multilined:
             {
-                var l = multilined.ToStringMultiline(p.NextPrefix());
-                // The name is inserted after the leading indent (p plus two spaces) of the nested
-                // dump's first line. This assumes that dump starts with that indent.
-                var partLength = p.Length + 2;
-                this.builder.Append(l[..partLength] + n + l[partLength..]);
+                var nested = multilined.ToStringMultiline(fullPrefix.NextPrefix());
+                // The name is inserted after the leading indent (fullPrefix plus two spaces) of the
+                // nested dump's first line. This assumes that dump starts with that indent.
+                var partLength = fullPrefix.Length + 2;
+                this.builder.Append(nested[..partLength] + label + nested[partLength..]);
                 return;
             }
             // Strings are enumerable, but they must print as one value and not as characters.

@@ -55,30 +55,30 @@ public class PseudoGraph
         for (var i = 0; i < preparedValues.Length; i++)
         {
             var p = preparedValues[i];
-            // Each row has two steps: an odd n ends the bar with '.' (half a row) and an even n
-            // ends it with '*'.
-            var k = (p - min) / span * height * 2.0;
-            var n = Convert.ToInt32(k);
-            var N = (n + 1) / 2;
-            var c = n % 2 == 0 ? '*' : '.';
+            // Each row has two steps: an odd intCount ends the bar with '.' (half a row) and an even
+            // intCount ends it with '*'.
+            var halfRows = (p - min) / span * height * 2.0;
+            var intCount = Convert.ToInt32(halfRows);
+            var digitsCount = (intCount + 1) / 2;
+            var lastDigitChar = intCount % 2 == 0 ? '*' : '.';
             // Values above max are clamped to a full '*' bar. Values below min give a non-positive
-            // N and draw nothing.
-            if (N > height)
+            // digitsCount and draw nothing.
+            if (digitsCount > height)
             {
-                N = height;
-                c = '*';
+                digitsCount = height;
+                lastDigitChar = '*';
             }
 
-            for (int j = 0; j < N; j++)
+            for (int j = 0; j < digitsCount; j++)
             {
-                var j1 = height - 1 - j;
-                if (j == N - 1)
+                var row = height - 1 - j;
+                if (j == digitsCount - 1)
                 {
-                    render[j1, i] = c;
+                    render[row, i] = lastDigitChar;
                 }
                 else
                 {
-                    render[j1, i] = '*';
+                    render[row, i] = '*';
                 }
             }
         }

@@ -7,20 +7,20 @@ public static class RenderTable
     public static string Render(object[][] table, string? prefix, params string[] titles)
     {
         // The object overload turns every cell into text before rendering.
-        var array = table.Select(l => l.Select(c => c.ToStringPretty()).ToArray());
+        var rows = table.Select(l => l.Select(c => c.ToStringPretty()).ToArray());
         return titles.IsEmpty()
-            ? Render(array.ToArray(), prefix)
-            : Render(new[] { titles }.Concat(array).ToArray(), prefix);
+            ? Render(rows.ToArray(), prefix)
+            : Render(new[] { titles }.Concat(rows).ToArray(), prefix);
     }
 
     public static string Render(string[][] table, string? prefix = "")
     {
         if (table.IsNullOrEmpty()) return "";
 
-        int nonEmptyLenght = table.Max(a => a.Length);
+        int columnCount = table.Max(a => a.Length);
         // Width of each column across all rows. Rows shorter than the widest row count as 0 for
         // their missing columns.
-        var maxes = Enumerable.Range(0, nonEmptyLenght).Select(@_ => table.Max(l => l.GetDefault(@_, null)?.Length ?? 0)).ToArray();
+        var maxes = Enumerable.Range(0, columnCount).Select(column => table.Max(l => l.GetDefault(column, null)?.Length ?? 0)).ToArray();
 
         // Rows are joined with '\n' whatever the platform newline is.
         return table.Select(line => prefix + line.Select((item, index) => item.PadRight(maxes[index])).ToStringJoin(" ")).ToStringJoin("\n");

@@ -162,8 +162,8 @@ public static class StringUtil
     {
         var builder = new StringBuilder(line.Length);
 
-        var r = false;
-        var n = false;
+        var seenLineFeed = false;
+        var seenCarriageReturn = false;
 
         for (var i = 0; i < line.Length; i++)
         {
@@ -172,28 +172,28 @@ public static class StringUtil
             {
                 // A second '\n' after an '\n', or one not following a '\r', starts a new break. An
                 // '\n' right after a lone '\r' is absorbed into that break.
-                var q = r || !n;
-                r = true;
-                if (q)
+                var startsBreak = seenLineFeed || !seenCarriageReturn;
+                seenLineFeed = true;
+                if (startsBreak)
                 {
                     builder.Append(newLine);
-                    n = false;
+                    seenCarriageReturn = false;
                 }
             }
             else if (c == '\r')
             {
-                var q = n || !r;
-                n = true;
-                if (q)
+                var startsBreak = seenCarriageReturn || !seenLineFeed;
+                seenCarriageReturn = true;
+                if (startsBreak)
                 {
                     builder.Append(newLine);
-                    r = false;
+                    seenLineFeed = false;
                 }
             }
             else
             {
-                r = false;
-                n = false;
+                seenLineFeed = false;
+                seenCarriageReturn = false;
                 builder.Append(c);
             }
         }
