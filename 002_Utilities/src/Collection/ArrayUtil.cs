@@ -96,7 +96,7 @@ public static class ArrayUtil
         for (var i = 0; i < source.Length; i++)
         {
             // Each inner array keeps its identity in target; only its contents are overwritten.
-            CollectionUtil.CopyTo(source[i], (Span<T>)target[i]);
+            CollectionUtil.CopyTo(source[i], target[i]);
         }
     }
 
@@ -123,8 +123,7 @@ public static class ArrayUtil
         var result = new double[array.Length];
         for (var index = 0; index < result.Length; index++)
         {
-            var f = array[index];
-            result[index] = f;
+            result[index] = array[index];
         }
 
         return result;
@@ -135,8 +134,7 @@ public static class ArrayUtil
         var result = new float[array.Length];
         for (var index = 0; index < result.Length; index++)
         {
-            var f = array[index];
-            result[index] = (float)f;
+            result[index] = (float)array[index];
         }
 
         return result;

@@ -44,8 +44,7 @@ public static class EnumerableUtil
             var moveNextFirst = enumeratorFirst.MoveNext();
             var moveNextSecond = enumeratorSecond.MoveNext();
             // Sequences of different length are never close.
-            var result = moveNextFirst == moveNextSecond;
-            if (!result) return false;
+            if (moveNextFirst != moveNextSecond) return false;
             // Both ended together with all pairs within epsilon.
             if (!moveNextFirst) break;
             if (!NumberUtil.CloseTo(enumeratorFirst.Current, enumeratorSecond.Current!, epsilon)) return false;

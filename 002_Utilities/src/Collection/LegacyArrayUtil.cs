@@ -115,7 +115,7 @@ public static class LegacyArrayUtil
         if (source is null) return "null";
 
         return $"new {typeof(T).Name}[] {{" +
-               $"{source.Select(i => (string)$"{i}").ToStringJoin(", ")}" +
+               $"{source.Select(i => $"{i}").ToStringJoin(", ")}" +
                $"}}";
     }
 

@@ -79,11 +79,10 @@ public class ReadOnlyCountingList <T> : IReadOnlyList<T> , IComparable<ReadOnlyC
     public int Count => Encoded.Count;
     public int ItemCount => Encoded.Select(e=>e.Item2).Sum();
     public int CompareTo(ReadOnlyCountingList <T> other){
-        var c = OrderingHelper.OrderEnumerable(Encoded, other.Encoded, new Ordering<(T i, int count)>(
+        return OrderingHelper.OrderEnumerable(Encoded, other.Encoded, new Ordering<(T i, int count)>(
                 (x,y)=>(x.i,-x.count).CompareTo((y.i,-y.count))
 
             ));
-        return c!;
     }
 
 

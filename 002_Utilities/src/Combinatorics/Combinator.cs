@@ -31,7 +31,7 @@ public static class Combinator
         {
             var fillBits = combo == 0 ? 0 : combo.LeftmostIndexBit() + 1;
             return Enumerable.Range(fillBits, objectsCount - fillBits)
-                .Select(j => combo | ((ulong)1 << j));
+                .Select(j => combo | (1UL << j));
         }).ToArray();
         comboCache.TryAdd(key, resultNew);
         return resultNew;
@@ -44,7 +44,7 @@ public static class Combinator
     {
         var n = objectsCount;
         var combinationSize = combo.BitsCount();
-        var result = (int)0;
+        var result = 0;
         var mask = combo;
         var prevIndex = 0;
         while (mask != 0)

@@ -58,8 +58,7 @@ public static class ExceptionUtil
 	/// </summary>
 	public static void Rethrow(this Exception exception, string message = "")
 	{
-		var exceptionCategory = exception.ToCategory();
-		if (exceptionCategory == ExceptionCategory.System)
+		if (exception.ToCategory() == ExceptionCategory.System)
 		{
 			throw new ApplicationException(message, exception);
 		}
@@ -85,8 +84,7 @@ public static class ExceptionUtil
 	/// </summary>
 	public static ExceptionDispatchInfo ToApplicationExceptionInfo(this Exception exception, string message = "")
 	{
-		var isSystem = exception.ToCategory() == ExceptionCategory.System;
-		if (isSystem)
+		if (exception.ToCategory() == ExceptionCategory.System)
 		{
 			return ExceptionDispatchInfo.Capture(new ApplicationException(message, exception));
 		}
@@ -202,9 +200,8 @@ public static class ExceptionUtil
 		if (exception.Data.Count > 0)
 		{
 			stringBuilder.AppendLine($"{prefix} Data:");
-			foreach (var data in exception.Data)
+			foreach (DictionaryEntry entry in exception.Data)
 			{
-				var entry = (DictionaryEntry)data;
 				stringBuilder.AppendLine($"{prefix}   {entry.Key}: {entry.Value}");
 			}
 		}

@@ -46,7 +46,7 @@ public static class MemoryMetricsService
             Total = Convert(total),
             CurrentProcessUsed = Convert(currentProcessUsed),
             OtherUsed = 0, // * Not well defined
-            Free = Convert((((double)total) * 0.95) - (double)currentProcessUsed),
+            Free = Convert(total * 0.95 - currentProcessUsed),
             Reserve = Convert(GetReserveSize(memoryInfo)),
         };
     }
