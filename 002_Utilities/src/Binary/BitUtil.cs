@@ -1132,7 +1132,7 @@ namespace Utilities.Binary
             /// bits 2, 3 and 4. Shift counts are taken mod 64, so indexToExc of 64 uses 0 (2^64
             /// wrapped) rather than the shift, and the range reaches bit 63.
             /// </summary>
-            public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < 64 ? 1UL << indexToExc : 0) - (1UL << indexFrom);
+            public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < ItemSize ? 1UL << indexToExc : 0) - (1UL << indexFrom);
 
             public void AddAll(in BitSet.Struct set) => Or(set);
             public void AddAll(IEnumerable<int> values)

@@ -188,9 +188,9 @@ public static class Pair
     {
         return playerId switch
                {
-                   1 => Owner.IP,
-                   0 => Owner.OOP,
-                   _ => throw new SwitchExpressionException(playerId)
+                   IP  => Owner.IP,
+                   OOP => Owner.OOP,
+                   _   => throw new SwitchExpressionException(playerId)
                };
     }
 
@@ -201,10 +201,10 @@ public static class Pair
     {
         return playerId switch
                {
-                   1  => "IP",
-                   0  => "OOP",
-                   -1 => null,
-                   _  => throw new SwitchExpressionException(playerId)
+                   IP  => "IP",
+                   OOP => "OOP",
+                   -1  => null,
+                   _   => throw new SwitchExpressionException(playerId)
                };
     }
 
@@ -222,8 +222,8 @@ public static class Pair
     {
         return owner switch
                {
-                   Owner.IP  => 1,
-                   Owner.OOP => 0,
+                   Owner.IP  => IP,
+                   Owner.OOP => OOP,
                    _         => throw new SwitchExpressionException(owner)
                };
     }

@@ -1,6 +1,7 @@
 using System.Numerics;
 using System.Runtime.CompilerServices;
 using Utilities.Collection;
+using Utilities.Common;
 using Utilities.Common.Weight;
 using Utilities.Precondition;
 
@@ -15,8 +16,8 @@ public static partial class CoreFormatUtil
     {
         return playerId switch
         {
-            0 => "OOP",
-            1 => "IP",
+            Pair.OOP => "OOP",
+            Pair.IP => "IP",
             _ => null
         };
     }
