@@ -13,8 +13,8 @@ public static class CollectionUtil
     public static bool IsNullOrEmptyRo<T>(this IReadOnlyList<T>? list) => list == null || list.Count == 0;
     public static bool IsEmptyRo<T>(this IReadOnlyList<T> list) => list.Count == 0;
 
-    public static char GetDefault(this string? list, int index, char defaultValue = default)
-        => index >= 0 && index < list!.Length ? list[index] : defaultValue;
+    public static char GetDefault(this string? text, int index, char defaultValue = default)
+        => index >= 0 && index < text!.Length ? text[index] : defaultValue;
 
     public static T GetDefault<T>(this IReadOnlyList<T> list, int index, T defaultValue = default)
         => index >= 0 && index < list!.Count ? list[index] : defaultValue;

@@ -19,10 +19,10 @@ public class KeyValuePairOrdering : IComparer
     public int Compare(object? x, object? y)
     {
         // Keys decide the order; values only break ties.
-        var (x1, x2) = Deconstruct(x);
-        var (y1, y2) = Deconstruct(y);
-        var cmp = underlyingComparer.Compare(x1, y1);
-        return cmp != 0 ? cmp : underlyingComparer.Compare(x2, y2);
+        var (xKey, xValue) = Deconstruct(x);
+        var (yKey, yValue) = Deconstruct(y);
+        var cmp = underlyingComparer.Compare(xKey, yKey);
+        return cmp != 0 ? cmp : underlyingComparer.Compare(xValue, yValue);
     }
 
     private static (object? Key, object? Value) Deconstruct(object? pair)

@@ -21,10 +21,10 @@ public class KeyValuePairEqualityComparer : IEqualityComparer
     /// <inheritdoc />
     public new bool Equals(object? x, object? y)
     {
-        var (x1, x2) = Deconstruct(x);
-        var (y1, y2) = Deconstruct(y);
+        var (xKey, xValue) = Deconstruct(x);
+        var (yKey, yValue) = Deconstruct(y);
         // Both key and value must be equal; the key is checked first and short-circuits.
-        return underlyingComparer.Equals(x1, y1) && underlyingComparer.Equals(x2, y2);
+        return underlyingComparer.Equals(xKey, yKey) && underlyingComparer.Equals(xValue, yValue);
     }
 
     /// <inheritdoc />
