@@ -53,12 +53,12 @@ public static class Combinator
             mask &= ~lowestBit;
             // Gap between this bit and the one just after the previous bit; each gap skips a block
             // of subsets counted by Indices.
-            var ci = lowestBit.Log2() - prevIndex;
+            var gap = lowestBit.Log2() - prevIndex;
             var localIndices = Indices(n, combinationSize);
-            result += localIndices[ci];
-            n -= ci + 1;
+            result += localIndices[gap];
+            n -= gap + 1;
             combinationSize--;
-            prevIndex += ci + 1;
+            prevIndex += gap + 1;
         }
 
         return result;
