@@ -138,11 +138,11 @@ public static partial class CoreFormatUtil
     public static string FormatBytes(this ulong sizeInBytes) => sizeInBytes switch
     {
         < 1024 => $"{sizeInBytes}b",
-        < 1024 * 1024 => $"{sizeInBytes / (double)1024:0.###}Kb",
-        < 1024 * 1024 * 1024 => $"{sizeInBytes / (double)1024 / (double)1024:0.###}Mb",
-        < 1024L * 1024L * 1024L * 1024L => $"{sizeInBytes / (double)1024 / (double)1024 / (double)1024:0.###}Gb",
-        < 1024L * 1024L * 1024L * 1024L * 1024L => $"{sizeInBytes / (double)1024 / (double)1024 / (double)1024 / (double)1024:0.###}Tb",
-        _ => $"{sizeInBytes / (double)1024 / (double)1024 / (double)1024 / (double)1024 / (double)1024:0.###}Pb"
+        < 1024 * 1024 => $"{sizeInBytes / 1024.0:0.###}Kb",
+        < 1024 * 1024 * 1024 => $"{sizeInBytes / 1024.0 / 1024.0:0.###}Mb",
+        < 1024L * 1024L * 1024L * 1024L => $"{sizeInBytes / 1024.0 / 1024.0 / 1024.0:0.###}Gb",
+        < 1024L * 1024L * 1024L * 1024L * 1024L => $"{sizeInBytes / 1024.0 / 1024.0 / 1024.0 / 1024.0:0.###}Tb",
+        _ => $"{sizeInBytes / 1024.0 / 1024.0 / 1024.0 / 1024.0 / 1024.0:0.###}Pb"
     };
     
     public static string ToStringPretty<T>(this WeakReference<T> weakReference) where T : class
