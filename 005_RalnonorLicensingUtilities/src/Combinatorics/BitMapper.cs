@@ -34,10 +34,10 @@ public class BitMapper
         // later skip positions already accounted for.
         foreach (ulong skip in skipSet.ToMasksEnumerator())
         {
-            ulong skipMixed = skip - 1UL;
-            ulong takenMask = ~skipMixed;
+            ulong lowMask = skip - 1UL;
+            ulong highMask = ~lowMask;
 
-            inflated = ((inflated & takenMask) << 1) | (inflated & skipMixed);
+            inflated = ((inflated & highMask) << 1) | (inflated & lowMask);
         }
 
         return inflated;
@@ -52,10 +52,10 @@ public class BitMapper
         {
             // Earlier removals have moved higher bits down by deflation places, so the skip
             // position is shifted by the same amount.
-            var skipUnmixed = (skip >> deflation) - 1UL;
-            ulong takenMask = ~skipUnmixed;
+            var lowMask = (skip >> deflation) - 1UL;
+            ulong highMask = ~lowMask;
 
-            deflated = ((deflated & takenMask) >> 1) | (deflated & skipUnmixed);
+            deflated = ((deflated & highMask) >> 1) | (deflated & lowMask);
             
             deflation++;
         }

@@ -60,16 +60,16 @@ public static class Combinator
         int index = 0;
         int j = 0;
         
-        ulong comCopy = combo;
-        while (comCopy != 0UL)
+        ulong mask = combo;
+        while (mask != 0UL)
         {
-            ulong jth = comCopy.RightmostIndexMask();
+            ulong jth = mask.RightmostIndexMask();
 
-            comCopy &= ~jth;
+            mask &= ~jth;
             // Gap between this bit and the previous one, measured within the positions still free.
             int i = jth.Log2() - j;
-            int[] idxes = Indices(o, k);
-            index += idxes[i];
+            int[] localIndices = Indices(o, k);
+            index += localIndices[i];
             
             o -= (i + 1);
             k--;
@@ -89,18 +89,18 @@ public static class Combinator
 
         // Entry i counts combinations that start with each earlier first choice. Example: n=4, k=2
         // gives 0, 3, 5.
-        var combSize = combinationSize - 1;
-        var res1 = new int[objectsCount - combinationSize + 1];
-        res1[0] = 0;
+        var k = combinationSize - 1;
+        var offsets = new int[objectsCount - combinationSize + 1];
+        offsets[0] = 0;
 
-        for (var i = 1; i < res1.Length; i++)
+        for (var i = 1; i < offsets.Length; i++)
         {
-            int oc = objectsCount - i;
-            res1[i] = res1[i - 1] + (int)C(oc, combSize);
+            int n = objectsCount - i;
+            offsets[i] = offsets[i - 1] + (int)C(n, k);
         }
 
-        indicesCache.TryAdd(key, res1);
-        return res1;
+        indicesCache.TryAdd(key, offsets);
+        return offsets;
     }
 
     /// <summary>
@@ -125,15 +125,15 @@ public static class Combinator
         }
         
         (int n, int k) key = (n, k);
-        if (cnkCache.TryGetValue(key, out ulong r1))
+        if (cnkCache.TryGetValue(key, out ulong result))
         {
-            return r1;
+            return result;
         }
         
         Preconditions.NotHigher(k, n, "C(n,k)");
         // Multiplying before dividing keeps the result exact, since C(n-1,k-1)·n equals C(n,k)·k;
         // the product can still overflow for large n.
-        ulong r = (ulong)C(n - 1, k - 1) * (ulong) n / (ulong) k;
+        ulong r = C(n - 1, k - 1) * (ulong) n / (ulong) k;
         cnkCache.TryAdd(key, r);
         return r;
     }
