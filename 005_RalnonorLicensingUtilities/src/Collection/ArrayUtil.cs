@@ -256,11 +256,11 @@ public static class ArrayUtil
     /// </summary>
     public static T[] Propagate<T>(this T value, int size)
     {
-        T[] yieldingArray = new T[size];
+        T[] array = new T[size];
 
-        yieldingArray.Fill(value);
+        array.Fill(value);
 
-        return yieldingArray;
+        return array;
     }
     
     public static void Slurp<T>(this T[] target, T[] source)

@@ -12,16 +12,16 @@ namespace Ralnonor.Licensing.Utilities.Collection
     [SuppressMessage("ReSharper", "StaticMemberInGenericType")]
     public readonly struct ImmutableArrayKey<T> : IReadOnlyList<T>, IComparable<ImmutableArrayKey<T>>, IComparable, IEquatable<ImmutableArrayKey<T>> where T: IComparable
     {
-        private readonly ImmutableArray<T> fc;
+        private readonly ImmutableArray<T> content;
 
         //遅延させないとdefaultコンストラクタでnullになる
         private readonly Lazy<int> hashCode;
 
-        public ImmutableArray<T> Content => fc;
+        public ImmutableArray<T> Content => content;
 
         public ImmutableArrayKey(ImmutableArray<T> content) : this()
         {
-            fc = content;
+            this.content = content;
             // The hash is computed on first request and then cached. A default-constructed key has
             // no Lazy, and GetHashCode turns that into 0.
             hashCode = new Lazy<int>(() => EqualsHelper.GetHashCodeEnumerable(content));

@@ -39,7 +39,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
   /// </summary>
   public static ReadOnlyCountingList <T> CreateGroupped (IEnumerable <T> enumerable)
   {
-    List <(T value, int count)> gropupped = new ();
+    List <(T value, int count)> grouped = new ();
     T current = default!;
     int currentCount = 0;
     foreach (T each in enumerable.OrderBy (i => i))
@@ -53,15 +53,15 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
       }
 
       if (currentCount != 0)
-        gropupped.Add ((current, currentCount));
+        grouped.Add ((current, currentCount));
       current = each;
       currentCount = 1;
     }
 
     // Closes the last run, which the loop never flushes; empty input gives an empty list.
     if (currentCount != 0)
-      gropupped.Add ((current, currentCount));
-    return new ReadOnlyCountingList<T> (gropupped);
+      grouped.Add ((current, currentCount));
+    return new ReadOnlyCountingList<T> (grouped);
   }
 
   public T this [int index] => Encoded[index].value;
@@ -71,8 +71,7 @@ public class ReadOnlyCountingList <T> : IReadOnlyList <T>, IComparable <ReadOnly
   /// </summary>
   public int FindItem (T item)
   {
-    int encoded = Encoded.FirstOptional (e => Equals (e.value, item)).Select (e => e.count).OrDefault ();
-    return encoded;
+    return Encoded.FirstOptional (e => Equals (e.value, item)).Select (e => e.count).OrDefault ();
   }
 
   public int Count => Encoded.Count;
