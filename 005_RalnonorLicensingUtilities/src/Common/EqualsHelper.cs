@@ -70,14 +70,14 @@ public abstract class EqualsHelper
 		{
 			equalityComparer = dynamicComparer;
 		}
-		IEnumerator enumerator = obj1.GetEnumerator();
+		IEnumerator enumerator1 = obj1.GetEnumerator();
 		IEnumerator enumerator2 = obj2.GetEnumerator();
-		using IDisposable disposable = enumerator as IDisposable, disposable2 = enumerator2 as IDisposable;
+		using IDisposable disposable = enumerator1 as IDisposable, disposable2 = enumerator2 as IDisposable;
 		bool hasFirst;
 		bool hasSecond;
 		do
 		{
-			hasFirst = enumerator.MoveNext();
+			hasFirst = enumerator1.MoveNext();
 			hasSecond = enumerator2.MoveNext();
 			// One sequence ran out before the other, so the lengths differ.
 			if (hasFirst != hasSecond)
@@ -91,7 +91,7 @@ public abstract class EqualsHelper
 				return true;
 			}
 		}
-		while (equalityComparer.Equals(enumerator.Current, enumerator2.Current));
+		while (equalityComparer.Equals(enumerator1.Current, enumerator2.Current));
 		return false;
 	}
 
@@ -191,10 +191,10 @@ public abstract class EqualsHelper
 		{
 			(item == null ? nullCount : Container<int>.GetOrAdd(dictionary, item)).Item++;
 		}
-		foreach (object item2 in obj2)
+		foreach (object item in obj2)
 		{
 			Container<int> value = nullCount;
-			if (item2 != null && !dictionary.TryGetValue(item2, out value))
+			if (item != null && !dictionary.TryGetValue(item, out value))
 			{
 				return false;
 			}
@@ -206,9 +206,9 @@ public abstract class EqualsHelper
 			}
 		}
 		// A leftover positive count means obj1 had items that obj2 never matched.
-		foreach (Container<int> value2 in dictionary.Values.Append(nullCount))
+		foreach (Container<int> value in dictionary.Values.Append(nullCount))
 		{
-			if (value2.Item != 0)
+			if (value.Item != 0)
 			{
 				return false;
 			}
@@ -232,10 +232,10 @@ public abstract class EqualsHelper
 		{
 			(item == null ? nullCount : Container<int>.GetOrAdd(dictionary, item)).Item++;
 		}
-		foreach (T item2 in obj2)
+		foreach (T item in obj2)
 		{
 			Container<int> value = nullCount;
-			if (item2 != null && !dictionary.TryGetValue(item2, out value))
+			if (item != null && !dictionary.TryGetValue(item, out value))
 			{
 				return false;
 			}
@@ -245,9 +245,9 @@ public abstract class EqualsHelper
 				return false;
 			}
 		}
-		foreach (Container<int> value2 in dictionary.Values.Append(nullCount))
+		foreach (Container<int> value in dictionary.Values.Append(nullCount))
 		{
-			if (value2.Item != 0)
+			if (value.Item != 0)
 			{
 				return false;
 			}
@@ -274,13 +274,13 @@ public abstract class EqualsHelper
 		{
 			return GetHashCodeEnumerable((IEnumerable)enumerable, null);
 		}
-		int num = 1;
+		int hash = 1;
 		foreach (T item in enumerable)
 		{
-			num *= 31;
-			num += equalityComparer.GetHashCode(item);
+			hash *= 31;
+			hash += equalityComparer.GetHashCode(item);
 		}
-		return num;
+		return hash;
 	}
 
 	public static int GetHashCodeEnumerable(IEnumerable? enumerable, IEqualityComparer? equalityComparer = null)
@@ -293,13 +293,13 @@ public abstract class EqualsHelper
 		{
 			equalityComparer = dynamicComparer;
 		}
-		int num = 1;
+		int hash = 1;
 		foreach (object item in enumerable)
 		{
-			num *= 31;
-			num += equalityComparer.GetHashCode(item);
+			hash *= 31;
+			hash += equalityComparer.GetHashCode(item);
 		}
-		return num;
+		return hash;
 	}
 
 	public static int GetHashCodeTuple(ITuple tuple, IEqualityComparer? equalityComparer = null)
@@ -308,13 +308,13 @@ public abstract class EqualsHelper
 		{
 			equalityComparer = dynamicComparer;
 		}
-		int num = 1;
+		int hash = 1;
 		for (int i = 0; i < tuple.Length; i++)
 		{
-			num *= 31;
-			num += equalityComparer.GetHashCode(tuple[i]);
+			hash *= 31;
+			hash += equalityComparer.GetHashCode(tuple[i]);
 		}
-		return num;
+		return hash;
 	}
 
 	public static int GetHashCodeSingle<T>(T? obj, IEqualityComparer<T>? equalityComparer = null)

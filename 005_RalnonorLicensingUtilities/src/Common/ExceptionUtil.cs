@@ -179,25 +179,25 @@ public static class ExceptionUtil
                 stringBuilder.AppendLine($"{prefix}   {datum.Key}: {datum.Value}");
             }
         }
-        int num = 0;
+        int innerExceptionCount = 0;
         // Lists at most five distinct children. An exception exposed both as InnerException and
         // through a property is printed once.
-        foreach (Exception item in Children(exception).Distinct().Take(5))
+        foreach (Exception innerException in Children(exception).Distinct().Take(5))
         {
             // Only the second and later children get a "#n" label.
-            string text = ((num == 0) ? "" : ("#" + num + " "));
-            if (num != 0)
+            string innerString = ((innerExceptionCount == 0) ? "" : ("#" + innerExceptionCount + " "));
+            if (innerExceptionCount != 0)
             {
                 stringBuilder.AppendLine();
             }
-            stringBuilder.AppendLine(prefix + "  ----> " + text + item.ToStringDetailed(StringUtil.NextPrefix(prefix)));
-            num++;
+            stringBuilder.AppendLine(prefix + "  ----> " + innerString + innerException.ToStringDetailed(StringUtil.NextPrefix(prefix)));
+            innerExceptionCount++;
         }
-        if (num == 1)
+        if (innerExceptionCount == 1)
         {
             stringBuilder.AppendLine(prefix + "  --- End of inner exception stack trace ---");
         }
-        else if (num > 1)
+        else if (innerExceptionCount > 1)
         {
             stringBuilder.AppendLine(prefix + "  --- End of inner exceptions stack traces ---");
         }
@@ -231,13 +231,13 @@ public static class ExceptionUtil
                 {
                     yield return ex;
                 }
-                else if (value is IEnumerable enumerable2)
+                else if (value is IEnumerable enumerable)
                 {
-                    foreach (object item in enumerable2)
+                    foreach (object item in enumerable)
                     {
-                        if (item is Exception ex2)
+                        if (item is Exception itemException)
                         {
-                            yield return ex2;
+                            yield return itemException;
                         }
                     }
                 }

@@ -56,13 +56,13 @@ public abstract class OrderingHelper
         {
             orderingComparer = dynamicComparer;
         }
-        IEnumerator enumerator = obj1!.GetEnumerator();
+        IEnumerator enumerator1 = obj1!.GetEnumerator();
         IEnumerator enumerator2 = obj2!.GetEnumerator();
-        using IDisposable disposable = enumerator as IDisposable, disposable2 = enumerator2 as IDisposable;
-        int num;
+        using IDisposable disposable = enumerator1 as IDisposable, disposable2 = enumerator2 as IDisposable;
+        int result;
         do
         {
-            bool hasFirst = enumerator.MoveNext();
+            bool hasFirst = enumerator1.MoveNext();
             bool hasSecond = enumerator2.MoveNext();
             if (!hasFirst && !hasSecond)
             {
@@ -76,10 +76,10 @@ public abstract class OrderingHelper
             {
                 return 1;
             }
-            num = orderingComparer.Compare(enumerator.Current, enumerator2.Current);
+            result = orderingComparer.Compare(enumerator1.Current, enumerator2.Current);
         }
-        while (num == 0);
-        return num;
+        while (result == 0);
+        return result;
     }
 
     /// <summary>
@@ -99,10 +99,10 @@ public abstract class OrderingHelper
         {
             return 1;
         }
-        int num = obj1.Count.CompareTo(obj2.Count);
-        if (num != 0)
+        int result = obj1.Count.CompareTo(obj2.Count);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
         return OrderEnumerable(obj1, obj2, orderingComparer);
     }
@@ -130,13 +130,13 @@ public abstract class OrderingHelper
         {
             return OrderEnumerable((IEnumerable)obj1, (IEnumerable)obj2, null);
         }
-        using (IEnumerator<T> enumerator = obj1.GetEnumerator())
+        using (IEnumerator<T> enumerator1 = obj1.GetEnumerator())
         {
             using IEnumerator<T> enumerator2 = obj2.GetEnumerator();
-            int num;
+            int result;
             do
             {
-                bool hasFirst = enumerator.MoveNext();
+                bool hasFirst = enumerator1.MoveNext();
                 bool hasSecond = enumerator2.MoveNext();
                 if (!hasFirst && !hasSecond)
                 {
@@ -150,10 +150,10 @@ public abstract class OrderingHelper
                 {
                     return 1;
                 }
-                num = orderingComparer.Compare(enumerator.Current, enumerator2.Current);
+                result = orderingComparer.Compare(enumerator1.Current, enumerator2.Current);
             }
-            while (num == 0);
-            return num;
+            while (result == 0);
+            return result;
         }
     }
 
@@ -166,17 +166,17 @@ public abstract class OrderingHelper
         {
             orderingComparer = dynamicComparer;
         }
-        int num = obj1.Length.CompareTo(obj2.Length);
-        if (num != 0)
+        int result = obj1.Length.CompareTo(obj2.Length);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
         for (int i = 0; i < obj1.Length; i++)
         {
-            int num2 = orderingComparer.Compare(obj1[i], obj2[i]);
-            if (num2 != 0)
+            int result2 = orderingComparer.Compare(obj1[i], obj2[i]);
+            if (result2 != 0)
             {
-                return num2;
+                return result2;
             }
         }
         return 0;
@@ -195,20 +195,20 @@ public abstract class OrderingHelper
 
         private OrderingHelper Process(int result)
         {
-            OrderingHelper result2;
+            OrderingHelper next;
             if (result > 0)
             {
-                result2 = GreaterOrderingHelper.Instance;
+                next = GreaterOrderingHelper.Instance;
             }
             else if (result < 0)
             {
-                result2 = LessOrderingHelper.Instance;
+                next = LessOrderingHelper.Instance;
             }
             else
             {
-                result2 = this;
+                next = this;
             }
-            return result2;
+            return next;
         }
     }
 

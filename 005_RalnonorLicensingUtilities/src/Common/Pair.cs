@@ -93,15 +93,15 @@ public class Pair<T> : IEnumerable<T>, IEnumerable, IComparable<Pair<T>>, ICompa
     /// </summary>
     public int CompareTo(Pair<T>? other)
     {
-        int num = ((IComparable)IP!).CompareTo(other!.IP);
-        if (num != 0)
+        int result = ((IComparable)IP!).CompareTo(other!.IP);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
-        num = ((IComparable)OOP!).CompareTo(other!.OOP);
-        if (num != 0)
+        result = ((IComparable)OOP!).CompareTo(other!.OOP);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
         return 0;
     }
