@@ -35,7 +35,7 @@ public abstract class EqualsHelper
 	/// The caller's comparer wins, then SmartComparers&lt;T&gt;, and the untyped dynamic comparer
 	/// is used only when neither is available.
 	/// </summary>
-	public static bool Equal<T>(T obj1, T? obj2, IEqualityComparer<T>? equalityComparer = default(IEqualityComparer<T>?))
+	public static bool Equal<T>(T obj1, T? obj2, IEqualityComparer<T>? equalityComparer = null)
 	{
 		if (equalityComparer == null)
 		{
@@ -57,7 +57,7 @@ public abstract class EqualsHelper
 
 	public static int GetHashCode<T>(params T[] objects)
 	{
-		return GetHashCodeEnumerable((IEnumerable<T>)objects, null);
+		return GetHashCodeEnumerable(objects, null);
 	}
 
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Text.Json.Serialization;
 using Ralnonor.Licensing.Utilities.Common.EqualityComparer;
 using Ralnonor.Licensing.Utilities.Common.Ordering;
 using Ralnonor.Licensing.Utilities.Strings;
-using Pair = Ralnonor.Licensing.Utilities.Common.Pair;
 
 namespace Ralnonor.Licensing.Utilities.Common;
 

@@ -161,8 +161,8 @@ public class Pair<T> : IEnumerable<T>, IEnumerable, IComparable<Pair<T>>, ICompa
     public string ToStringMultiline(string prefix = "")
     {
         StringBuilder stringBuilder = new StringBuilder(prefix + "Pair").AppendLine();
-        stringBuilder.Append((IP != null) ? ((object)IP).ToStringMultilinePretty(prefix.NextPrefix()) : null);
-        stringBuilder.Append((OOP != null) ? ((object)OOP).ToStringMultilinePretty(prefix.NextPrefix()) : null);
+        stringBuilder.Append((IP != null) ? IP.ToStringMultilinePretty(prefix.NextPrefix()) : null);
+        stringBuilder.Append((OOP != null) ? OOP.ToStringMultilinePretty(prefix.NextPrefix()) : null);
         return stringBuilder.ToString();
     }
 
