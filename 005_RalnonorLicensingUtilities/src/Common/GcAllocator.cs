@@ -40,9 +40,9 @@ public static class GcAllocator
             }
             else
             {
-                for (int j = 0; j < count; j++)
+                for (int i = 0; i < count; i++)
                 {
-                    array[j] = GC.AllocateUninitializedArray<T>(length, pinned: true);
+                    array[i] = GC.AllocateUninitializedArray<T>(length, pinned: true);
                 }
             }
         }
@@ -63,9 +63,9 @@ public static class GcAllocator
             }
             else
             {
-                for (int j = 0; j < lengths.Length; j++)
+                for (int i = 0; i < lengths.Length; i++)
                 {
-                    array[j] = GC.AllocateUninitializedArray<T>(lengths[j], pinned: true);
+                    array[i] = GC.AllocateUninitializedArray<T>(lengths[i], pinned: true);
                 }
             }
         }

@@ -45,9 +45,9 @@ public readonly partial struct Weighted<T>
 	public Weighted<TTo> RuntimeCast<TTo>()
 		where TTo : IBinaryFloatingPointIeee754<TTo>
 	{
-		var a = Avg.RuntimeCast<dynamic>();
-		var w = Weight.RuntimeCast<dynamic>();
-		return Weighted<TTo>.FromAvg(a, w);
+		var avg = Avg.RuntimeCast<dynamic>();
+		var weight = Weight.RuntimeCast<dynamic>();
+		return Weighted<TTo>.FromAvg(avg, weight);
 	}
 
 	/// O(Increase Weight)
@@ -79,8 +79,8 @@ public static partial class WeightedFExtentions
 	{
 		// An empty input yields default, with zero weight.
 		var result = default(Weighted<T>);
-		foreach (var key in enumerable)
-			result += key;
+		foreach (var weighted in enumerable)
+			result += weighted;
 		return result;
 	}
 
@@ -90,8 +90,8 @@ public static partial class WeightedFExtentions
 	public static Weighted<T> Sum<T>(this ReadOnlySpan<Weighted<T>> span) where T : IBinaryFloatingPointIeee754<T>
 	{
 		var result = default(Weighted<T>);
-		foreach (var key in span)
-			result += key;
+		foreach (var weighted in span)
+			result += weighted;
 		return result;
 	}
 
