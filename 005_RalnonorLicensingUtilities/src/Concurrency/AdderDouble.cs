@@ -19,12 +19,12 @@ public class AdderDouble {
 	/// Sums the slots at call time. Adds running concurrently may or may not be included.
 	/// </summary>
 	public double Result() {
-		double c = 0;
+		double result = 0;
 		foreach (var value in content.Values) {
-			c += value;
+			result += value;
 		}
 
-		return c;
+		return result;
 	}
 
 	public override string ToString() {

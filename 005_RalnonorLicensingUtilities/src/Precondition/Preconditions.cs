@@ -186,7 +186,7 @@ public static partial class Preconditions
     {
         // With no custom message, the detail text alone is used; with one, detail and message are
         // joined by a colon; if the detail is empty, the message alone is used.
-        var str = errorMessage != null ? message.IsNullOrEmpty() ? errorMessage.ToStringPretty() ?? "" : message + ": " + errorMessage.ToStringPretty() : message;
-        throw new PreconditionException(str);
+        var finalMessage = errorMessage != null ? message.IsNullOrEmpty() ? errorMessage.ToStringPretty() ?? "" : message + ": " + errorMessage.ToStringPretty() : message;
+        throw new PreconditionException(finalMessage);
     }
 }

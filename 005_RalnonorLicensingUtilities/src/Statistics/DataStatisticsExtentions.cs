@@ -30,29 +30,29 @@ public static class DataStatisticsExtentions
                 Array.Sort(array, (t1, t2) => t1.value.CompareTo(t2.value));
                 var list = new List<(double value, int count)>();
                 var sum = 0;
-                var after = half;
-                // Units kept lie in the cumulative range (after, before]; a pair straddling either
-                // edge is split.
-                var before = count - half;
+                var lowerBound = half;
+                // Units kept lie in the cumulative range (lowerBound, upperBound]; a pair straddling
+                // either edge is split.
+                var upperBound = count - half;
                 foreach (var pair in array)
                 {
                     var newSum = sum + pair.count;
                     // The pair that crosses the upper bound contributes only the units below it
                     // (and above the lower bound), and everything after is dropped.
-                    if (newSum > before)
+                    if (newSum > upperBound)
                     {
-                        list.Add((pair.value, before - Math.Max(sum, after)));
+                        list.Add((pair.value, upperBound - Math.Max(sum, lowerBound)));
                         break;
                     }
 
-                    if (sum >= after)
+                    if (sum >= lowerBound)
                         list.Add(pair);
                     else
                     {
                         // A pair crossing the lower bound keeps only the units above it; pairs
                         // entirely below are skipped.
-                        if (newSum > after)
-                            list.Add((pair.value, newSum - after));
+                        if (newSum > lowerBound)
+                            list.Add((pair.value, newSum - lowerBound));
                     }
                     sum = newSum;
                 }

@@ -12,18 +12,18 @@ internal class Distribution
     /// <summary>
     /// 201 decades times 5 plus one spare slot, giving 1006 counters.
     /// </summary>
-    public int[] Data { get; } = new int[(Digit1 - Digit0 + 1) * 5 + 1];
+    public int[] Data { get; } = new int[(MaxExponent - MinExponent + 1) * 5 + 1];
     static readonly double[] mantissas = [1, 2, 3, 4, 5];
-    const int Digit0 = -100, Digit1 = 100;
+    const int MinExponent = -100, MaxExponent = 100;
 
     private Distribution() { }
 
     public static Distribution Create() => new();
     public static Distribution Create(params double[] data)
     {
-        var dist = new Distribution();
-        foreach (var item in data) dist.Insert(item);
-        return dist;
+        var distribution = new Distribution();
+        foreach (var item in data) distribution.Insert(item);
+        return distribution;
     }
 
     public Distribution Copy()
@@ -119,18 +119,18 @@ internal class Distribution
 
     private int ItemToIndex(double item)
     {
-        var (number, digit) = Split10(item);
-        var shift = Shift(number);
+        var (mantissa, exponent) = Split10(item);
+        var shift = Shift(mantissa);
         // The exponent is clamped to the range -100..100, so extreme values fall into the edge
         // decades.
-        return (Math.Min(Math.Max(digit, Digit0), Digit1) - Digit0) * 5 + shift;
+        return (Math.Min(Math.Max(exponent, MinExponent), MaxExponent) - MinExponent) * 5 + shift;
     }
 
     public double IndexToItem(int index)
     {
-        var digit = index / 5 + Digit0;
+        var exponent = index / 5 + MinExponent;
         var shift = index % 5;
-        return Math.Pow(10, digit) * mantissas[shift];
+        return Math.Pow(10, exponent) * mantissas[shift];
     }
 
     /// <summary>
@@ -150,8 +150,8 @@ internal class Distribution
     public (double mantissa, int exponent) Split10(double item)
     {
         // Floor of log10 gives the decade; 350 splits into mantissa 3.5 and exponent 2.
-        var digit = (int)Math.Floor(Math.Log10(item));
-        return (item / Math.Pow(10, digit), digit);
+        var exponent = (int)Math.Floor(Math.Log10(item));
+        return (item / Math.Pow(10, exponent), exponent);
     }
 
     public bool IsEmpty => Count == 0;
@@ -160,10 +160,10 @@ internal class Distribution
     {
         if (IsEmpty) return "empty";
         // The output covers only the range between the first and last nonempty buckets.
-        var i1 = Enumerable.Range(0, Data.Length).First(a => Data[a] != 0);
-        var i2 = Enumerable.Range(0, Data.Length).Last(a => Data[a] != 0);
-        var list = string.Join(";", Enumerable.Range(i1, i2 - i1 + 1).Where(a => Data[a] != 0)
+        var first = Enumerable.Range(0, Data.Length).First(a => Data[a] != 0);
+        var last = Enumerable.Range(0, Data.Length).Last(a => Data[a] != 0);
+        var list = string.Join(";", Enumerable.Range(first, last - first + 1).Where(a => Data[a] != 0)
             .Select(a => $"{IndexToItem(a)}*{Data[a]}"));
-        return $"[{IndexToItem(i1)}-{IndexToItem(i2)}] {list}";
+        return $"[{IndexToItem(first)}-{IndexToItem(last)}] {list}";
     }
 }
