@@ -122,13 +122,13 @@ public class SerializeUtil
         /// <summary>
         /// A null Content leaves the target untouched.
         /// </summary>
-        public void CopyTo(T[] regrets)
+        public void CopyTo(T[] target)
         {
             T[] content = this.Content;
             if(content == null)
                 return;
 
-            content.DeepCopyTo(regrets);
+            content.DeepCopyTo(target);
         }
 
         /// <summary>
@@ -326,13 +326,13 @@ public class SerializeUtil
     }
 
     [ProtoContract]
-    public class SbyteArray1
+    public class SbyteArray2
     {
         [ProtoMember(1)]
         public SbyteArray[] Content { get; set; }
 
-        public static SbyteArray1 Create(sbyte[][] array)
-            => new SbyteArray1
+        public static SbyteArray2 Create(sbyte[][] array)
+            => new SbyteArray2
             {
                 Content = array.Select(SbyteArray.Create)
                                .ToArray()
