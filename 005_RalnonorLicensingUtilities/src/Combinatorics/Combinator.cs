@@ -63,11 +63,11 @@ public static class Combinator
         ulong mask = combo;
         while (mask != 0UL)
         {
-            ulong jth = mask.RightmostIndexMask();
+            ulong lowestBit = mask.RightmostIndexMask();
 
-            mask &= ~jth;
+            mask &= ~lowestBit;
             // Gap between this bit and the previous one, measured within the positions still free.
-            int i = jth.Log2() - j;
+            int i = lowestBit.Log2() - j;
             int[] localIndices = Indices(o, k);
             index += localIndices[i];
             

@@ -59,27 +59,27 @@ public static partial class CoreFormatUtil
 
         // These are the seats between HIJ and UTG. When the count is odd, the extra seat goes to
         // the MP group.
-        int mpCount = playersCount - 5;
+        int middleSeatsCount = playersCount - 5;
 
-        int utgMpCount = mpCount / 2;
+        int utgSeatsCount = middleSeatsCount / 2;
 
-        int mpUtgCount = mpCount - utgMpCount;
+        int mpSeatsCount = middleSeatsCount - utgSeatsCount;
 
         // Rebased so 0 is the first seat after HIJ.
         playerId -= 5;
 
-        if(playerId < mpUtgCount)
+        if(playerId < mpSeatsCount)
         {
             // Counts down towards HIJ, so the MP seat nearest HIJ gets the plain "MP" label.
-            int mpCountByPosition = mpUtgCount - playerId - 1;
+            int mpNumber = mpSeatsCount - playerId - 1;
 
-            return mpCountByPosition == 0 ? "MP"
-                       : $"MP{mpCountByPosition}";
+            return mpNumber == 0 ? "MP"
+                       : $"MP{mpNumber}";
         }
         // In the 9-player example, rebased seat 2 gives 4 − 2 − 1 = 1, which is "UTG1".
-        int utgCountByPosition = mpCount - playerId - 1;
+        int utgNumber = middleSeatsCount - playerId - 1;
 
-        return $"UTG{utgCountByPosition}";
+        return $"UTG{utgNumber}";
     }
 
     /// <summary>

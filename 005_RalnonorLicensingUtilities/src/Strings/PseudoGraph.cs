@@ -29,12 +29,12 @@ public class PseudoGraph
 
         var maxVal = max ?? items.Max();
         var minVal = min ?? items.Where(p => !logMode || p > -1000).DefaultIfEmpty(-1000).Min();
-        var dist = maxVal - minVal;
+        var span = maxVal - minVal;
 
         // A flat series would divide by zero below. A tiny span keeps every bar at zero height
         // instead of NaN.
-        if (dist == 0)
-            dist = 0.000000001;
+        if (span == 0)
+            span = 0.000000001;
 
         // The chart takes `height` rows plus two label rows, one for the index and one for the
         // value. Rows come first and columns second.
@@ -58,10 +58,10 @@ public class PseudoGraph
 
             for (int i = 0; i < obj.Length; i++)
             {
-                var ii = y + i;
-                if (ii >= 0 && ii < renderY)
+                var pos = y + i;
+                if (pos >= 0 && pos < renderY)
                 {
-                    render[x, ii] = obj[i];
+                    render[x, pos] = obj[i];
                 }
             }
         }
@@ -72,15 +72,15 @@ public class PseudoGraph
 
             // This scales the point to 0..height rows. Values outside an explicit min/max give
             // negative or overlong bars.
-            var height1 = ((p - minVal) / dist) * height;
+            var scaledHeight = ((p - minVal) / span) * height;
 
             // Half-row resolution: an odd count ends the bar in '.', an even count ends it in '*'.
             // For example, height 25 at 30% of the range gives 7.5 → 15 → 8 cells, the top one
             // '.'.
-            var height2 = height1 * 2;
+            var halfRows = scaledHeight * 2;
 
             // Convert.ToInt32 rounds halves to even.
-            var intCount = Convert.ToInt32(height2);
+            var intCount = Convert.ToInt32(halfRows);
 
             var digitsCount = (intCount + 1) / 2;
             var lastDigitChar = intCount % 2 == 0 ? '*' : '.';
@@ -92,14 +92,14 @@ public class PseudoGraph
             for (int y = 0; y < digitsCount; y++)
             {
                 // Bars grow upward from the bottom chart row.
-                int y2 = height - 1 - y;
+                int row = height - 1 - y;
                 if (y == digitsCount - 1)
                 {
-                    render[y2, i] = lastDigitChar;
+                    render[row, i] = lastDigitChar;
                 }
                 else
                 {
-                    render[y2, i] = '*';
+                    render[row, i] = '*';
                 }
             }
         }

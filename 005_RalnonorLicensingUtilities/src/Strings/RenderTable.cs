@@ -26,7 +26,7 @@ public static class RenderTable
 
         var maxes = Enumerable
             .Range(0, count)
-            .Select(_ => table.Select(l => l.GetDefault(_)?.Length ?? 0).Max())
+            .Select(column => table.Select(l => l.GetDefault(column)?.Length ?? 0).Max())
             .ToArray();
         // Every cell, the last one included, is padded to its column's widest cell, so lines may
         // end in spaces.
