@@ -142,9 +142,9 @@ namespace Ralnonor.Licensing.Utilities.Collection
                     while (index >= size)
                         size *= 2;
 
-                    var tmp = new TElement[size];
-                    Array.Copy(array, 0, tmp, 0, array.Length);
-                    array = tmp;
+                    var grown = new TElement[size];
+                    Array.Copy(array, 0, grown, 0, array.Length);
+                    array = grown;
                 }
                 array[index] = elementSelector.Invoke(t);
             }

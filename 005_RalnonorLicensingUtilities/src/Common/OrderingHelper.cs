@@ -173,10 +173,10 @@ public abstract class OrderingHelper
         }
         for (int i = 0; i < obj1.Length; i++)
         {
-            int result2 = orderingComparer.Compare(obj1[i], obj2[i]);
-            if (result2 != 0)
+            int itemResult = orderingComparer.Compare(obj1[i], obj2[i]);
+            if (itemResult != 0)
             {
-                return result2;
+                return itemResult;
             }
         }
         return 0;

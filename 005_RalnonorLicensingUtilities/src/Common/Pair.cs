@@ -93,15 +93,15 @@ public class Pair<T> : IEnumerable<T>, IEnumerable, IComparable<Pair<T>>, ICompa
     /// </summary>
     public int CompareTo(Pair<T>? other)
     {
-        int result = ((IComparable)IP!).CompareTo(other!.IP);
-        if (result != 0)
+        int comparison = ((IComparable)IP!).CompareTo(other!.IP);
+        if (comparison != 0)
         {
-            return result;
+            return comparison;
         }
-        result = ((IComparable)OOP!).CompareTo(other!.OOP);
-        if (result != 0)
+        comparison = ((IComparable)OOP!).CompareTo(other!.OOP);
+        if (comparison != 0)
         {
-            return result;
+            return comparison;
         }
         return 0;
     }

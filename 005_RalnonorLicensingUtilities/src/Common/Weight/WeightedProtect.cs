@@ -42,12 +42,12 @@ public static class WeightedProtectedExtentions
 	/// <summary>
 	/// Each item is converted to its average via the implicit operator.
 	/// </summary>
-	public static T[] ToArray<T>(this IList<WeightedProtected<T>> span)
+	public static T[] ToArray<T>(this IList<WeightedProtected<T>> list)
 		where T : IBinaryFloatingPointIeee754<T>
 	{
-		var array = new T[span.Count];
-		for (var i = 0; i < array.Length; i++)
-			array[i] = span[i];
-		return array;
+		var result = new T[list.Count];
+		for (var i = 0; i < result.Length; i++)
+			result[i] = list[i];
+		return result;
 	}
 }
