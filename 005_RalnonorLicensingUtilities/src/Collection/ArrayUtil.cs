@@ -196,7 +196,7 @@ public static class ArrayUtil
         {
             // Copying into an existing row means every target row must exist and be at least as
             // long as its source row.
-            source[i].CopyTo((Span<T>)target[i]);
+            source[i].CopyTo(target[i]);
         }
     }
 
