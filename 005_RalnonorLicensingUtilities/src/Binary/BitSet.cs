@@ -430,10 +430,10 @@ public class BitSet : IEnumerable<int>
     {
         get
         {
-            var m = 0;
+            var count = 0;
             foreach (var value in Content)
-                m += value.BitsCount();
-            return m;
+                count += value.BitsCount();
+            return count;
         }
     }
 
@@ -881,10 +881,10 @@ public class BitSet : IEnumerable<int>
         {
             get
             {
-                var m = 0;
+                var count = 0;
                 foreach (var value in Content)
-                    m += value.BitsCount();
-                return m;
+                    count += value.BitsCount();
+                return count;
             }
         }
 
@@ -1033,7 +1033,7 @@ public class BitSet : IEnumerable<int>
                 Remove(value);
         }
 
-        public void And(in BitSet.Struct set2) => content &= set2.content;
+        public void And(in BitSet.Struct set) => content &= set.content;
 
         public void Or(in BitSet.Struct set) => content |= set.content;
 

@@ -16,7 +16,7 @@ public readonly ref struct LightBitSet
     /// <summary>
     /// A divide by this constant gives the word index, so 70 maps to word 1 and bit 6.
     /// </summary>
-    public const int Shift = 64; // Do NOT use bit-shift here
+    public const int ItemSize = 64; // Do NOT use bit-shift here
     public readonly Span<ulong> Buffer;
     public readonly int Length;
 
@@ -37,7 +37,7 @@ public readonly ref struct LightBitSet
     public static int BufferSize(int length)
     {
         // This rounds up to whole words, so a length of 65 needs 2 and a length of 0 needs 0.
-        return (length + Shift - 1) / Shift;
+        return (length + ItemSize - 1) / ItemSize;
     }
     
     /// <seealso cref="Get"/>
@@ -104,8 +104,8 @@ public readonly ref struct LightBitSet
     private static (int longIndex, ulong mask) Locate(int index)
     {
         // A negative index gives a negative word index, and the span access then throws.
-        int longIndex = index / Shift;
-        ulong mask = (ulong) 1 << (index - longIndex * Shift);
+        int longIndex = index / ItemSize;
+        ulong mask = (ulong) 1 << (index - longIndex * ItemSize);
         
         return (longIndex, mask);
     }
