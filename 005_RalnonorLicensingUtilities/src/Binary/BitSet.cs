@@ -490,7 +490,7 @@ public class BitSet : IEnumerable<int>
 
     public IEnumerator<int> GetEnumerator() => new BitSetEnumerator(Content);
 
-    public override string ToString() => ToStringHelper.Create((object) this).AddValue(this.ToStringEnumerableCompact()).ToString();
+    public override string ToString() => ToStringHelper.Create(this).AddValue(this.ToStringEnumerableCompact()).ToString();
 
     /// <summary>
     /// Just enumerates a bit set from the rightmost bit set to the leftmost bit set.
@@ -1010,7 +1010,7 @@ public class BitSet : IEnumerable<int>
         /// Sets the bits in the half-open range [indexFrom, indexToExc). indexToExc = 64 uses 0 (2^64
         /// wrapped) rather than the shift, which would wrap to 1 &lt;&lt; 0, so the range reaches bit 63.
         /// </summary>
-        public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < 64 ? (ulong) 1 << indexToExc : 0) - ((ulong) 1 << indexFrom);
+        public void Add(int indexFrom, int indexToExc) => content |= (indexToExc < ItemSize ? (ulong) 1 << indexToExc : 0) - ((ulong) 1 << indexFrom);
 
         public void AddAll(in BitSet.Struct set) => Or(set);
 
@@ -1107,6 +1107,6 @@ public class BitSet : IEnumerable<int>
 
         public override int GetHashCode() => 0;
 
-        public override string ToString() => ToStringHelper.Create((object) this).AddValue(this.ToStringEnumerableCompact()).ToString();
+        public override string ToString() => ToStringHelper.Create(this).AddValue(this.ToStringEnumerableCompact()).ToString();
     }
 }
