@@ -54,11 +54,11 @@ public static class Combinator
     /// </summary>
     public static int Index(int objectsCount, ulong combo)
     {
-        int o = objectsCount;
+        int n = objectsCount;
         int k = combo.BitsCount();
 
         int index = 0;
-        int j = 0;
+        int prevIndex = 0;
         
         ulong mask = combo;
         while (mask != 0UL)
@@ -67,13 +67,13 @@ public static class Combinator
 
             mask &= ~lowestBit;
             // Gap between this bit and the previous one, measured within the positions still free.
-            int i = lowestBit.Log2() - j;
-            int[] localIndices = Indices(o, k);
-            index += localIndices[i];
+            int gap = lowestBit.Log2() - prevIndex;
+            int[] localIndices = Indices(n, k);
+            index += localIndices[gap];
             
-            o -= (i + 1);
+            n -= (gap + 1);
             k--;
-            j += (i + 1);
+            prevIndex += (gap + 1);
         }
 
         return index;
