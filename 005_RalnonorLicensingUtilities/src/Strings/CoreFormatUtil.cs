@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Numerics;
+using Ralnonor.Licensing.Utilities.Common;
 using Ralnonor.Licensing.Utilities.Common.Weight;
 using Ralnonor.Licensing.Utilities.Precondition;
 
@@ -16,8 +17,8 @@ public static partial class CoreFormatUtil
     public static string FormatPlayerHU(this int playerId)
         => playerId switch
         {
-            0 => "OOP",
-            1 => "IP",
+            Pair.OOP => "OOP",
+            Pair.IP => "IP",
             _ => null
         };
 
