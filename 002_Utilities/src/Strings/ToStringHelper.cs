@@ -455,8 +455,8 @@ public sealed class ToStringHelper
 
             // Any enumerable in these namespaces is shown as "{a,b,c}", with each element
             // formatted recursively.
-            if (value is IEnumerable numerable)
-                return ToStringEnumerablePretty(numerable);
+            if (value is IEnumerable enumerable)
+                return ToStringEnumerablePretty(enumerable);
             else if (generic.IsAssignableFrom(typeof(KeyValuePair<,>)))
             {
                 // Key and value are read from KeyValuePair's fields by name through reflection,
@@ -470,11 +470,11 @@ public sealed class ToStringHelper
         // This covers types directly in System, which the check above excludes.
         if (Equals(ns, "System"))
         {
-            var enumerable = value as dynamic;
+            var segment = value as dynamic;
             if (generic.IsAssignableFrom(typeof(ArraySegment<>)))
             {
                 // A default ArraySegment has no backing array and is shown as "<<empty>>".
-                if (enumerable.Array == null)
+                if (segment.Array == null)
                     return "<<empty>>";
                 return ToStringEnumerablePretty(value as IEnumerable);
             }
