@@ -25,10 +25,10 @@ public interface ITimeUnit
     long ToDays(long d);
 
     /// <summary>
-    /// Convert a time unit to another.
+    /// Converts a time given in another unit into this unit.
     /// </summary>
-    /// <param name="d">The time in source unit.</param>
-    /// <param name="u">The destination unit.</param>
-    /// <returns>The time in u.</returns>
+    /// <param name="d">The time in unit u.</param>
+    /// <param name="u">The source unit.</param>
+    /// <returns>The time in this unit.</returns>
     long Convert(long d, ITimeUnit u);
 }
