@@ -1,9 +1,9 @@
 using System.Collections.Immutable;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Text;
 using Domain.Dto;
-using Domain.Json;
 using Domain.Settings;
-using static Domain.Task.PokerDomain;
-using Utilities.Collection;
 using Utilities.Comparator.Equality;
 using Utilities.Common;
 using Utilities.Precondition;
@@ -11,333 +11,332 @@ using Utilities.Strings;
 
 namespace Domain.Task;
 
-public partial record SolverTask
+public partial record SolverTask : IMultilined, IEquatable<SolverTask>
 {
     /// <summary>
-    /// Mutable staging area for a SolverTask. Build demands stacks and a preflop bet and keeps
-    /// everything else as given; SmartBuild fills every missing core field with a fixed demo value.
+    /// Immutable, validated description of one solver run, created through Builder or Parse.
     /// </summary>
-    public class Builder
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Pair<double> Stacks { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public string Flop { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public ImmutableArray<RaiseRule> Rules { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Pair<double> ExtraAllinPotForBetThreshold { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public bool NoDonkAfterCall { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public ImmutableArray<string> Lines { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public ImmutableArray<TreeModification> Modifications { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public int? PushFoldLimit { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public double AllinThreshold { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Pair<double> RaiseAllinThreshold { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Pair<double> BetAllinThreshold { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public bool BetsRounding { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public double PreflopBet { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public double DeadPot { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public string IPRange { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public string OOPRange { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Payouts? Payouts { get; init; }
+    
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Rake? Rake { get; init; }
+    
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public Roots? Roots { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public SolverControl? Control { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public double? EffectivePrizePool { get; init; }
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)] public int Version { get; init; }
+
+    /// <summary>
+    /// Private, so instances come only from Builder, ToBuilder round trips or Parse.
+    /// </summary>
+    private SolverTask(Pair<double> stacks, string flop, ImmutableArray<RaiseRule> rules, Pair<double> extraAllinPotForBetThreshold, bool noDonkAfterCall, ImmutableArray<string> lines, ImmutableArray<TreeModification> modifications, int? pushFoldLimit, double allinThreshold, Pair<double> raiseAllinThreshold, Pair<double> betAllinThreshold, bool betsRounding, double preflopBet, double deadPot, string ipRange, string oopRange, Payouts? payouts, Rake? rake, Roots? roots, SolverControl? control, double? effectivePrizePool, int version)
     {
-        public double[] Stacks { get; set; }
+        Modifications = modifications;
+        Stacks = stacks;
+        Flop = flop;
+        Rules = rules;
+        ExtraAllinPotForBetThreshold = extraAllinPotForBetThreshold;
+        NoDonkAfterCall = noDonkAfterCall;
+        Lines = lines;
+        PushFoldLimit = pushFoldLimit;
+        AllinThreshold = allinThreshold;
+        RaiseAllinThreshold = raiseAllinThreshold;
+        BetAllinThreshold = betAllinThreshold;
+        BetsRounding = betsRounding;
+        PreflopBet = preflopBet;
+        DeadPot = deadPot;
+        IPRange = ipRange;
+        OOPRange = oopRange;
+        Payouts = payouts;
+        Rake = rake;
+        Roots = roots;
+        Control = control;
+        EffectivePrizePool = effectivePrizePool;
+        Version = version;
+    }
 
-        public string Flop { get; set; }
+    /// <summary>
+    /// Copies the collections into new arrays and lists, so editing the builder leaves this record
+    /// unchanged.
+    /// </summary>
+    public Builder ToBuilder() => new Builder
+    {
+        Stacks = Stacks.ToArray(),
+        Flop = Flop,
+        Rules = Rules.ToList(),
+        ExtraAllinPotForBetThreshold = ExtraAllinPotForBetThreshold,
+        NoDonkAfterCall = NoDonkAfterCall,
+        Lines = Lines.ToList(),
+        Modifications = Modifications.ToList(),
+        PushFoldLimit = PushFoldLimit,
+        AllinThreshold = AllinThreshold,
+        RaiseAllinThreshold = RaiseAllinThreshold,
+        BetAllinThreshold = BetAllinThreshold,
+        BetsRounding = BetsRounding,
+        PreflopBet = PreflopBet,
+        DeadPot = DeadPot,
+        IPRange = IPRange,
+        OOPRange = OOPRange,
+        Payouts = Payouts,
+        Rake = Rake,
+        Roots = Roots,
+        Control = Control,
+        EffectivePrizePool = EffectivePrizePool,
+        Version = Version
+    };
+    
+    public static SolverTask Parse(string encoded) => SolverTaskDto.Parse(encoded).FromDto(strict: true);
+    
+    /// <summary>
+    /// Checks ranges and cross-field rules. Build and SmartBuild do not call it, so callers must.
+    /// </summary>
+    public void Validate(RalnonorSettings ralnonorSettings)
+    {
+        Preconditions.NotNull(Flop, nameof(Flop));
+        Preconditions.NotNull(Stacks, nameof(Stacks));
+        Preconditions.Positive(Stacks.IP, "Stacks.IP");
+        Preconditions.Positive(Stacks.OOP, "Stacks.OOP");
 
-        public List<RaiseRule> Rules { get; set; } = new();
-
-        public Pair<double> ExtraAllinPotForBetThreshold { get; set; }
-
-        public bool NoDonkAfterCall { get; set; }
-
-        public List<string> Lines { get; set; } = new();
-
-        public List<TreeModification> Modifications { get; set; } = new();
-
-        /// <summary>
-        /// Defaults to 10 here, so a task built from a fresh builder carries a push/fold limit
-        /// unless it is set to null explicitly.
-        /// </summary>
-        public int? PushFoldLimit { get; set; } = 10;
-
-        public double? AllinThreshold { get; set; }
-
-        public Pair<double> RaiseAllinThreshold { get; set; }
-
-        public Pair<double> BetAllinThreshold { get; set; }
-
-        public bool? BetsRounding { get; set; }
-
-        public double? PreflopBet { get; set; }
-
-        public double DeadPot { get; set; }
-
-        public string IPRange { get; set; }
-
-        public string OOPRange { get; set; }
-
-        public Payouts? Payouts { get; set; }
+        if (PushFoldLimit is { } pushFoldLimit)
+            Preconditions.Positive(pushFoldLimit, nameof(pushFoldLimit));
         
-        public Rake? Rake { get; set; }
-        
-        public Roots? Roots { get; set; }
+        // Allowed range is 0.4 to 1; Build and SmartBuild supply 1 when none is given.
+        Preconditions.Bounds(AllinThreshold, 0.4, 1d, nameof(AllinThreshold));
+        Preconditions.Positive(PreflopBet, nameof(PreflopBet));
+        Preconditions.NotNegative(DeadPot, nameof(DeadPot));
+        Preconditions.NotNull(IPRange, nameof(IPRange));
+        Preconditions.NotNull(OOPRange, nameof(OOPRange));
+        // A default ImmutableArray throws on enumeration, so these checks stop later code from
+        // failing on it.
+        Preconditions.False(Modifications.IsDefault, "Modifications.IsDefault");
+        Preconditions.NotNull(Stacks, nameof(Stacks));
+        Preconditions.False(Rules.IsDefault, "Rules.IsDefault");
+        Preconditions.False(Lines.IsDefault, "Lines.IsDefault");
+        // Each stack must cover at least the preflop bet; for example, a stack of 100 with a
+        // preflop bet of 100 passes.
+        Preconditions.All(
+            Stacks, 
+            s => s >= this.PreflopBet, 
+            nameof(Stacks));
 
-        public SolverControl? Control { get; set; }
-
-        /// <summary>
-        /// Init-only, unlike the other members, so it can be set only in an object initializer such
-        /// as the one in ToBuilder.
-        /// </summary>
-        public double? EffectivePrizePool { get; init; }
-        
-        public int Version { get; set; }
-
-        /// <summary>
-        /// Throws when Stacks is null or PreflopBet has no value; other nulls, such as Flop or the
-        /// ranges, pass through and are caught only by Validate.
-        /// </summary>
-        public SolverTask Build() =>
-            new
-            (
-                stacks: Pair.Create<double>(Preconditions.NotNull(Stacks, nameof(Stacks))),
-                flop: Flop,
-                rules: Rules.ToImmutableArraySafe(),
-                extraAllinPotForBetThreshold: ExtraAllinPotForBetThreshold,
-                noDonkAfterCall: NoDonkAfterCall,
-                lines: Lines.ToImmutableArraySafe(),
-                modifications: Modifications.ToImmutableArraySafe(),
-                pushFoldLimit: PushFoldLimit,
-                allinThreshold: AllinThreshold ?? 1,
-                raiseAllinThreshold: RaiseAllinThreshold,
-                betAllinThreshold: BetAllinThreshold,
-                betsRounding: BetsRounding ?? true,
-                preflopBet: PreflopBet!.Value,
-                deadPot: DeadPot,
-                ipRange: IPRange,
-                oopRange: OOPRange, 
-                payouts: Payouts, 
-                rake: Rake,
-                roots: Roots,
-                control: Control,
-                effectivePrizePool: EffectivePrizePool,
-                version: Version
-            );
-
-        /// <summary>
-        /// Never throws on missing input: null stacks become 1000/1000, the flop AcKs9d, the
-        /// preflop bet 100 and the ranges QQ+ and JJ+.
-        /// </summary>
-        public SolverTask SmartBuild()
+        // BetAllinThreshold is not range-checked here.
+        if (RaiseAllinThreshold != null)
         {
-            // When Rules already holds a list, the default rule is added to that same list, so the
-            // builder itself is changed as well.
-            var rules = Rules ?? new List<RaiseRule>();
-            if (rules.Count == 0)
-                rules.Add(RaiseRule.Create(raise: new[] { "60%" }));
-
-            return new
-            (
-                stacks: Pair.Create<double>(Stacks ?? new[] { 1000.0, 1000 }),
-                flop: Flop ?? "AcKs9d",
-                rules: rules.ToImmutableArray(),
-                extraAllinPotForBetThreshold: ExtraAllinPotForBetThreshold,
-                noDonkAfterCall: NoDonkAfterCall,
-                lines: Lines?.ToImmutableArray() ?? ImmutableArray<string>.Empty,
-                modifications: Modifications?.ToImmutableArray() ?? ImmutableArray<TreeModification>.Empty,
-                pushFoldLimit: PushFoldLimit,
-                allinThreshold: AllinThreshold ?? 1,
-                raiseAllinThreshold: RaiseAllinThreshold,
-                betAllinThreshold: BetAllinThreshold,
-                betsRounding: BetsRounding ?? true,
-                preflopBet: PreflopBet ?? 100,
-                deadPot: DeadPot,
-                ipRange: IPRange ?? "QQ+",
-                oopRange: OOPRange ?? "JJ+",
-                payouts: Payouts, 
-                rake: Rake, 
-                roots: Roots,
-                control: Control,
-                effectivePrizePool: EffectivePrizePool,
-                version: Version
+            Preconditions.Bounds(RaiseAllinThreshold.IP, 0.4, 1, "RaiseAllinThreshold.IP");
+            Preconditions.Bounds(RaiseAllinThreshold.OOP, 0.4, 1, "RaiseAllinThreshold.OOP");
+        }
+        
+        // A payout structure and rake cannot both be set.
+        Preconditions.False(
+            this.Payouts != null && this.Rake != null,
+            nameof(this.Payouts) + " is not null && " + nameof(this.Rake) + " is not null"
+        );
+        
+        Payouts?.Validate(this, ralnonorSettings);
+        // The stated prize pool may be below the estimate by up to 1% of itself, and by at least
+        // 1e-5. For example, 1000 against an estimate of 1008 passes, but against 1011 it fails.
+        if (this.EffectivePrizePool is { } effectivePrizePool and var _ &&
+            this.Payouts is { } payouts and var _)
+        {
+            Preconditions.NotLower(
+                effectivePrizePool, 
+                payouts.EstimatePrizePool() - Math.Max(1e-5, effectivePrizePool*0.01),
+                nameof(effectivePrizePool)
             );
         }
+    }
 
-        #region DSL
+    /// <summary>
+    /// Collections are compared element by element, not by reference, which the default record
+    /// equality would do for arrays.
+    /// </summary>
+    public virtual bool Equals(SolverTask? other)
+    {
+        if (other is null)
+            return false;
+        if (ReferenceEquals(this, other))
+            return true;
+        return Equals((object?)Stacks, other.Stacks) && Flop == other.Flop &&
+            EqualsHelper.EqualList(Rules, other.Rules) &&
+            Equals(ExtraAllinPotForBetThreshold, other.ExtraAllinPotForBetThreshold) &&
+            NoDonkAfterCall == other.NoDonkAfterCall && EqualsHelper.EqualList(Lines, other.Lines) &&
+            EqualsHelper.EqualList(Modifications, other.Modifications) && PushFoldLimit == other.PushFoldLimit &&
+            AllinThreshold == other.AllinThreshold && Equals(RaiseAllinThreshold, other.RaiseAllinThreshold) &&
+            Equals(BetAllinThreshold, other.BetAllinThreshold) && BetsRounding == other.BetsRounding &&
+            PreflopBet == other.PreflopBet && DeadPot == other.DeadPot && IPRange == other.IPRange &&
+            OOPRange == other.OOPRange && Equals(Payouts, other.Payouts) && Equals(Rake, other.Rake) && Equals(Roots, other.Roots) &&
+            Equals(Control, other.Control) && Equals(EffectivePrizePool, other.EffectivePrizePool) &&
+            Equals((object?)Version, other.Version);
+    }
 
-        /// <summary>
-        /// DSL setters return this so calls can be chained.
-        /// </summary>
-        public Builder WithFlop(string flop)
-        {
-            Flop = flop;
-            return this;
-        }
+    /// <summary>
+    /// Hashes the collections by their content, so it matches Equals.
+    /// </summary>
+    public override int GetHashCode()
+    {
+        var hashCode = new HashCode();
+        hashCode.Add(EqualsHelper.GetHashCodeEnumerable(Stacks));
+        hashCode.Add(Flop);
+        hashCode.Add(EqualsHelper.GetHashCodeEnumerable(Rules));
+        hashCode.Add(ExtraAllinPotForBetThreshold);
+        hashCode.Add(NoDonkAfterCall);
+        hashCode.Add(EqualsHelper.GetHashCodeEnumerable(Lines));
+        hashCode.Add(EqualsHelper.GetHashCodeEnumerable(Modifications));
+        hashCode.Add(PushFoldLimit);
+        hashCode.Add(AllinThreshold);
+        hashCode.Add(RaiseAllinThreshold);
+        hashCode.Add(BetAllinThreshold);
+        hashCode.Add(BetsRounding);
+        hashCode.Add(PreflopBet);
+        hashCode.Add(DeadPot);
+        hashCode.Add(IPRange);
+        hashCode.Add(OOPRange);
+        hashCode.Add(Payouts);
+        hashCode.Add(Rake);
+        hashCode.Add(Roots);
+        hashCode.Add(Control);
+        hashCode.Add(EffectivePrizePool);
+        hashCode.Add(Version);
+        return hashCode.ToHashCode();
+    }
 
-        /// <summary>
-        /// Sets an equal stack for both seats.
-        /// </summary>
-        public Builder WithStacks(double stacks)
-        {
-            Stacks = new[] { stacks, stacks };
-            return this;
-        }
+    public string ToStringMultiline(string prefix = "") => MultilineHelper.Create(nameof(SolverTask), prefix)
+        .AddBase(this.Stacks, nameof(Stacks), null,
+            s => s.ToStringEnumerableCompact()
+        )
+        .Add(Flop, nameof(Flop))
+        .Add(PushFoldLimit, nameof(PushFoldLimit))
+        .Add(AllinThreshold, nameof(AllinThreshold))
+        .AddBase(RaiseAllinThreshold, nameof(RaiseAllinThreshold))
+        .AddBase(BetAllinThreshold, nameof(BetAllinThreshold))
+        .Add(BetsRounding, nameof(BetsRounding))
+        .Add(PreflopBet, nameof(PreflopBet))
+        .Add(DeadPot, nameof(DeadPot))
+        .Add(IPRange, nameof(IPRange))
+        .Add(OOPRange, nameof(OOPRange))
+        .Add(Rules.ToStringEnumerable(), nameof(Rules))
+        .AddBase(ExtraAllinPotForBetThreshold, nameof(ExtraAllinPotForBetThreshold))
+        .AddBase(NoDonkAfterCall, nameof(NoDonkAfterCall))
+        .Add(Lines, nameof(Lines))
+        .Add(Modifications, nameof(Modifications))
+        .Add(Payouts, nameof(Payouts))
+        .Add(Rake, nameof(Rake))
+        .Add(Roots, nameof(Roots))
+        .Add(Control, nameof(Control))
+        .Add(EffectivePrizePool, nameof(EffectivePrizePool))
+        .Add(Version, nameof(Version))
+        .ToString();
 
-        /// <summary>
-        /// Ranges equal on flop 20-13bb Spin and Go
-        /// </summary>
-        public Builder WithRanges20_13()
-        {
-            IPRange = "33+,A4+,A3s,A2s,KQ,KJs,KTs";
-            OOPRange = "44+,A9+,A8s,A7s,A5s,KJs+";
-            return this;
-        }
+    public override string ToString() => ToStringHelper.Create(nameof(SolverTask))
+        .Add(IPRange, nameof(IPRange))
+        .Add(OOPRange, nameof(OOPRange))
+        .AddValue(Flop)
+        .AddValue(Stacks.ToStringEnumerable())
+        .Add(PushFoldLimit, nameof(PushFoldLimit))
+        .Add(AllinThreshold, nameof(AllinThreshold))
+        .Add(RaiseAllinThreshold, nameof(RaiseAllinThreshold))
+        .Add(BetAllinThreshold, nameof(BetAllinThreshold))
+        .Add(BetsRounding, nameof(BetsRounding))
+        .Add(PreflopBet, nameof(PreflopBet))
+        .Add(DeadPot, nameof(DeadPot))
+        .AddValue(Rules.ToStringEnumerable())
+        .Add(ExtraAllinPotForBetThreshold, nameof(ExtraAllinPotForBetThreshold))
+        .Add(NoDonkAfterCall, nameof(NoDonkAfterCall))
+        .AddValue(Lines.ToStringEnumerable())
+        .AddValue(Modifications.ToStringEnumerable())
+        .AddValueOptional(Payouts)
+        .AddValueOptional(Rake)
+        .AddValueOptional(Roots)
+        .AddValueOptional(Control)
+        .Add(EffectivePrizePool, nameof(EffectivePrizePool))
+        .Add(Version, nameof(Version))
+        .ToString();
 
-        /// <summary>
-        /// Ranges equal on flop 50-40bb Spin and Go
-        /// </summary>
-        public Builder WithRanges50_40()
-        {
-            IPRange =
-                "22+,A2+,K2+,Q5+,Q4s-Q2s,J8+,J7s-J5s,T9,T8s,T7s,98s";
-            OOPRange =
-                "22+,A2+,K3+,K2s,Q9+,Q8s-Q5s,JT,J9s,J8s,T9s";
-            return this;
-        }
-        
-        /// <summary>
-        /// Ranges equal on flop 100-90bb Spin and Go
-        /// </summary>
-        public Builder WithRanges100_90()
-        {
-            IPRange =
-                "22+,A2+,K2+,Q2+,J2+,T2+,92+,82+,72+,62+,52+,42+,32";
-            OOPRange =
-                "22+,A2+,K2+,Q2+,J2+,T2+,92+,84+,83s,82s,74+,73s,72s,64+,63s,62s,54,53s,52s,43s";
-            return this;
-        }
-
-        /// <summary>
-        /// Support donks in oop on flop
-        /// </summary>
-        public Builder WithWideDonk()
-        {
-            // Inserting at index 0 twice leaves the OOP flop bet rule first and the 60% rule
-            // second, ahead of any rules already present.
-            Rules.Insert(0, RaiseRule.Create(raise: new[] { "60%" }));
-            Rules.Insert(0, RaiseRule.Create(
-                raise: new[] { "33%", "50%", "66%", "100%", "125%" },
-                player: RaiseRule.PlayerFilter.OOP,
-                state: RaiseRule.StateFilter.Bet,
-                phase: Phase.Flop
-            ));
-            return this;
-        }
-
-        public Builder WithRulesMapper(Func<RaiseRule, RaiseRule> mapper)
-        {
-            // Replaces the list, so references to the old Rules list no longer see later changes.
-            Rules = Rules.Select(mapper).ToList();
-            return this;
-        }
-
-        /// <summary>
-        /// Writes mode.Code() as the only raise size of every flop bet rule that matches owner;
-        /// with a null owner every flop bet rule matches.
-        /// </summary>
-        public Builder WithRuleAuto(TreeEnhancerMode mode, Owner? owner = null)
-        {
-            var updated = false;
-            WithRulesMapper(r =>
-            {
-                // A non-null owner outside IP and OOP makes this switch throw, since it has no
-                // default arm.
-                if (r is
-                    {
-                        Phase: Phase.Flop, State: RaiseRule.StateFilter.Bet
-                    } && owner switch
-                    {
-                        null => true,
-                        Owner.IP => r.Player is RaiseRule.PlayerFilter.IP,
-                        Owner.OOP => r.Player is RaiseRule.PlayerFilter.OOP
-                    })
-                {
-                    updated = true;
-                    return r with { Raise = ImmutableArray.Create(mode.Code()) };
-                }
-
-                return r;
-            });
-
-            // When no rule matched, a new one is inserted at index 0 so it comes before the rest;
-            // with a null owner its player filter is null.
-            if (!updated)
-            {
-                var newRule = RaiseRule.Create(
-                    player: owner switch
-                    {
-                        Owner.IP => RaiseRule.PlayerFilter.IP,
-                        Owner.OOP => RaiseRule.PlayerFilter.OOP,
-                        _ => null
-                    },
-                    state: RaiseRule.StateFilter.Bet,
-                    phase: Phase.Flop,
-                    raiseNestingLimit: null,
-                    raiseGlobalNestingLimit: null,
-                    raise: ImmutableArray.Create(mode.Code())
-                );
-                Rules.Insert(0, newRule);
-            }
-
-            return this;
-        }
-
-        public Builder WithNestingLimit(
-            int? raiseNestingLimit = 4,
-            int? raiseGlobalNestingLimit = 4)
-        {
-            // Every rule except the last gets the new limits; the last rule keeps its own.
-            Rules = Rules.Select((r, i) => i != Rules.Count - 1
-                ? r with
-                {
-                    RaiseNestingLimit = raiseNestingLimit,
-                    RaiseGlobalNestingLimit = raiseGlobalNestingLimit
-                }
-                : r).ToList();
-
-            return this;
-        }
-
-        /// <summary>
-        /// Needs Stacks and PreflopBet to be set beforehand. The table stacks at the IP and OOP
-        /// positions become each player's stack minus the preflop bet, and any other seat keeps its
-        /// value.
-        /// </summary>
-        public Builder WithPayouts(Payouts payouts)
-        {
-            this.Payouts = payouts with
-            {
-                StacksOnTheTable = payouts.StacksOnTheTable.Select((s, i) =>
-                {
-                    // Stacks[0] is used for IP and Stacks[1] for OOP, the same order Pair.Create
-                    // receives. For example, stacks of 1000 and a preflop bet of 100 give 900, and
-                    // a result of zero or less throws.
-                    if (payouts.Positions.IP == i)
-                        return Preconditions.Positive(Stacks[0] - PreflopBet.Value, "Stacks[0] - PreflopBet.Value");
-                    if (payouts.Positions.OOP == i)
-                        return Preconditions.Positive(Stacks[1] - PreflopBet.Value, "Stacks[1] - PreflopBet.Value");
-
-                    return s;
-                }).ToImmutableArrayKey()
-            };
-
-            return this;
-        }
-
-        #endregion
-
-        public override string ToString() =>
-            ToStringHelper.Create(nameof(Builder))
-                .AddOptional(Stacks.ToStringEnumerable(), "Stacks.ToStringEnumerable()")
-                .AddOptional(Flop)
-                .AddOptional(Rules)
-                .AddOptional(ExtraAllinPotForBetThreshold)
-                .Add(NoDonkAfterCall)
-                .AddOptional(Lines)
-                .AddOptional(Modifications)
-                .AddOptional(PushFoldLimit)
-                .AddOptional(AllinThreshold)
-                .AddOptional(RaiseAllinThreshold)
-                .AddOptional(BetAllinThreshold)
-                .AddOptional(BetsRounding)
-                .AddOptional(PreflopBet)
-                .AddOptional(DeadPot)
-                .AddOptional(IPRange)
-                .AddOptional(OOPRange)
-                .AddValue(Payouts)
-                .AddValue(Rake)
-                .AddValue(Roots)
-                .AddValue(Control)
-                .Add(EffectivePrizePool)
-                .Add(Version)
-                .ToString();
+    /// <summary>
+    /// Takes the place of the record's built-in member printing.
+    /// </summary>
+    protected virtual bool PrintMembers(StringBuilder builder)
+    {
+        // Guards against stack overflow when nested members print themselves recursively.
+        RuntimeHelpers.EnsureSufficientExecutionStack();
+        builder.Append("Stacks = ");
+        builder.Append((object?)Stacks);
+        builder.Append(", Flop = ");
+        builder.Append((object?)Flop);
+        builder.Append(", Rules = ");
+        builder.Append(Rules.ToString());
+        builder.Append(", ExtraAllinPotForBetThreshold = ");
+        builder.Append((object?)ExtraAllinPotForBetThreshold);
+        builder.Append(", NoDonkAfterCall = ");
+        builder.Append(NoDonkAfterCall.ToString());
+        builder.Append(", Lines = ");
+        builder.Append(Lines.ToString());
+        builder.Append(", Modifications = ");
+        builder.Append(Modifications.ToString());
+        builder.Append(", PushFoldLimit = ");
+        builder.Append(PushFoldLimit.ToString());
+        builder.Append(", AllinThreshold = ");
+        builder.Append(AllinThreshold.ToString());
+        builder.Append(", RaiseAllinThreshold = ");
+        builder.Append((object?)RaiseAllinThreshold);
+        builder.Append(", BetAllinThreshold = ");
+        builder.Append((object?)BetAllinThreshold);
+        builder.Append(", BetsRounding = ");
+        builder.Append(BetsRounding.ToString());
+        builder.Append(", PreflopBet = ");
+        builder.Append(PreflopBet.ToString());
+        builder.Append(", DeadPot = ");
+        builder.Append(DeadPot.ToString());
+        builder.Append(", IPRange = ");
+        builder.Append((object?)IPRange);
+        builder.Append(", OOPRange = ");
+        builder.Append((object?)OOPRange);
+        builder.Append(", Payouts = ");
+        builder.Append((object?)Payouts);
+        builder.Append(", Rake = ");
+        builder.Append((object?)Rake);
+        builder.Append(", Roots = ");
+        builder.Append((object?)Roots);
+        builder.Append(", Control = ");
+        builder.Append((object?)Control);
+        builder.Append(", EffectivePrizePool = ");
+        builder.Append(EffectivePrizePool.ToString());
+        builder.Append(", Version = ");
+        builder.Append(Version.ToString());
+        return true;
     }
 }
