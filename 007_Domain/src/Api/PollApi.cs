@@ -88,13 +88,13 @@ public static class PollApi
                 .Add(Solvers, "Solvers")
                 .Add((float)AvailableMemory, "AvailableMemory")
                 .Add((float)TotalMemory, "TotalMemory")
-                .Add((object)ServerId, "ServerId")
-                .Add((object)EngineId, "EngineId")
-                .Add((object)Updated, "Updated")
+                .Add(ServerId, "ServerId")
+                .Add(EngineId, "EngineId")
+                .Add(Updated, "Updated")
                 .ToString();
             return MultilineHelper.Create(header, prefix)
-                .Add((object)History, "History")
-                .Add((object)RecentGroupped, "RecentGroupped")
+                .Add(History, "History")
+                .Add(RecentGroupped, "RecentGroupped")
                 .ToString();
         }
 

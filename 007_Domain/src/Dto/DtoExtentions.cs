@@ -95,7 +95,7 @@ public static class DtoExtentions
                    Roots = RootsDto.ToDto(decoded.Roots),
                    Control = SolverControlDto.ToDto(decoded.Control),
                    EffectivePrizePool = decoded.EffectivePrizePool,
-                   Version = decoded.Version!=0 ? (int?) decoded.Version : null,
+                   Version = decoded.Version!=0 ? decoded.Version : null,
                };
     }
 

@@ -130,7 +130,7 @@ public record RalnonorSettings
 
 		var threadLimitString = configuration[$"{nameof(Ralnonor)}:{nameof(ThreadLimit)}"];
 
-		// 0 is the value used when ThreadLimit is not configured. It is cast to ThreadLimit below.
+		// 0 is the value used when ThreadLimit is not configured. It is converted to ThreadLimit below.
 		var threadLimit = 0;
 
 		if (threadLimitString is not null)
@@ -316,7 +316,7 @@ public record RalnonorSettings
 				                                   .OrElse(baseStoragePath.Select(p => Path.Combine(p, "Ranges")))).OrDefault(),
 				  TablesPath = (configAccess.GetValue<string>("TablesPath")
 				                            .OrElse(baseStoragePath.Select(p => Path.Combine(p, "Tables")))).OrDefault(),
-				  ThreadLimit = (ThreadLimit)threadLimit,
+				  ThreadLimit = threadLimit,
 				  OsThreadReserve = osThreadReserve,
 				  InternalApiUrl = internalApiUrl,
 				  ActiveSolversLimit = activeSolversLimit,
@@ -361,14 +361,14 @@ public record RalnonorSettings
 		                        .Build();
 
 		// Client-specific configuration process
-		var threadLimit = ThreadLimit.Min(ThreadLimit, (ThreadLimit)(int)(Environment.ProcessorCount * 0.8));
+		var threadLimit = ThreadLimit.Min(ThreadLimit, (int)(Environment.ProcessorCount * 0.8));
 
 		var configThreadLimit = freshConfiguration["Ralnonor:ThreadLimit"];
 		if (configThreadLimit is not null)
 		{
 			// A local ThreadLimit can only lower the limit, never raise it above the
 			// processor-based cap.
-			threadLimit = ThreadLimit.Min(threadLimit, (ThreadLimit)int.Parse(configThreadLimit, CultureInfo.InvariantCulture));
+			threadLimit = ThreadLimit.Min(threadLimit, int.Parse(configThreadLimit, CultureInfo.InvariantCulture));
 		}
 
 		// This must run after threadLimit is final. The reserve is at least the processors left

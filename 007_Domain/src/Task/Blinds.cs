@@ -81,7 +81,7 @@ public class Blinds
 
     public static implicit operator Blinds(string blindsString) => Parse(blindsString);
 
-    public static implicit operator Blinds(ToStringable blindsString) => (string)blindsString.ToString();
+    public static implicit operator Blinds(ToStringable blindsString) => blindsString.ToString();
 
     /// <summary>
     /// An integer converts to a blind with half the big blind as small blind, e.g. 5 gives 5 and

@@ -190,7 +190,7 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
             return false;
         if (ReferenceEquals(this, other))
             return true;
-        return Equals((object?)Stacks, other.Stacks) && Flop == other.Flop &&
+        return Equals(Stacks, other.Stacks) && Flop == other.Flop &&
             EqualsHelper.EqualList(Rules, other.Rules) &&
             Equals(ExtraAllinPotForBetThreshold, other.ExtraAllinPotForBetThreshold) &&
             NoDonkAfterCall == other.NoDonkAfterCall && EqualsHelper.EqualList(Lines, other.Lines) &&
@@ -200,7 +200,7 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
             PreflopBet == other.PreflopBet && DeadPot == other.DeadPot && IPRange == other.IPRange &&
             OOPRange == other.OOPRange && Equals(Payouts, other.Payouts) && Equals(Rake, other.Rake) && Equals(Roots, other.Roots) &&
             Equals(Control, other.Control) && Equals(EffectivePrizePool, other.EffectivePrizePool) &&
-            Equals((object?)Version, other.Version);
+            Equals(Version, other.Version);
     }
 
     /// <summary>
@@ -294,13 +294,13 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
         // Guards against stack overflow when nested members print themselves recursively.
         RuntimeHelpers.EnsureSufficientExecutionStack();
         builder.Append("Stacks = ");
-        builder.Append((object?)Stacks);
+        builder.Append(Stacks);
         builder.Append(", Flop = ");
-        builder.Append((object?)Flop);
+        builder.Append(Flop);
         builder.Append(", Rules = ");
         builder.Append(Rules.ToString());
         builder.Append(", ExtraAllinPotForBetThreshold = ");
-        builder.Append((object?)ExtraAllinPotForBetThreshold);
+        builder.Append(ExtraAllinPotForBetThreshold);
         builder.Append(", NoDonkAfterCall = ");
         builder.Append(NoDonkAfterCall.ToString());
         builder.Append(", Lines = ");
@@ -312,9 +312,9 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
         builder.Append(", AllinThreshold = ");
         builder.Append(AllinThreshold.ToString());
         builder.Append(", RaiseAllinThreshold = ");
-        builder.Append((object?)RaiseAllinThreshold);
+        builder.Append(RaiseAllinThreshold);
         builder.Append(", BetAllinThreshold = ");
-        builder.Append((object?)BetAllinThreshold);
+        builder.Append(BetAllinThreshold);
         builder.Append(", BetsRounding = ");
         builder.Append(BetsRounding.ToString());
         builder.Append(", PreflopBet = ");
@@ -322,17 +322,17 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
         builder.Append(", DeadPot = ");
         builder.Append(DeadPot.ToString());
         builder.Append(", IPRange = ");
-        builder.Append((object?)IPRange);
+        builder.Append(IPRange);
         builder.Append(", OOPRange = ");
-        builder.Append((object?)OOPRange);
+        builder.Append(OOPRange);
         builder.Append(", Payouts = ");
-        builder.Append((object?)Payouts);
+        builder.Append(Payouts);
         builder.Append(", Rake = ");
-        builder.Append((object?)Rake);
+        builder.Append(Rake);
         builder.Append(", Roots = ");
-        builder.Append((object?)Roots);
+        builder.Append(Roots);
         builder.Append(", Control = ");
-        builder.Append((object?)Control);
+        builder.Append(Control);
         builder.Append(", EffectivePrizePool = ");
         builder.Append(EffectivePrizePool.ToString());
         builder.Append(", Version = ");

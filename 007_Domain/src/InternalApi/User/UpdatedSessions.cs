@@ -27,12 +27,9 @@ public record UpdatedSessions : IJsonDto<UpdatedSessions>
             .Add(SessionIds, "SessionIds")
             .Add(Time, "Time");
 
-    /// <summary>
-    /// The casts to object select the general Add overload for the array and the DateTime.
-    /// </summary>
     public override string ToString() =>
         ToStringHelper.Create(this)
-            .Add((object)SessionIds, "SessionIds")
-            .Add((object)Time, "Time")
+            .Add(SessionIds, "SessionIds")
+            .Add(Time, "Time")
             .ToString();
 }
