@@ -57,9 +57,9 @@ public record CompoundTaskKeyDto : IJsonDto<CompoundTaskKeyDto>, IMultilined
     private static double? GetStartingBounty(TournamentDto tournament)
     {
         if (tournament == null) return null;
-        var prizePool = tournament.PrizePool * tournament.KnockoutCoefficient;
-        var rakePlayerCount = tournament.SngPlayerCount;
-        return prizePool > 0 && rakePlayerCount > 0 ? prizePool / rakePlayerCount : null;
+        var bountyPool = tournament.PrizePool * tournament.KnockoutCoefficient;
+        var sngPlayerCount = tournament.SngPlayerCount;
+        return bountyPool > 0 && sngPlayerCount > 0 ? bountyPool / sngPlayerCount : null;
     }
 
     /// <summary>

@@ -35,14 +35,14 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 	{
 		if (payouts == null) return this;
 
-		double[]? ProgressiveKnockouts = null;
+		double[]? progressiveKnockouts = null;
 
 		if (payouts.ProgressiveKnockouts != null)
 		{
 			var stacksCount = (this.StacksOnTheTable?.Length ?? 0) + (payouts.StacksOnOtherTables?.Length ?? 0);
 
-			ProgressiveKnockouts = this.ProgressiveKnockouts ?? [];
-			ProgressiveKnockouts = ProgressiveKnockouts.Concat(Enumerable.Repeat(bounty ?? 1, stacksCount - ProgressiveKnockouts.Length)).ToArray();
+			progressiveKnockouts = this.ProgressiveKnockouts ?? [];
+			progressiveKnockouts = progressiveKnockouts.Concat(Enumerable.Repeat(bounty ?? 1, stacksCount - progressiveKnockouts.Length)).ToArray();
 		}
 
 		return this with
@@ -50,7 +50,7 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 			StacksOnOtherTables = payouts.StacksOnOtherTables,
 			Places = payouts.Places,
 			Knockout = payouts.Knockout,
-			ProgressiveKnockouts = ProgressiveKnockouts,
+			ProgressiveKnockouts = progressiveKnockouts,
 			KnockoutsModel = payouts.KnockoutsModel,
 			ProgressiveKnockoutsModel = payouts.ProgressiveKnockoutsModel
 		};

@@ -40,9 +40,9 @@ public static class PayoutsEncoder
 
 		var decoded = TrimRight(encoded!.Split(";").SelectMany(t =>
 		{
-			int count = t.IndexOf('*');
-			if (count == -1) return new[] { double.Parse(t, CultureInfo.InvariantCulture) };
-			return Enumerable.Repeat(double.Parse(t[..count], CultureInfo.InvariantCulture), int.Parse(t[(count + 1)..], CultureInfo.InvariantCulture));
+			int starIndex = t.IndexOf('*');
+			if (starIndex == -1) return new[] { double.Parse(t, CultureInfo.InvariantCulture) };
+			return Enumerable.Repeat(double.Parse(t[..starIndex], CultureInfo.InvariantCulture), int.Parse(t[(starIndex + 1)..], CultureInfo.InvariantCulture));
 		}).ToArray());
 
 		return normalize ? Normalize(decoded) : decoded;

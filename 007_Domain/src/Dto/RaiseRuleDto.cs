@@ -35,14 +35,14 @@ namespace Domain.Dto
         /// </summary>
         public JsonSerializer ToJsonSerializer()
         {
-            var sb = new JsonSerializer();
-            sb = sb.Add(Player, nameof(Player));
-            sb = sb.Add(State, nameof(State));
-            sb = sb.Add(Phase, nameof(Phase));
-            sb = sb.Add(RaiseNestingLimit, nameof(RaiseNestingLimit));
-            sb = sb.Add(RaiseGlobalNestingLimit, nameof(RaiseGlobalNestingLimit));
-            sb = sb.Add(Actions, nameof(Actions));
-            return sb;
+            var serializer = new JsonSerializer();
+            serializer = serializer.Add(Player, nameof(Player));
+            serializer = serializer.Add(State, nameof(State));
+            serializer = serializer.Add(Phase, nameof(Phase));
+            serializer = serializer.Add(RaiseNestingLimit, nameof(RaiseNestingLimit));
+            serializer = serializer.Add(RaiseGlobalNestingLimit, nameof(RaiseGlobalNestingLimit));
+            serializer = serializer.Add(Actions, nameof(Actions));
+            return serializer;
         }
 
         public override string ToString() => this.ToJson(false);

@@ -33,10 +33,10 @@ namespace Domain.Dto
 
         public JsonSerializer ToJsonSerializer()
         {
-            var sb = new JsonSerializer();
-            sb = sb.Add(Amount, nameof(Amount));
-            sb = sb.Add(Cap, nameof(Cap));
-            return sb;
+            var serializer = new JsonSerializer();
+            serializer = serializer.Add(Amount, nameof(Amount));
+            serializer = serializer.Add(Cap, nameof(Cap));
+            return serializer;
         }
 
         /// <summary>

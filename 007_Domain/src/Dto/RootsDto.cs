@@ -22,11 +22,11 @@ namespace Domain.Dto
 
         public JsonSerializer ToJsonSerializer()
         {
-            var sb = new JsonSerializer();
-            sb = sb.Add(InputId, nameof(InputId));
-            sb = sb.Add(OutputId, nameof(OutputId));
-            sb = sb.Add(Runouts, nameof(Runouts));
-            return sb;
+            var serializer = new JsonSerializer();
+            serializer = serializer.Add(InputId, nameof(InputId));
+            serializer = serializer.Add(OutputId, nameof(OutputId));
+            serializer = serializer.Add(Runouts, nameof(Runouts));
+            return serializer;
         }
 
         /// <summary>

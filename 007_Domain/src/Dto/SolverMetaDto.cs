@@ -28,12 +28,12 @@ namespace Domain.Dto
 
         public JsonSerializer ToJsonSerializer()
         {
-            var sb = new JsonSerializer();
-            sb = sb.Add(IpPosition, nameof(IpPosition));
-            sb = sb.Add(OopPosition, nameof(OopPosition));
-            sb = sb.Add(Stacks, nameof(Stacks));
-            sb = sb.Add(Bets, nameof(Bets));
-            return sb;
+            var serializer = new JsonSerializer();
+            serializer = serializer.Add(IpPosition, nameof(IpPosition));
+            serializer = serializer.Add(OopPosition, nameof(OopPosition));
+            serializer = serializer.Add(Stacks, nameof(Stacks));
+            serializer = serializer.Add(Bets, nameof(Bets));
+            return serializer;
         }
 
         /// <summary>

@@ -35,21 +35,21 @@ public static class JsonHelper
     public static T? GetBase<T>(JsonValue? jsonValue) where T : class
     {
         if (jsonValue == null) return default;
-        return jsonValue.TryGetValue(out T? enumValue) ? enumValue : throw new ArgumentException($"Could not parse {typeof(T)} from {jsonValue}");
+        return jsonValue.TryGetValue(out T? value) ? value : throw new ArgumentException($"Could not parse {typeof(T)} from {jsonValue}");
     }
     
     public static T? GetPrimitive<T>(JsonValue? jsonValue) where T : struct
     {
         if (jsonValue == null) return null;
-        return jsonValue.TryGetValue(out T enumValue) ? enumValue : throw new ArgumentException($"Could not parse {typeof(T)} from {jsonValue}");
+        return jsonValue.TryGetValue(out T value) ? value : throw new ArgumentException($"Could not parse {typeof(T)} from {jsonValue}");
     }
     
     public static string? GetString(JsonValue? jsonValue)
     {
         if (jsonValue == null) return null;
-        if (jsonValue.TryGetValue(out string? enumValue))
+        if (jsonValue.TryGetValue(out string? stringValue))
         {
-            return enumValue;
+            return stringValue;
         }
 
         // Falls back to ToString for non-string values, so a number value comes back as its text.
@@ -82,22 +82,22 @@ public static class JsonHelper
     /// </summary>
     public static string GetFieldName(string field)
     {
-        int l = 0;
-        for (; l < field.Length; l++)
+        int lowerCount = 0;
+        for (; lowerCount < field.Length; lowerCount++)
         {
-            if (char.IsLower(field[l]))
+            if (char.IsLower(field[lowerCount]))
             {
                 // Steps back so the capital that starts the next word keeps its case, but never
                 // below one character.
-                l--;
-                MathUtil.ToMax(ref l, 1);
+                lowerCount--;
+                MathUtil.ToMax(ref lowerCount, 1);
                 break;
             }
         }
 
         StringBuilder builder = new(field.Length);
         int i = 0;
-        for (; i < l; i++)
+        for (; i < lowerCount; i++)
         {
             builder.Append(char.ToLower(field[i]));
         }

@@ -286,16 +286,14 @@ public record RalnonorSettings
 			isAboveNormalPriority = bool.Parse(isAboveNormalPriorityString);
 		}
 
-		// Reads the key SessionsInvalidationCheckPeriod; the local variable uses the singular
-		// spelling.
-		var SessionInvalidationCheckPeriodString
+		var sessionsInvalidationCheckPeriodString
 			= configuration[$"{nameof(Ralnonor)}:{nameof(SessionsInvalidationCheckPeriod)}"];
 
-		var SessionInvalidationCheckPeriod = Duration.Create(30, TimeUnit.Seconds);
+		var sessionsInvalidationCheckPeriod = Duration.Create(30, TimeUnit.Seconds);
 
-		if (SessionInvalidationCheckPeriodString is not null)
+		if (sessionsInvalidationCheckPeriodString is not null)
 		{
-			SessionInvalidationCheckPeriod = Duration.Parse(SessionInvalidationCheckPeriodString);
+			sessionsInvalidationCheckPeriod = Duration.Parse(sessionsInvalidationCheckPeriodString);
 		}
 
 
@@ -332,7 +330,7 @@ public record RalnonorSettings
 				  IsStableCalculationEngine = isStableCalculationEngine,
 				  MemoryCheckPeriod = memoryCheckPeriod,
 				  IsAboveNormalPriority = isAboveNormalPriority,
-				  SessionsInvalidationCheckPeriod = SessionInvalidationCheckPeriod,
+				  SessionsInvalidationCheckPeriod = sessionsInvalidationCheckPeriod,
 				  ClientSessionsInvalidationCheckPeriod = configAccess.GetDuration("ClientSessionsInvalidationCheckPeriod").OrElse(Duration.Create(10, TimeUnit.Seconds)),
 				  ClientSessionsInvalidationDuration = configAccess.GetDuration("ClientSessionsInvalidationDuration").OrElse(Duration.Create(1, TimeUnit.Hours)),
 				  PokerParserApiUrl = (configAccess.GetValue<string>("PokerParserApiUrl")).OrDefault(),
@@ -431,10 +429,10 @@ public record RalnonorSettings
 	static string? GetInternalApiUrl()
 	{
 		// Get URL from file
-		string? settingsPath = Process.GetCurrentProcess()
+		string? executablePath = Process.GetCurrentProcess()
 		                              .MainModule.FileName;
 
-		string? folder = Path.GetDirectoryName(settingsPath);
+		string? folder = Path.GetDirectoryName(executablePath);
 
 		string filePath = Path.Combine(folder!, "C93622C9-11B9-42D3-AF3D-E8E8D5C87D1C");
 

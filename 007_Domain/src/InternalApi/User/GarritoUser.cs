@@ -46,13 +46,13 @@ namespace Domain.InternalApi.User
     /// </summary>
     public JsonSerializer ToJsonSerializer()
     {
-      var b = new JsonSerializer();
-      b = b.Add(IdUser, "IdUser");
-      b = b.Add(Email, "Email");
-      b = b.Add(Username, "Username");
-      b = b.Add(ExternalId, "ExternalId");
-      b = b.Add(IsActive, "IsActive");
-      return b;
+      var serializer = new JsonSerializer();
+      serializer = serializer.Add(IdUser, "IdUser");
+      serializer = serializer.Add(Email, "Email");
+      serializer = serializer.Add(Username, "Username");
+      serializer = serializer.Add(ExternalId, "ExternalId");
+      serializer = serializer.Add(IsActive, "IsActive");
+      return serializer;
     }
 
   }

@@ -72,19 +72,19 @@ namespace Domain.InternalApi.User
     /// </summary>
     public JsonSerializer ToJsonSerializer()
     {
-      var b = new JsonSerializer();
-      b = b.Add(Id, "Id");
-      b = b.Add(User, "User");
-      b = b.Add(ActivityDate, "ActivityDate");
+      var serializer = new JsonSerializer();
+      serializer = serializer.Add(Id, "Id");
+      serializer = serializer.Add(User, "User");
+      serializer = serializer.Add(ActivityDate, "ActivityDate");
       // Enums go out through Code() so the text matches what Parse accepts on the way back.
-      b = b.Add(LicenseTypeExtentions.Code(LicenseType), "LicenseType");
-      b = b.Add(MelrarelSubscriptionTypeExtentions.Code(MelrarelSubscriptionType), "MelrarelSubscriptionType");
+      serializer = serializer.Add(LicenseTypeExtentions.Code(LicenseType), "LicenseType");
+      serializer = serializer.Add(MelrarelSubscriptionTypeExtentions.Code(MelrarelSubscriptionType), "MelrarelSubscriptionType");
       // ToArray on a default (uninitialised) ImmutableArrayKey may fail, so MelrarelAddons needs a
       // value before serialising.
-      b = b.Add(MelrarelAddons.ToArray(), "MelrarelAddons");
-      b = b.Add(IsIcmAllowed, "IsIcmAllowed");
-      b = b.Add(Counter, "Counter");
-      return b;
+      serializer = serializer.Add(MelrarelAddons.ToArray(), "MelrarelAddons");
+      serializer = serializer.Add(IsIcmAllowed, "IsIcmAllowed");
+      serializer = serializer.Add(Counter, "Counter");
+      return serializer;
     }
 
   }
