@@ -44,14 +44,13 @@ public static class ChooseRangesApi
         /// </summary>
         public JsonSerializer ToJsonSerializer()
         {
-            var result = new JsonSerializer()
+            return new JsonSerializer()
                    .Add(Stacks, nameof(Stacks))
                    .Add(BetsChain, nameof(BetsChain))
                    .Add(Positions, nameof(Positions))
                    .Add(Blinds, nameof(Blinds))
-                   .Add(Tournament, nameof(Tournament));
-
-            return result.Add(Rake, nameof(Rake));
+                   .Add(Tournament, nameof(Tournament))
+                   .Add(Rake, nameof(Rake));
         }
 
         /// <summary>

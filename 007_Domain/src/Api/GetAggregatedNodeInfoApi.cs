@@ -542,7 +542,7 @@ public static class GetAggregatedNodeInfoApi
             {
                 JsonSerializer serializer = new();
                 // FrameIndex is written as an int, and Parse reads it back with GetNumber<int>.
-                serializer =serializer. Add(FrameIndex, nameof(FrameIndex));
+                serializer = serializer.Add(FrameIndex, nameof(FrameIndex));
                 serializer = serializer.Add(Mode, nameof(Mode));
                 serializer = serializer.Add(NodeId, nameof(NodeId));
                 return serializer;

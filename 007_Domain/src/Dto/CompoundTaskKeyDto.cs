@@ -33,7 +33,7 @@ public record CompoundTaskKeyDto : IJsonDto<CompoundTaskKeyDto>, IMultilined
         // null, even when the other key has one; a task without payouts keeps no tournament, blind
         // structure, MTT settings, small-blind flag or sizing.
         var payoutsRemoved = Task?.Payouts == null;
-        var result = this with
+        return this with
         {
             Task = Task.Merge(compoundTaskKey.Task, (t, e) => t.Enhance(e, GetStartingBounty(compoundTaskKey.Tournament) ?? 1)),
             TargetExploitability = TargetExploitability ?? compoundTaskKey.TargetExploitability,
@@ -46,7 +46,6 @@ public record CompoundTaskKeyDto : IJsonDto<CompoundTaskKeyDto>, IMultilined
             HasSmallBlind = payoutsRemoved ? null : HasSmallBlind ?? compoundTaskKey.HasSmallBlind,
             Sizing = payoutsRemoved ? null : Sizing ?? compoundTaskKey.Sizing,
         };
-        return result;
     }
 
     /// <summary>

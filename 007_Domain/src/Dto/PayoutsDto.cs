@@ -118,7 +118,7 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 	{
 		if (decoded == null) return null!;
 
-		var cs = new PayoutsDto
+		return new PayoutsDto
 		{
 			Positions = decoded.Positions?.ToDto(),
 			StacksOnTheTable = decoded.StacksOnTheTable.ToArrayOrNull(),
@@ -136,8 +136,6 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 			KnockoutsModel = decoded.KnockoutsModel == Domain.Task.KnockoutsModel.Auto ? null : decoded.KnockoutsModel.Code(),
 			ProgressiveKnockoutsModel = decoded.ProgressiveKnockoutsModel == Domain.Task.ProgressiveKnockoutsModel.Auto ? null : decoded.ProgressiveKnockoutsModel.Code()
 		};
-
-		return cs;
 	}
 
 
@@ -145,7 +143,7 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 	{
 		if (encoded == null) return null;
 
-		var cs = new Payouts
+		return new Payouts
 		{
 			Positions = encoded.Positions?.FromDto(),
 			StacksOnTheTable = encoded.StacksOnTheTable.ToImmutableArraySafe(),
@@ -162,8 +160,6 @@ public partial record PayoutsDto : IJsonDto<PayoutsDto>, IMultilined
 			KnockoutsModel = KnockoutsModelExtentions.KnockoutsModelMeta.TryParse(encoded.KnockoutsModel).GetValueOrDefault(),
 			ProgressiveKnockoutsModel = KnockoutsModelExtentions.ProgressiveKnockoutsModelMeta.TryParse(encoded.ProgressiveKnockoutsModel).GetValueOrDefault(),
 		};
-
-		return cs;
 	}
 
 	public static PayoutsDto Parse(JsonDeserializer deserializer) =>

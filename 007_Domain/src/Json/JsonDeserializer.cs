@@ -63,9 +63,7 @@ public readonly struct JsonDeserializer
             return this.GetByNode(name,
                 n =>
                 {
-                    JsonObject x = n.AsObject();
-                    
-                    return x.ToDictionary(kv=> kv.Key, kv => valueFunc(new JsonDeserializer(kv.Value)));
+                    return n.AsObject().ToDictionary(kv=> kv.Key, kv => valueFunc(new JsonDeserializer(kv.Value)));
                 });
         }
 

@@ -304,8 +304,7 @@ public record RalnonorSettings
 		var baseStoragePath
 			= baseStoragePathOptional.OrElse(Optional<string>.OfNullable(environmentSettings?.CachePath));
 	
-		var returnSettings
-			= new RalnonorSettings
+		return new RalnonorSettings
 			  {
 				  TrainLimit = trainLimit,
 				  StoragePath = (configAccess.GetValue<string>("StoragePath")
@@ -340,8 +339,6 @@ public record RalnonorSettings
 				  SuitSymmetry = configAccess.GetValue<bool>("SuitSymmetry").OrElse(true),
 				  AllowExceptionsReporting = configAccess.GetValue<bool>("AllowExceptionsReporting").OrElse(false)
 			  };
-
-		return returnSettings;
 	}
 
 	/// <summary>

@@ -33,10 +33,10 @@ public record BatchMetaDto : IJsonDto<BatchMetaDto>
 	/// </summary>
 	public JsonSerializer ToJsonSerializer()
 	{
-		JsonSerializer json    = new JsonSerializer();
-		JsonSerializer member1 = json   .Add(Id     , nameof(Id)     );
-		JsonSerializer member2 = member1.Add(Created, nameof(Created));
-		return                           member2.Add(Flops  , nameof(Flops)  );
+		return new JsonSerializer()
+			.Add(Id     , nameof(Id)     )
+			.Add(Created, nameof(Created))
+			.Add(Flops  , nameof(Flops)  );
 	}
 
 

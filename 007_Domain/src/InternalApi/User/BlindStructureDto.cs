@@ -29,10 +29,10 @@ public record BlindStructureDto : IJsonDto<BlindStructureDto>
 	/// </summary>
 	public JsonSerializer ToJsonSerializer()
 	{
-		JsonSerializer json           = new JsonSerializer();
-		JsonSerializer bigBlindMember = json          .Add(BigBlind  , nameof(BigBlind)  );
-		JsonSerializer smallBlind     = bigBlindMember.Add(SmallBlind, nameof(SmallBlind));
-		return                               smallBlind  .Add(Ante      , nameof(Ante)      );
+		return new JsonSerializer()
+			.Add(BigBlind  , nameof(BigBlind)  )
+			.Add(SmallBlind, nameof(SmallBlind))
+			.Add(Ante      , nameof(Ante)      );
 	}
 
 

@@ -34,12 +34,11 @@ public record BlindStructureTournamentDto : IJsonDto<BlindStructureTournamentDto
 	/// </summary>
 	public JsonSerializer ToJsonSerializer()
 	{
-		JsonSerializer json                 = new JsonSerializer();
-		JsonSerializer idMember             = json                .Add(Id            , nameof(Id)            );
-		JsonSerializer tsTournamentIdMember = idMember            .Add(TsTournamentId, nameof(TsTournamentId));
-		JsonSerializer bigBlindMember       = tsTournamentIdMember.Add(BigBlind      , nameof(BigBlind)      );
-		JsonSerializer smallBlindMember     = bigBlindMember      .Add(SmallBlind    , nameof(SmallBlind)    );
-
-		return smallBlindMember.Add(Ante, nameof(Ante));
+		return new JsonSerializer()
+			.Add(Id            , nameof(Id)            )
+			.Add(TsTournamentId, nameof(TsTournamentId))
+			.Add(BigBlind      , nameof(BigBlind)      )
+			.Add(SmallBlind    , nameof(SmallBlind)    )
+			.Add(Ante          , nameof(Ante)          );
 	}
 }
