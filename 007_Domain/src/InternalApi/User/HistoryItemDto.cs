@@ -1,22 +1,5 @@
 using System;
-using System.Collections.Concurrent;
-using System.Collections.Immutable;
-using Utilities;
 using Domain.Json;
-using System.Net.Sockets;
-using System.Security.AccessControl;
-using System.Security.Authentication;
-using System.Security.Claims;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Principal;
-using System.Text;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
-using System.Transactions;
-using System.Data;
-using Google.Protobuf.WellKnownTypes;
-using Caller = System.Runtime.CompilerServices.CallerArgumentExpressionAttribute;
 
 namespace Domain.InternalApi.User
 {

@@ -1,15 +1,3 @@
-using System.Collections.Concurrent;
-using System.Collections.Immutable;
-using Utilities;
-using Domain.Json;
-using System.Net.Sockets;
-using System.Security.AccessControl;
-using System.Security.Authentication;
-using System.Security.Claims;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Principal;
-
 namespace Domain.InternalApi.User
 {
     #region Enums

@@ -1,16 +1,4 @@
-using System.Collections.Concurrent;
-using System.Collections.Immutable;
-using Utilities;
 using Domain.Json;
-using System.Net.Sockets;
-using System.Security.AccessControl;
-using System.Security.Authentication;
-using System.Security.Claims;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Principal;
-using System.Text;
-using System.Runtime.CompilerServices;
 
 namespace Domain.InternalApi.User
 {
