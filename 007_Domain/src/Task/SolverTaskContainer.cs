@@ -91,20 +91,20 @@ public partial record SolverTaskContainer : IMultilined
 
 	string ToJson()
 	{
-		var json = new JsonSerializer();
+		var serializer = new JsonSerializer();
 
 		// Fields are written in declaration order, and equality depends on this order staying the
 		// same in every instance.
-		json = json.Add(Meta, nameof(Meta));
-		json = json.Add(GameHistory, nameof(GameHistory));
-		json = json.Add(Tournament, nameof(Tournament));
-		json = json.Add(BlindStructure, nameof(BlindStructure));
-		json = json.Add(MttSettings, nameof(MttSettings));
-		json = json.Add(BatchMeta, nameof(BatchMeta));
-		json = json.Add(HasSmallBlind, nameof(HasSmallBlind));
-		json = json.Add(Sizing, nameof(Sizing));
+		serializer = serializer.Add(Meta, nameof(Meta));
+		serializer = serializer.Add(GameHistory, nameof(GameHistory));
+		serializer = serializer.Add(Tournament, nameof(Tournament));
+		serializer = serializer.Add(BlindStructure, nameof(BlindStructure));
+		serializer = serializer.Add(MttSettings, nameof(MttSettings));
+		serializer = serializer.Add(BatchMeta, nameof(BatchMeta));
+		serializer = serializer.Add(HasSmallBlind, nameof(HasSmallBlind));
+		serializer = serializer.Add(Sizing, nameof(Sizing));
 
-		return json.ToJson();
+		return serializer.ToJson();
 	}
 
 	public string ToStringMultiline(string prefix = "")
