@@ -169,8 +169,8 @@ public partial record SolverTask : IMultilined, IEquatable<SolverTask>
         Payouts?.Validate(this, ralnonorSettings);
         // The stated prize pool may be below the estimate by up to 1% of itself, and by at least
         // 1e-5. For example, 1000 against an estimate of 1008 passes, but against 1011 it fails.
-        if (this.EffectivePrizePool is { } effectivePrizePool and var _ &&
-            this.Payouts is { } payouts and var _)
+        if (this.EffectivePrizePool is { } effectivePrizePool &&
+            this.Payouts is { } payouts)
         {
             Preconditions.NotLower(
                 effectivePrizePool, 
