@@ -1,5 +1,4 @@
 using Domain.Json;
-using System.Diagnostics;
 
 namespace Domain.InternalApi.User
 {
@@ -9,21 +8,11 @@ namespace Domain.InternalApi.User
     </summary> */
   public record GarritoUser: IJsonDto<GarritoUser>
   {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly int idUser;
-    public int IdUser { get => idUser; init => idUser = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string email;
-    public string Email { get => email; init => email = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string username;
-    public string Username { get => username; init => username = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string externalId;
-    public string ExternalId { get => externalId; init => externalId = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly bool isActive;
-    public bool IsActive { get => isActive; init => isActive = value; }
+    public int IdUser { get; init; }
+    public string Email { get; init; }
+    public string Username { get; init; }
+    public string ExternalId { get; init; }
+    public bool IsActive { get; init; }
 
     /// <summary>
     /// IdUser must be a JSON number that fits in int. Email, Username and ExternalId are read as

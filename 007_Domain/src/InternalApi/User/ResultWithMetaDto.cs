@@ -1,6 +1,5 @@
 using Domain.Json;
 using System;
-using System.Diagnostics;
 using Utilities.Strings;
 
 namespace Domain.InternalApi.User
@@ -8,12 +7,8 @@ namespace Domain.InternalApi.User
 
   public record ResultWithMetaDto<T>
   {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly T content;
-    public T Content { get => content; init => content = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly Session session;
-    public Session Session { get => session; init => session = value; }
+    public T Content { get; init; }
+    public Session Session { get; init; }
     /// <summary>
     /// Reads the "Content" and "Session" children of one JSON object; the caller's mapping sees
     /// only the parser for "Content", never the session.
@@ -37,9 +32,7 @@ namespace Domain.InternalApi.User
   /// </summary>
   public record ResultWithMetaDto
   {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly Session session;
-    public Session Session { get => session; init => session = value; }
+    public Session Session { get; init; }
     public static ResultWithMetaDto Parse(JsonDeserializer deserializer)
     {
       return deserializer.Parse((d) =>

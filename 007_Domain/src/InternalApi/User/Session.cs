@@ -1,6 +1,5 @@
 using Domain.Json;
 using System;
-using System.Diagnostics;
 using System.Text.Json.Serialization;
 using Utilities.Collection;
 
@@ -12,36 +11,20 @@ namespace Domain.InternalApi.User
     </summary> */
   public record Session: IJsonDto<Session>
   {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly Guid id;
-    public Guid Id { get => id; init => id = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly GarritoUser user;
-    public GarritoUser User { get => user; init => user = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly DateTime activityDate;
-    public DateTime ActivityDate { get => activityDate; init => activityDate = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly LicenseType licenseType;
+    public Guid Id { get; init; }
+    public GarritoUser User { get; init; }
+    public DateTime ActivityDate { get; init; }
     [JsonConverter(typeof(JsonStringEnumConverter))]
-    public LicenseType LicenseType { get => licenseType; init => licenseType = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly MelrarelSubscriptionType melrarelSubscriptionType;
+    public LicenseType LicenseType { get; init; }
     [JsonConverter(typeof(JsonStringEnumConverter))]
-    public MelrarelSubscriptionType MelrarelSubscriptionType { get => melrarelSubscriptionType; init => melrarelSubscriptionType = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly ImmutableArrayKey<string> melrarelAddons;
-    public ImmutableArrayKey<string> MelrarelAddons { get => melrarelAddons; init => melrarelAddons = value; }
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly bool? isIcmAllowed;
-    public bool? IsIcmAllowed { get => isIcmAllowed; init => isIcmAllowed = value; }
+    public MelrarelSubscriptionType MelrarelSubscriptionType { get; init; }
+    public ImmutableArrayKey<string> MelrarelAddons { get; init; }
+    public bool? IsIcmAllowed { get; init; }
     /// <summary>
     /// Starts at 1 and has no init accessor, so parsing never sets it; every instance reports 1
     /// whatever JSON it came from.
     /// </summary>
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly int counter = 1;
-    public int Counter { get => counter; }
+    public int Counter { get; } = 1;
 
     /** <summary>
       Genera un código representativo para la sesión del usuario
