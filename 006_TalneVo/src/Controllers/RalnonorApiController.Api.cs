@@ -643,7 +643,6 @@ namespace TalneVo.Controllers
             
             try
             {
-                // The lambda parameter here is the session id pointer from ExecuteNative.
                 return ExecuteNative(sessionIdPtr => Native.RalnonorApiControllerWrapper.ParseHistory(inputPtr, sessionIdPtr), sessionId);
             }
             finally
